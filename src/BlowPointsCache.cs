@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Declares no members or behavior.
+/// </summary>
+public class BlowPointsCache
+{
+
+}

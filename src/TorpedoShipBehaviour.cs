@@ -1,0 +1,122 @@
+using UnityEngine;
+
+/// <summary>
+/// Boss cycle: waits for the ability, turns until the player is about 30 degrees off the nose, then
+/// charges until far away.
+/// </summary>
+public class TorpedoShipBehaviour : ShipBehaviour, IFastPoolItem
+{
+	private enum States
+	{
+		Idle = 0,
+		Aiming = 1,
+		Charge = 2
+	}
+
+	public ShipMovingSetup IdleState;
+
+	public ShipMovingSetup AimingState;
+
+	public ShipMovingSetup ChargeState;
+
+	private BossAbilityController BossAC;
+
+	private States CurrentState;
+
+	protected override void OnStart()
+	{
+		BossAC = GetComponent<BossAbilityController>();
+	}
+
+	private void Update()
+	{
+		switch (CurrentState)
+		{
+		case States.Idle:
+			if ((bool)BossAC && BossAC.isReady())
+			{
+				SetState(States.Aiming);
+			}
+			break;
+		case States.Aiming:
+			{
+				Vector3 from = (PlayerShip.transform.transform.position - ThisShip.transform.position).normalized;
+				float num = Vector3.Angle(ThisShip.transform.forward, from);
+				// The 28 to 32 degree window is the aiming goal set up in SetState; outside it the
+				// ship keeps turning.
+				if (num > 28f && num < 32f)
+				{
+					SetState(States.Charge);
+				}
+				break;
+			}
+		case States.Charge:
+		{
+			float sqrMagnitude = (ThisShip.transform.position - PlayerShip.transform.transform.position).sqrMagnitude;
+			// Charge ends beyond 60 units once the ability is spent, or beyond 90 units
+			// regardless.
+			if ((sqrMagnitude > 3600f && !BossAC.isReady()) || sqrMagnitude > 8100f)
+			{
+				SetState(States.Idle);
+			}
+			break;
+		}
+		}
+	}
+
+	private void SetState(States state)
+	{
+		Debug.Log("Boss ship behaviour set state: " + state.ToString());
+		switch (state)
+		{
+		case States.Idle:
+			ThisShip.MovingController.SetMovingSetup(IdleState);
+			break;
+		case States.Aiming:
+		{
+			Vector3 from = (PlayerShip.transform.transform.position - ThisShip.transform.position).normalized;
+			float num = Vector3.Angle(ThisShip.transform.forward, from);
+			float num2 = Vector3.Dot(from, ThisShip.transform.right);
+			// Over 30 degrees the ship turns away from the side the player is on, under 30 it
+			// turns toward it, so both settle near 30.
+			if (num > 30f)
+			{
+				if (num2 > 0f)
+				{
+					AimingState.RotationStrat = ShipMovingSetup.RotatingStrategy.TurnLeft;
+				}
+				else
+				{
+					AimingState.RotationStrat = ShipMovingSetup.RotatingStrategy.TurnRight;
+				}
+			}
+			else if (num2 > 0f)
+			{
+				AimingState.RotationStrat = ShipMovingSetup.RotatingStrategy.TurnRight;
+			}
+			else
+			{
+				AimingState.RotationStrat = ShipMovingSetup.RotatingStrategy.TurnLeft;
+			}
+			ThisShip.MovingController.SetMovingSetup(AimingState);
+			break;
+		}
+		case States.Charge:
+			ThisShip.MovingController.SetMovingSetup(ChargeState);
+			break;
+		}
+		CurrentState = state;
+	}
+
+	public void OnFastInstantiate(FastPool pool)
+	{
+		CurrentState = States.Idle;
+		// Pooled ships restart in Idle and refetch the player, since the player ship may have
+		// changed.
+		UpdatePlayerRoot();
+	}
+
+	public void OnFastDestroy()
+	{
+	}
+}
