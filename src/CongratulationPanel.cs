@@ -2,7 +2,6 @@ using GameLogicEngine;
 using I2.Loc;
 using System;
 using TMPro;
-using UIDescribers;
 using UnityEngine;
 using UnityEngine.Advertisements;
 using UnityEngine.UI;

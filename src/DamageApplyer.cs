@@ -222,7 +222,7 @@ public class DamageApplyer : MonoBehaviour, IFastPoolItem
             {
                 CreateDamageText(desc, hit_pos);
                 if (desc.Type == AttackDescriptor.AttackType.MainAttack)
-                    SetPause(desc.isCrit ? PauseTool.PauseType.CritHit : PauseTool.PauseType.MainHit);
+                    SetPause(desc.isCrit ? PauseTool.PauseType.CriticalHit : PauseTool.PauseType.MainGunHit);
                 if (desc.Type == AttackDescriptor.AttackType.Skill)
                     SetPause(PauseTool.PauseType.SkillHit);
             }

@@ -46,7 +46,7 @@ public class Debris : MonoBehaviour {
     {
         EngineSupportClass.EventTypes ev = (EngineSupportClass.EventTypes)msg;
         // Returns active debris to the manager when a new scene starts.
-        if (ev == EngineSupportClass.EventTypes.SceneStart && gameObject.activeSelf)
+        if (ev == EngineSupportClass.EventTypes.NewLevelSceneStart && gameObject.activeSelf)
         {
             Despawn();
         }

@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
 using GameLogicEngine;
-using PlatformSupport.Collections.ObjectModel;
 
 public class DontForgetToUpgradeAfterDeath : MonoBehaviour
 {

@@ -4,22 +4,17 @@ using System.Collections.Generic;
 using UnityEngine;
 using I2.Loc;
 using UnityEngine.SceneManagement;
-using UnityEngine.SocialPlatforms;
 using MEC;
-using GameAnalyticsSDK;
-using Behind;
 using UnityEngine.Playables;
 using GameLogicEngine;
 using Cinemachine;
 using Forge3D;
 using UnityEngine.Events;
-using Jasper;
-using GeneratedScripts;
 
 public class EngineSupportClass : MonoBehaviour
 {
     public enum EventTypes {
-        NewLevelSceneStart, PlayerWarpOutStart, PlayerWarpOutEnd, PlayerWarpInStart, PlayerWarpInEnd, EnemiesWarpInEnd, BossWarpInEnd
+        NewLevelSceneStart, PlayerWarpOutStart, PlayerWarpOutEnd, PlayerWarpInStart, PlayerWarpInEnd, EnemiesWarpInEnd, BossWarpInEnd, AfterLocalLoad, BeforeLocalWrite, UpdateProgressPanel
     }
 
     ShipRoot Player;
@@ -524,6 +519,7 @@ public class EngineSupportClass : MonoBehaviour
         CurrentLevel.Enable();
         
         LevelNameIndicator.Instance.Init(CurrentLevel.Name);
+        dispatcher.Invoke((int)EventTypes.UpdateProgressPanel);
     }
 
     IEnumerator<float> FadedStateTransaction(float delay, Engine.JourneyStates NextState, bool warp_out = true, bool warp_in = true, bool prestige = false)
@@ -595,6 +591,7 @@ public class EngineSupportClass : MonoBehaviour
         SaveLoader.Instance.Save(true);
 
         LevelBackgroundChange();
+        dispatcher.Invoke((int)EventTypes.AfterLocalLoad);
 
         
         if (warp_in)
@@ -651,6 +648,7 @@ public class EngineSupportClass : MonoBehaviour
     }
 
     public void BuildSave(ref SaveDesc save, bool LevelSave) {
+        dispatcher.Invoke((int)EventTypes.BeforeLocalWrite);
 
         NotificationPanel.Instance.Save(ref save);
 
@@ -687,10 +685,11 @@ public class EngineSupportClass : MonoBehaviour
         }
 
         // Each loaded save counts as one session.
-        Engine.Instance.Player.AddStats(ActorStatistics.Items.Sessions);
+        Engine.Instance.Player.AddStats(ActorStatistics.Items.Sessions, 1);
 
         StatEngine.Instance.AddSessions();
 
+        dispatcher.Invoke((int)EventTypes.AfterLocalLoad);
     }
 
     double PushGems = 0;

@@ -1,4 +1,3 @@
-using FastPoolNamespace;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -43,7 +42,7 @@ public class ExplosionsManager : MonoBehaviour
         // Runs only once, because SpawnExplosion may call it before Start. Two effects sharing a
         // prefab make Add throw.
         if (PrefabToEffectMap.Count != 0) return;
-        for (int i = 0; i < (int)EffectGroup.GROUPS_COUNT; i++)
+        for (int i = 0; i < (int)ExplosionEffect.Groups._LAST_ENUM_; i++)
         {
             GroupsToEffects.Add(new List<ExplosionEffect>());
         }

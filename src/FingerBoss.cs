@@ -1,5 +1,4 @@
 using GameLogicEngine;
-using PlatformSupport.Collections.ObjectModel;
 using UnityEngine;
 
 public class FingerBoss : MonoBehaviour

@@ -49,8 +49,8 @@ public class FireHandler : MonoBehaviour, IFastPoolItem
 			(root.action_controllers != null))
 		{
 			root.action_controllers.FireOnce (event_data);
-            // Only ATTACK events retarget movement.
-            if (event_data.Type == GameLogicEngine.AttackType.ATTACK)
+            // Only MainAttack events retarget movement.
+            if (event_data.Type == GameLogicEngine.AttackDescriptor.AttackType.MainAttack)
 			{
 				root.MovingController.SetTarget (event_data.TargetRoot.transform);
             }

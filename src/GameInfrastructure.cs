@@ -9,7 +9,6 @@ using GameLogicEngine;
 using Newtonsoft.Json;
 using Fabric.Crashlytics;
 using I2.Loc;
-using SA.Android.App;
 
 [CreateAssetMenu(menuName = "Game/GameInfrastructure")]
 public class GameInfrastructure : ScriptableObject

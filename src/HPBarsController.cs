@@ -1,5 +1,4 @@
 using GameLogicEngine;
-using GameLogicEngine.states;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Events;

@@ -98,7 +98,7 @@ public class InventoryItemList : MonoBehaviour , ITabContent {
     {
         switch((Inventory.EventTypes)type)
         {
-            case Inventory.EventTypes.ItemUpdated:
+            case Inventory.EventTypes.AddItem:
                 UpdateList();
                 break;
         }

@@ -1,4 +1,3 @@
-using Hellmade.Sound;
 using MEC;
 using System.Collections;
 using System.Collections.Generic;

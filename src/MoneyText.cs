@@ -1,4 +1,3 @@
-using Controller_;
 using UnityEngine;
 
 public class MoneyText : MonoBehaviour, IFastPoolItem

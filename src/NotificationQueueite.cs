@@ -63,7 +63,7 @@ public class AdsChestNotification : Notification
 
     public override void OnTake(NotificationQueue queue)
     {
-        if (Engine.Instance.ADS_INFO.LastChest == GameLogicEngine.AD_CHEST_TYPE.Money)
+        if (Engine.Instance.ADS_INFO.LastChest == GameLogicEngine.ADSInfo.ChestType.Money)
         {
             double DropCoeff = Engine.Instance.Player.PlayerInventory.CalcUpgradeCost(1);
             // Payout is a third of the next upgrade cost, rounded down: a cost of 100 gives 33.

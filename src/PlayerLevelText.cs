@@ -1,4 +1,3 @@
-using Controller_.Localizator;
 using GameLogicEngine;
 using UnityEngine;
 
@@ -17,7 +16,7 @@ public class PlayerLevelText : MonoBehaviour
 
     public void OnLevelUp(int type)
     {
-        if ((PlayerActor.EventTypes) type == PlayerActor.EventTypes.Level_Up)
+        if ((PlayerActor.EventTypes) type == PlayerActor.EventTypes.LevelUp)
         {
             UpdateText();
         }

@@ -9,7 +9,8 @@ public class ShipRoot : MonoBehaviour
     public enum ShipStates
     { 
         Battle,
-        InWarp
+        InWarp,
+        Maintenance
 
     }
     [HideInInspector]

@@ -27,7 +27,7 @@ public class SkillPanel : MonoBehaviour {
             case GameLogicEngine.AbilitySlot.EventTypes.Open:
                 for (int i = 0; i < 3; ++i)
                 {
-                    if (GameLogicEngine.Engine.Instance.Player.Abilities[i].CurrentState != GameLogicEngine.AbilitySlot.States.Idle)
+                    if (GameLogicEngine.Engine.Instance.Player.Abilities[i].CurrentState != GameLogicEngine.AbilitySlot.AbilityStates.Closed)
                     {
                         Buttons[i].Init();
                         Buttons[i].gameObject.SetActive(true);

@@ -18,7 +18,8 @@ public class StoreItemDesc : ScriptableObject
         InventoryItemShield,
         InventoryItemGenerator,
         StarterKit,
-        ActorBonus
+        ActorBonus,
+        ItemUpgrade
     }
 
     [Header("Purchase information")]

@@ -1,4 +1,3 @@
-using ICBO;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,4 +1,3 @@
-using PlatformSupport.Collections.ObjectModel;
 using GameLogicEngine;
 using UnityEngine;
 using UnityEngine.UI;

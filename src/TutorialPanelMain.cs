@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Text;
 using MEC;
-using PlatformSupport.Collections.ObjectModel;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,5 +1,4 @@
 using GameLogicEngine;
-using Spaceport.UI.Dialog;
 using UnityEngine;
 
 /// <summary>
@@ -68,7 +67,7 @@ public class TutorialStep2 : TutorialStepBase
 
     void EngineSupportEventHandler(int e)
     {
-        if (e == GameEngineSupport.eventStartLevel)
+        if (e == (int)EngineSupportClass.EventTypes.NewLevelSceneStart)
         {
             // Both checks must hold, so restarting level 0 after any progress never triggers this
             // step.

@@ -48,7 +48,7 @@ public class TutorialStep3 : TutorialStepBase
 
     void EngineSupportEventHandler(int e)
     {
-        if (e == Spaceport.UI.Dialog.GameEngineSupport.eventStartLevel)
+        if (e == (int)EngineSupportClass.EventTypes.NewLevelSceneStart)
         {
             var t1 = GameLogicEngine.Engine.Instance.world.CurrentLevel == 0;
             var t2 = GameLogicEngine.Engine.Instance.world.GetCurrentLevel().Progress == 0;

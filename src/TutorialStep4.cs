@@ -43,7 +43,7 @@ public class TutorialStep4 : TutorialStepBase
         EngineSupportClass.dispatcher.RemoveListener(EngineSupportEventHandler);
         // Fills slot 0 with desc only when it is empty, so a skipped step still leaves the player
         // a usable ability without replacing one already held.
-        if (GameLogicEngine.Engine.Instance.Player.Abilities[0].CurrentState == Ability.States.Empty)
+        if (GameLogicEngine.Engine.Instance.Player.Abilities[0].CurrentState == AbilitySlot.AbilityStates.Closed)
         {
             GameLogicEngine.Engine.Instance.Player.ChangeAbility(0, desc);
         }
@@ -111,7 +111,7 @@ public class TutorialStep4 : TutorialStepBase
 
     void EngineSupportEventHandler(int e)
     {
-        if (e == Spaceport.UI.Dialog.GameEngineSupport.eventWin)
+        if (e == (int)EngineSupportClass.EventTypes.EnemiesWarpInEnd)
         {
             var t1 = GameLogicEngine.Engine.Instance.world.CurrentLevel == 0;
             var t2 = GameLogicEngine.Engine.Instance.world.GetCurrentLevel().Progress >= 2;

@@ -74,7 +74,7 @@ public class TutorialStep5 : TutorialStepBase
 
     void EngineSupportEventHandler(int e)
     {
-        if (e == Spaceport.UI.Dialog.GameEngineSupport.eventWin)
+        if (e == (int)EngineSupportClass.EventTypes.EnemiesWarpInEnd)
         {
             var t1 = GameLogicEngine.Engine.Instance.world.CurrentLevel == 0;
             // Threshold 4 follows step 4's 2, so the two steps trigger on separate wins.

@@ -1,5 +1,4 @@
 using GameLogicEngine;
-using Spaceport.UI.Dialog;
 using UnityEngine;
 using UnityEngine.UI;
 

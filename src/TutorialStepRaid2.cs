@@ -17,7 +17,7 @@ public class TutorialStepRaid2 : TutorialStepBase
 	protected override void OnInit()
 	{
 		// The listener only updates Tokens, which no shown code reads.
-		GameLogicEngine.Engine.Instance.dispatcher.AddListener<int>(OnEngineEvents);
+		GameLogicEngine.Engine.Instance.Player.PreTokens.dispatcher.AddListener(OnEngineEvents);
 	}
 
 	protected override void OnStepDone(bool skip)
@@ -68,8 +68,8 @@ public class TutorialStepRaid2 : TutorialStepBase
 
     private void OnEngineEvents(int type)
     {
-         // The int event is cast to eTokenChanged; other event types fall through unchanged.
-         if ((GameLogicEngine.Events.eTokenChanged) (type) == GameLogicEngine.Events.eTokenChanged.eCoinsAdd)
+         // Only the pre-token account's Add event counts.
+         if ((ActorAccount.EventTypes) (type) == ActorAccount.EventTypes.Add)
         {
             Tokens = Engine.Instance.Player.PreTokens.Get();
         }

@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using MEC;
 using GameLogicEngine;
-using GameLogicEngine.Events;
 
 /// <summary>
 /// Shield upgrade tutorial, part one: fires when the armor upgrade is affordable and opens the
@@ -29,7 +28,7 @@ public class TutorialStepShield1 : TutorialStepBase
 
 	protected override void OnInit()
 	{
-        Engine.Instance.dispatcher.AddListener<int>(EngineEventHandler);
+        Engine.Instance.dispatcher.AddListener(EngineEventHandler);
 	}
 
 	protected override void OnStepDone(bool skip)

@@ -31,7 +31,7 @@ public class TutorialStepTargeting : TutorialStepBase
             {
                 ShipRoot target = enemies[i].GetShipRoot();
                 bool alive = enemies[i].isAlive();
-                bool guy = (target.GetRole() == ShipRoot.ShipRoles.Commander) ? true : false;
+                bool guy = (target.GetRole() == MinionRole.Commander) ? true : false;
                 // Skips the enemy that is already the main target, so the lesson always changes
                 // target.
                 bool not_first = (!enemies[i].isMainTarget);

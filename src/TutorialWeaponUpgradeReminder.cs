@@ -11,7 +11,7 @@ public class TutorialWeaponUpgradeReminder : MonoBehaviour
 
 	void Start()
 	{
-		GameLogicEngine.Engine.Instance.Player.Money.dispatcher.AddListener<int>(OnMoneyUpate);
+		GameLogicEngine.Engine.Instance.Player.Money.dispatcher.AddListener(OnMoneyUpate);
 	}
 
 	void Update()
@@ -36,7 +36,7 @@ public class TutorialWeaponUpgradeReminder : MonoBehaviour
                     // Disables itself and unsubscribes, so the reminder shows at most once per
                     // instance.
                     enabled = false;
-                    GameLogicEngine.Engine.Instance.Player.Money.dispatcher.RemoveListener<int>(OnMoneyUpate);
+                    GameLogicEngine.Engine.Instance.Player.Money.dispatcher.RemoveListener(OnMoneyUpate);
         }
 	}
 
@@ -71,7 +71,7 @@ public class TutorialWeaponUpgradeReminder : MonoBehaviour
         if (level > MaxLevel)
         {
             enabled = false;
-            GameLogicEngine.Engine.Instance.Player.Money.dispatcher.RemoveListener<int>(OnMoneyUpate);
+            GameLogicEngine.Engine.Instance.Player.Money.dispatcher.RemoveListener(OnMoneyUpate);
             return;
         }
 

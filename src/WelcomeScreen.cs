@@ -7,8 +7,8 @@ using UnityEngine.Events;
 using UnityEngine.Advertisements;
 
 /// <summary>
-/// Return screen that opens on RewardFactor when coins were earned, and can double them after an
-/// ad.
+/// Return screen that opens on EngineLoadFinished when coins were earned, and can double them
+/// after an ad.
 /// </summary>
 public class WelcomeScreen : MonoBehaviour
 {
@@ -89,8 +89,8 @@ public class WelcomeScreen : MonoBehaviour
             CoinsBonus *= 2;
         }
         UIParticleManager.Instance.CreateCurrencyUIparticles(CoinsBonus, 20, 1, 0, Button, UIParticleManager.CurrencyType.Money, 1.2f, 0, false);
-        // Cleared after the particles take the amount, so a later RewardFactor with nothing earned
-        // will not reopen the screen.
+        // Cleared after the particles take the amount, so a later EngineLoadFinished with nothing
+        // earned will not reopen the screen.
         Engine.Instance.world.moneys_earned = 0;
         
         gameObject.SetActive(false);
@@ -98,7 +98,7 @@ public class WelcomeScreen : MonoBehaviour
 
     public void EngineEventsHandler(int type)
     {
-        if (type == (int)Engine.EventTypes.RewardFactor)
+        if (type == (int)Engine.EventTypes.EngineLoadFinished)
         {
             Systems.text = Engine.Instance.world.systems_passed.ToString();
             Enemies.text = EngineUtilities.ConvertToString(Engine.Instance.world.enemies_killed);

@@ -177,7 +177,7 @@ public class Wreck : MonoBehaviour {
                 if(Engine.Instance.isAdsChestSpawn())
                 {
                     Type = Types.Chest;
-                    Engine.Instance.dispatcher.Invoke((int)GameLogicEngine.Engine.EventTypes.AdChestSpawned);
+                    Engine.Instance.dispatcher.Invoke((int)GameLogicEngine.Engine.EventTypes.AdsChestSpawn);
                 }
                 else
                 {
@@ -198,7 +198,7 @@ public class Wreck : MonoBehaviour {
     void OnLevelSceneStart(int msg)
     {
         EngineSupportClass.EventTypes ev = (EngineSupportClass.EventTypes)msg;
-        if (gameObject.activeSelf && ev == EngineSupportClass.EventTypes.SceneStart)
+        if (gameObject.activeSelf && ev == EngineSupportClass.EventTypes.NewLevelSceneStart)
         {
             if (Type == Types.Chest)
                 Engine.Instance.ADS_INFO.ChestLocked = false;

@@ -1,8 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-using SA.Common.Data;
-using SA.Common.Models;
 using SA.Common.Pattern;
 
 public class checker : MonoBehaviour

@@ -95,7 +95,7 @@ namespace Forge3D
 		{
 			Vector3 destPos = TargetOffset.transform.position;
 
-			switch (type == AttackDescriptor.AttackType.Main
+			switch (type == AttackDescriptor.AttackType.MainAttack
 				? WeaponConfig.MainGunType
 				: WeaponConfig.SecondaryGunType)
 			{
@@ -142,12 +142,12 @@ namespace Forge3D
 				return;
 			}
 
-			switch (desc.Type == AttackDescriptor.AttackType.Main
+			switch (desc.Type == AttackDescriptor.AttackType.MainAttack
 				? WeaponConfig.MainGunType
 				: WeaponConfig.SecondaryGunType)
 			{
 				case InventoryItemConfig.WeaponTypes.Projectiles:
-					if (desc.Type == AttackDescriptor.AttackType.Main)
+					if (desc.Type == AttackDescriptor.AttackType.MainAttack)
 					{
 						ShootProjectiles(WeaponConfig.MainProjectileDesc, desc, true);
 					}
@@ -158,7 +158,7 @@ namespace Forge3D
 
 					break;
 				case InventoryItemConfig.WeaponTypes.Beams:
-					if (desc.Type == AttackDescriptor.AttackType.Main)
+					if (desc.Type == AttackDescriptor.AttackType.MainAttack)
 					{
 						ShootBeams(WeaponConfig.MainBeamDesc, desc);
 					}
@@ -169,7 +169,7 @@ namespace Forge3D
 
 					break;
 				case InventoryItemConfig.WeaponTypes.Missiles:
-					if (desc.Type == AttackDescriptor.AttackType.Main)
+					if (desc.Type == AttackDescriptor.AttackType.MainAttack)
 					{
 						ShootMissiles(WeaponConfig.MainMissileConfig, desc);
 					}

@@ -5,7 +5,6 @@ using UnityEngine;
 using UnityEngine.Events;
 using Random = UnityEngine.Random;
 using UnityEngine.Advertisements;
-using TalnoRia.SharedData;
 using Newtonsoft.Json;
 
 namespace GameLogicEngine
@@ -464,7 +463,7 @@ namespace GameLogicEngine
                     }
                     while (BossTickets != 0 && !world.GetCurrentLevel().isBossLevel());
                     
-                    Player.LocationStats.Drop();
+                    Player.LocationStats.Drop(true);
                     dispatcher.Invoke((int)EventTypes.NewLevel);
                     Player.ResetAbilities();
                     SetState(JourneyStates.BattleBegin);
@@ -874,7 +873,7 @@ namespace GameLogicEngine
             // The chest is offered only during normal battle, once per level until progress
             // reaches 21, after eight levels run, while the player is weaker than the next boss,
             // and at least three minutes after the last chest.
-            if (!gls.ads_manager.Instance.isReady) return false;
+            if (!ads_manager.Instance.isReady) return false;
             if (CurrentState != JourneyStates.Battle || ADS_INFO.ChestLocked) return false;
 
             if (ADS_INFO.LastLevel == world.CurrentLevel && world.GetCurrentLevel().Progress < 21) return false;

@@ -29,7 +29,7 @@ namespace GameLogicEngine
             // The list capacity is only a hint; the real group size comes from BuildGroupOfEnemies
             // and can differ.
             Enemies = new List<Enemy>(data.GroupSize); //размер списка врагов
-            // With -1 the ProgressChanged event is skipped and isBossLevel(-1) is false, so no
+            // With -1 the LevelProgressUpdate event is skipped and isBossLevel(-1) is false, so no
             // boss is created here.
             Init(-1); //вызываем конструкцию
         }
@@ -51,7 +51,7 @@ namespace GameLogicEngine
         public void SetProgress(int progress)
         {
             Progress = progress;
-            Engine.Instance.world.dispatcher.Invoke((int)WorldEvents.ProgressChanged);
+            Engine.Instance.world.dispatcher.Invoke((int)World.EventTypes.LevelProgressUpdate);
         }
 
         public void Init(int level) //Конструкция
@@ -61,7 +61,7 @@ namespace GameLogicEngine
             DropGroup(); //Уничтожаем группу
             Progress = 0; //прогресс в 0
             if (level >= 0) {
-                Engine.Instance.world.dispatcher.Invoke((int)WorldEvents.ProgressChanged);
+                Engine.Instance.world.dispatcher.Invoke((int)World.EventTypes.LevelProgressUpdate);
             }
             
             is_boss_level = isBossLevel(level);
@@ -171,11 +171,11 @@ namespace GameLogicEngine
                 e.PrepareForFight();
             }
 
-            // Progress is 0 only for the first group of a level, so JourneyStarted fires once per
+            // Progress is 0 only for the first group of a level, so LevelBegin fires once per
             // level start.
             if (Progress == 0)
             {
-                Engine.Instance.world.dispatcher.Invoke((int)WorldEvents.JourneyStarted);
+                Engine.Instance.world.dispatcher.Invoke((int)World.EventTypes.LevelBegin);
             }
             return enemiesInGroup;
         }
@@ -184,14 +184,14 @@ namespace GameLogicEngine
 
         /// <summary>
         /// Used when progress is simulated while offline. On boss levels it counts but never
-        /// reports completion or raises ProgressChanged.
+        /// reports completion or raises LevelProgressUpdate.
         /// </summary>
         public bool OfflineProgress() {
             Progress++;
             if (isBossLevel()) {
                 return false;
             }
-            Engine.Instance.world.dispatcher.Invoke((int)WorldEvents.ProgressChanged);
+            Engine.Instance.world.dispatcher.Invoke((int)World.EventTypes.LevelProgressUpdate);
             // This compares against a literal 20, not MaxProgress.
             return Progress >= 20;
         }
@@ -209,23 +209,23 @@ namespace GameLogicEngine
             {
                 if (Progress == MaxProgress)  //если прогресс достиг максимума, вызываем событие, о том что нужно перейти к боссу
                 {
-                    Engine.Instance.world.dispatcher.Invoke((int)WorldEvents.BossWillEntry);
+                    Engine.Instance.world.dispatcher.Invoke((int)World.EventTypes.LevelProgressDone);
                 }
                 else if (!alive || (AliveMinions + Progress < MaxProgress && AliveMinions < 4 && data.Level != 0)) //если группа уничтожена
                 {
-                    Engine.Instance.world.dispatcher.Invoke((int)WorldEvents.NeedBuildEnemies);
+                    Engine.Instance.world.dispatcher.Invoke((int)World.EventTypes.LevelGroupDone);
                 }
             }
             else //если это босс, то группу нужно создавать только в том случае
             {
                 if (Progress >= MaxProgress && Engine.Instance.CurrentState != Engine.JourneyStates.BossFight)
                 {
-                    Engine.Instance.world.dispatcher.Invoke((int)WorldEvents.TimeBackFight);
+                    Engine.Instance.world.dispatcher.Invoke((int)World.EventTypes.LevelReadyForBoss);
                 }
                 // On boss levels minions keep being refilled with no progress cap.
                 if (!alive || (AliveMinions < 4 && data.Level != 0))
                 {
-                    Engine.Instance.world.dispatcher.Invoke((int)WorldEvents.NeedBuildEnemies);
+                    Engine.Instance.world.dispatcher.Invoke((int)World.EventTypes.LevelGroupDone);
                 }
             }
         }
@@ -254,7 +254,7 @@ namespace GameLogicEngine
                     while ((res = GetDeadEnemy()) != null) {
                         Enemies.Remove(res);
                     }
-                    Engine.Instance.world.dispatcher.Invoke((int)WorldEvents.ProgressChanged);
+                    Engine.Instance.world.dispatcher.Invoke((int)World.EventTypes.LevelProgressUpdate);
                 }
                 ProgressCheck();
             }
@@ -271,7 +271,7 @@ namespace GameLogicEngine
                         Enemies[i].Die();
                     }
                 }
-                Engine.Instance.world.dispatcher.Invoke((int)WorldEvents.BossWillEntry);
+                Engine.Instance.world.dispatcher.Invoke((int)World.EventTypes.LevelProgressDone);
             }
         }
 
@@ -287,7 +287,7 @@ namespace GameLogicEngine
             {
                 Boss.Despawn();
             }
-            Engine.Instance.world.dispatcher.Invoke((int)WorldEvents.BossWillEntry);
+            Engine.Instance.world.dispatcher.Invoke((int)World.EventTypes.LevelProgressDone);
         }
     }
 }

@@ -1,0 +1,134 @@
+using GameLogicEngine;
+using UnityEngine;
+
+/// <summary>
+/// Sends an enemy ship back to its pool when its actor leaves: on Died with an explosion, a wreck of
+/// LootType and debris (a boss leaves only its agony model, shown by DamageApplyer), on Despawn
+/// quietly. PlayerDespawn is the player's counterpart.
+/// </summary>
+public class EnemyDespawn : MonoBehaviour, IFastPoolItem
+{
+    public Wreck.Types LootType = Wreck.Types.Empty;
+
+    public Transform[] ExplosionPrefab;
+    public AudioClipDesriptor ExplosionSFX;
+    public int DebrisCount = 0;
+    public float DebrisForce = 30f;
+    public float DebrisRadius = 20f;
+
+    private Enemy enemy;
+    private FastPool itsPool;
+    // Late hits raise Died again; only the first one counts.
+    private bool gone;
+
+    void Init(GLEDescriptor desc)
+    {
+        Unsubscribe();
+        enemy = desc.gle_object as Enemy;
+        gone = false;
+        if (enemy != null)
+        {
+            enemy.dispatcher.AddListener(EnemyEventsHandler);
+        }
+    }
+
+    void EnemyEventsHandler(int event_type)
+    {
+        if (gone)
+        {
+            return;
+        }
+
+        switch ((Enemy.EventTypes)event_type)
+        {
+            case Enemy.EventTypes.Died:
+                gone = true;
+                if (!enemy.isBoss)
+                {
+                    Blow();
+                    DropWreck();
+                    DropDebris();
+                }
+                ReturnToPool();
+                break;
+
+            case Enemy.EventTypes.Despawn:
+                gone = true;
+                ReturnToPool();
+                break;
+        }
+    }
+
+    void Blow()
+    {
+        if (ExplosionPrefab != null && ExplosionPrefab.Length > 0)
+        {
+            ExplosionsManager.Instance.SpawnExplosion(ExplosionPrefab[Random.Range(0, ExplosionPrefab.Length)], transform.position, Quaternion.identity);
+        }
+        if (ExplosionSFX != null)
+        {
+            ExplosionSFX.SetupAndPlayClip(transform.position);
+        }
+    }
+
+    void DropWreck()
+    {
+        // No wreck is left when every wreck is out.
+        Wreck wreck = BakedDebrisManager.Instance.SpawnWreck();
+        if (wreck != null)
+        {
+            wreck.transform.position = transform.position;
+            wreck.Init(LootType);
+        }
+    }
+
+    void DropDebris()
+    {
+        if (DebrisCount <= 0)
+        {
+            return;
+        }
+        for (int i = 0; i < DebrisCount; i++)
+        {
+            Debris debris = BakedDebrisManager.Instance.SpawnDebris();
+            if (debris != null)
+            {
+                debris.transform.position = transform.position + Random.insideUnitSphere * 2f;
+            }
+        }
+        Debris.Explosion(DebrisForce, transform.position, DebrisRadius);
+    }
+
+    void ReturnToPool()
+    {
+        if (itsPool != null)
+        {
+            itsPool.FastDestroy(gameObject);
+        }
+        else
+        {
+            gameObject.SetActive(false);
+        }
+    }
+
+    void Unsubscribe()
+    {
+        if (enemy != null)
+        {
+            enemy.dispatcher.RemoveListener(EnemyEventsHandler);
+        }
+        enemy = null;
+    }
+
+    public void OnFastInstantiate(FastPool pool)
+    {
+        itsPool = pool;
+        gone = false;
+    }
+
+    public void OnFastDestroy()
+    {
+        // A pooled ship must not hear the next owner of its old actor.
+        Unsubscribe();
+    }
+}

@@ -1,0 +1,29 @@
+using UnityEngine;
+using I2.Loc;
+
+/// <summary>
+/// Shows the name of the current level; EngineSupportClass sets it at each level change.
+/// </summary>
+public class LevelNameIndicator : MonoBehaviour
+{
+    private static LevelNameIndicator _instance;
+    public static LevelNameIndicator Instance
+    {
+        get
+        {
+            if (_instance == null)
+            {
+                _instance = FindObjectOfType<LevelNameIndicator>();
+            }
+
+            return _instance;
+        }
+    }
+
+    public TMPro.TextMeshProUGUI LevelName;
+
+    public void Init(LocalizedString name)
+    {
+        LevelName.text = name;
+    }
+}

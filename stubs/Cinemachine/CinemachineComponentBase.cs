@@ -1,0 +1,7 @@
+// Stand-in for Cinemachine's CinemachineComponentBase: a stage of a virtual camera's pipeline.
+namespace Cinemachine
+{
+    public abstract class CinemachineComponentBase
+    {
+    }
+}

@@ -1,0 +1,7 @@
+// Stand-in for DevToDev's TimeVerificationStatus: the answer of a device-time check.
+namespace DevToDev
+{
+    public enum TimeVerificationStatus
+    {
+    }
+}

@@ -1,0 +1,71 @@
+// Stand-in for FastPool's FastPool: clones of one prefab, kept when despawned and reused.
+using System.Collections.Generic;
+using UnityEngine;
+
+public class FastPool
+{
+    GameObject prefab;
+    List<GameObject> cache = new List<GameObject>();
+
+    internal FastPool(GameObject prefab)
+    {
+        this.prefab = prefab;
+    }
+
+    public static bool CreatingDone()
+    {
+        return true;
+    }
+
+    /// <summary>Reuses a despawned clone or makes a new one, places and activates it, then tells its active IFastPoolItems.</summary>
+    public GameObject FastInstantiate(Vector3 position, Quaternion rotation, Transform parent = null)
+    {
+        GameObject clone = null;
+        // Clones destroyed with their scene are skipped.
+        while (clone == null && cache.Count > 0)
+        {
+            clone = cache[cache.Count - 1];
+            cache.RemoveAt(cache.Count - 1);
+        }
+        if (clone == null)
+        {
+            clone = Object.Instantiate(prefab, position, rotation, parent);
+        }
+        else
+        {
+            clone.transform.SetParent(parent, false);
+            clone.transform.position = position;
+            clone.transform.rotation = rotation;
+        }
+        clone.SetActive(true);
+        foreach (IFastPoolItem item in clone.transform.GetComponentsInChildren<IFastPoolItem>())
+            item.OnFastInstantiate(this);
+        return clone;
+    }
+
+    /// <summary>The clone's T, or null when it has none (the clone then goes back to the pool).</summary>
+    public T FastInstantiate<T>(Vector3 position, Quaternion rotation, Transform parent = null) where T : Component
+    {
+        GameObject clone = FastInstantiate(position, rotation, parent);
+        T component = clone.GetComponent<T>();
+        if (component == null)
+            FastDestroy(clone);
+        return component;
+    }
+
+    public T FastInstantiate<T>(Vector3 position) where T : Component
+    {
+        return FastInstantiate<T>(position, prefab.transform.rotation, null);
+    }
+
+    /// <summary>Tells the clone's IFastPoolItems, deactivates it and keeps it for reuse.</summary>
+    public void FastDestroy(GameObject obj)
+    {
+        if (cache.Contains(obj))
+            return;
+        foreach (IFastPoolItem item in obj.transform.GetComponentsInChildren<IFastPoolItem>())
+            item.OnFastDestroy();
+        obj.SetActive(false);
+        cache.Add(obj);
+    }
+}
