@@ -1,0 +1,49 @@
+// The start (the host's scenes, a new game) and the save format the game keeps its progress in.
+using System.Reflection;
+using GameLogicEngine;
+using Newtonsoft.Json;
+using UnityEngine;
+using Xunit;
+
+public class StartTests : GameTest
+{
+    [Fact]
+    public void NewGameReachesLevelTwoWithGoldXpAndASave()
+    {
+        StartGame();
+        Engine engine = Engine.Instance;
+        Assert.Equal(0, engine.world.CurrentLevel);
+        Assert.Equal(2, engine.Player.ShieldRepairs.Get());
+
+        for (int i = 0; i < 60 && engine.world.CurrentLevel < 2; i++)
+        {
+            GameHost.Command("prompt");
+            GameHost.Command("click CallTheBossButton");
+            GameHost.Run(2f);
+        }
+        Assert.Equal(2, engine.world.CurrentLevel);
+
+        Assert.True(engine.Player.Money.Get() > 0);
+        Assert.True(engine.Player.XP.Get() > 0);
+        string key = (string)typeof(GameInfrastructure).GetField("SaveNameKey", BindingFlags.Instance | BindingFlags.NonPublic)
+            .GetValue(EngineSupportClass.Instance.infrastructure);
+        Assert.True(PlayerPrefs.HasKey(key));
+    }
+
+    [Fact]
+    public void SaveBuiltByTheGameSurvivesItsSaveFormat()
+    {
+        StartGame();
+        GameHost.Run(20f);
+        SaveDesc save = new SaveDesc();
+        EngineSupportClass.Instance.BuildSave(ref save, false);
+
+        string stored = Crypt.Encrypt(JsonConvert.SerializeObject(save), "test password");
+        Assert.DoesNotContain("Money", stored);
+        SaveDesc loaded = JsonConvert.DeserializeObject<SaveDesc>(Crypt.Decrypt(stored, "test password"));
+
+        Assert.Equal(JsonConvert.SerializeObject(save), JsonConvert.SerializeObject(loaded));
+        Assert.True(loaded.Money > 0);
+        Assert.Equal(save.inventory.Count, loaded.inventory.Count);
+    }
+}
