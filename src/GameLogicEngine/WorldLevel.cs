@@ -250,9 +250,11 @@ namespace GameLogicEngine
                     Progress++;
                     AliveMinions--;
                     Enemy res = null;
-                    // Removes every dead enemy, not just the one that raised the event.
+                    // Removes every dead enemy, not just the one that raised the event, with its
+                    // listener: the pool hands the object out again.
                     while ((res = GetDeadEnemy()) != null) {
                         Enemies.Remove(res);
+                        res.dispatcher.RemoveListener(OnEnemiesEvent);
                     }
                     Engine.Instance.world.dispatcher.Invoke((int)World.EventTypes.LevelProgressUpdate);
                 }
