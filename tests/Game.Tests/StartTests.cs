@@ -31,6 +31,23 @@ public class StartTests : GameTest
     }
 
     [Fact]
+    public void PlayerWarpsInToItsSpawnPointOnceAndTheBattleBegins()
+    {
+        int arrivals = 0;
+        EngineSupportClass.dispatcher.AddListener(e => arrivals += e == (int)EngineSupportClass.EventTypes.PlayerWarpInEnd ? 1 : 0);
+        StartGame();
+        ShipRoot ship = Engine.Instance.Player.Root;
+        Assert.Equal(ShipRoot.ShipStates.InWarp, ship.CurrentState);
+        Assert.Equal(Engine.JourneyStates.Initializations, Engine.Instance.CurrentState);
+
+        Assert.True(RunUntil(() => Engine.Instance.CurrentState == Engine.JourneyStates.Battle, 10f));
+
+        Assert.Equal(ShipRoot.ShipStates.Battle, ship.CurrentState);
+        Assert.Equal(Vector3.zero, ship.WarpInPosition);
+        Assert.Equal(1, arrivals);
+    }
+
+    [Fact]
     public void SaveBuiltByTheGameSurvivesItsSaveFormat()
     {
         StartGame();
