@@ -925,10 +925,11 @@ namespace GameLogicEngine
         public void LoadAll(SaveDesc save)
         {
             TotalTimeInGame = save.TotalTimeInGame;
-            // The player is loaded before the bonus library and before the offline damage, which
-            // depends on the loaded auto DPS.
-            Player.Load(save);
+            // The bonus library is loaded before the player, so the loaded stats replace what
+            // replaying the bought bonuses counts, and before the offline damage, which depends
+            // on the loaded auto DPS.
             BonusLib.Load(save, Player);
+            Player.Load(save);
             Achievements.Load(save);
             PurchasesCache = save.PurchasesCache;
             TimeSpan locad_time_from_save = DateTime.UtcNow.Subtract(save.SaveTime);

@@ -112,6 +112,7 @@ namespace GameLogicEngine
 
             foreach(InventoryItem item in items)
             {
+                item.DropBonuses();
                 RemoveItem(item);
             }
 
