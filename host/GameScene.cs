@@ -260,6 +260,11 @@ public static class GameScene
         ads.enableTestMode = true;
         IAP_Manager iap = Add<IAP_Manager>(services);
         iap.ItemsToSell = new StoreItemDesc[] { Assets.Get<StoreItemDesc>("Store_StarterKit") };
+        // The billing plug-in's settings list the products on sale: the store's real-money items.
+        foreach (StoreItemDesc item in iap.ItemsToSell)
+        {
+            AndroidInAppPurchaseManager.Client.AddProduct(item.PurchaseID);
+        }
         PauseTool pause = Add<PauseTool>(services);
         pause.MainHitDelay = 0.02f;
         pause.CriticalHitDelay = 0.05f;
