@@ -232,8 +232,10 @@ public class CongratulationPanel : MonoBehaviour
         //---------------------------------
         ActionOnIconClick = delegate
         {
-            // The reward value goes only to the particle call here. The panel closes on the first
-            // click.
+            // Gems are added here, as their particles only play a sound. The panel closes on the
+            // first click.
+            if (desc.CurrencyType == UIParticleManager.CurrencyType.Gems)
+                Engine.Instance.Player.AddHardCurrency(value, false);
             UIParticleManager.Instance.CreateCurrencyUIparticles(value, 10, 3, 0.1f, IconButton.transform, desc.CurrencyType, 1f, 0f, true);
             SaveLoader.Instance.SheduleSave(0.1f);
 

@@ -63,6 +63,10 @@ public class CorporationSlotController : MonoBehaviour {
                 IAP_Manager.Instance.Buy(WorkItemDesc.PurchaseID, () => { CongratulationPanel.Instance.ThanksForPurchase(WorkItemDesc.ItemIconToSell, WorkItemDesc.ItemValue); });
                 break;
             case CurrencyDesc.PriceType.ResearchPoints:
+                if (GameLogicEngine.Engine.Instance.Player.Tokens.Spend(WorkItemDesc.Price))
+                {
+                    ApplyPurchase();
+                }
                 break;
             default:
                 break;
