@@ -95,6 +95,7 @@ public class CorporationSlotController : MonoBehaviour {
         switch (WorkItemDesc.ItemTypeToSell)
         {
             case StoreItemDesc.ItemTypes.Money:
+            case StoreItemDesc.ItemTypes.ItemUpgrade:
                 GUIAudioManager.Instance.Play(GUIAudioManager.Instance.MuchMoney, GUIAudioManager.Chanel.ResourcesBlow);
                 GameLogicEngine.Engine.Instance.Player.Money.Add(WorkItemDesc.ItemValue);
                 break;

@@ -151,8 +151,9 @@ public class ShopTests : GameTest
     {
         StartPastTheLessons();
         // Slot, then gems, tokens and at least the coins after buying.
-        string[] slots = { "StoreSlot_Ads", "StoreSlot_AdsGems", "StoreSlot_Gems", "StoreSlot_Tokens" };
-        double[,] after = { { 100, 50, 500 }, { 105, 50, 0 }, { 95, 50, 2000 }, { 95, 40, 5000 } };
+        string[] slots = { "StoreSlot_Ads", "StoreSlot_AdsGems", "StoreSlot_Gems", "StoreSlot_Tokens", "StoreSlot_Upgrade" };
+        double[,] after = { { 100, 50, 500 }, { 105, 50, 0 }, { 95, 50, 2000 }, { 95, 40, 5000 },
+            { 80, 40, Player.PlayerInventory.CalcUpgradeCost(3UL) } };
         for (int i = 0; i < slots.Length; i++)
         {
             Assert.True(RunUntil(() => ads_manager.Instance.isReady, 3f));
