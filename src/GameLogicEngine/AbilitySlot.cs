@@ -222,7 +222,8 @@ namespace GameLogicEngine
 
         public void Reset()
         {
-            SetState(AbilityStates.Ready);
+            if (CurrentState != AbilityStates.Closed)
+                SetState(AbilityStates.Ready);
         }
 
         public double GetDamage(double AbilityStrenght)
