@@ -548,8 +548,12 @@ public static class GameUi
         RectTransform tabs = Ui("Tabs", panel, 0f, 780f, 1080f, 140f);
 
         RectTransform officers = Ui("OfficersPage", panel, 0f, -100f, 1040f, 1400f);
+        OfficersPanel officersPanel = Add<OfficersPanel>(officers.gameObject);
         firstOfficer = Button("FirstOfficer", officers, 0f, 400f, 800f, 200f, "Officer");
+        OnClick(firstOfficer, officersPanel.Select, 0);
+        officersPanel.OfficerInfo = Text("OfficerInfo", officers, 0f, 260f, 800f, 60f);
         officerUpgrade = Button("OfficerUpgradeButton", officers, 0f, 150f, 400f, 140f, "Upgrade");
+        OnClick(officerUpgrade, officersPanel.Upgrade);
         Text("OfficerMedals", officers, 0f, 20f, 600f, 60f, "Medals");
 
         RectTransform escorts = Ui("EscortsPage", panel, 0f, -100f, 1040f, 1400f);

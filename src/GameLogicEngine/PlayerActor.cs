@@ -690,7 +690,7 @@ namespace GameLogicEngine
             if (Officers.Contains(officer))
             {
                 int price = officer.UpgradePrice();
-                if (price <= OfficerMedals.Get() || officer.Level == 0)
+                if ((price >= 0 && price <= OfficerMedals.Get()) || officer.Level == 0)
                 {
                     if (officer.Level > 0)
                         OfficerMedals.Spend(price);
