@@ -91,7 +91,7 @@ namespace I2.Loc
             return Term;
         }
 
-        /// <summary>Reads { "languages": { name: code }, "terms": { term: { code: text } } }; the first language is the current one.</summary>
+        /// <summary>Reads { "languages": { name: code }, "terms": { term: { code: text } } }; the device's language, else the first one, is the current one.</summary>
         static void Load()
         {
             if (loaded)
@@ -119,6 +119,13 @@ namespace I2.Loc
             {
                 language = languages[0];
                 code = codes[language];
+            }
+            // As the plug-in does at start-up, the device's language is chosen when the file has it.
+            string device = UnityEngine.Application.systemLanguage.ToString();
+            if (codes.ContainsKey(device))
+            {
+                language = device;
+                code = codes[device];
             }
         }
     }
