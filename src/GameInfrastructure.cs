@@ -458,7 +458,7 @@ public class GameInfrastructure : ScriptableObject
     {
         try
         {
-            new_save.Clear();
+            new_save = new SaveDesc();
             EngineSupportClass.Instance.BuildSave(ref new_save, false);
             SaveData = new_save; 
             SaveOfflineData();
