@@ -577,6 +577,7 @@ namespace GameLogicEngine
                     Player.Tokens.Spend(bd.Price);
                     BonusLib.BuyBonus(bd);
                     Player.AddActorBonus(bd.type, bd.size);
+                    Player.AddStats(ActorStatistics.Items.TechnologiesBought, 1);
                     SaveLoader.Instance.Save();
                     break;
                 }

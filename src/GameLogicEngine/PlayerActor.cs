@@ -395,7 +395,6 @@ namespace GameLogicEngine
         {
             Bonuses.Add(type, value);
             PreTokens.SetBonus(Bonuses.Get(ActorBonuses.BonusTypes.TokenBonus));
-            AddStats(ActorStatistics.Items.TechnologiesBought, 1);
             dispatcher.Invoke((int)EventTypes.BonusBought);
         }
 
