@@ -165,9 +165,9 @@ public class UIParticleManager : MonoBehaviour
     {
         if (ParticleCounter >= 1)
         {
-            // Shares are not rounded here; each particle floors its own share in
-            // CreateUIParticles.
-            var value_div = value / ParticleCounter;
+            // Whole shares, and the first particle takes the rest, so the particles add up to
+            // the value.
+            var value_div = Math.Floor(value / ParticleCounter);
             for (int i = 0; i < ParticleCounter; i++)
             {
                 CreateUIParticles(i == 0 ? value - value_div * (ParticleCounter - 1) : value_div, position, UIParticlePrefab, BlowCoeff);
