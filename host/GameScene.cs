@@ -14,7 +14,8 @@ using static SceneKit;
 /// Builds scene 1 as the editor would have saved it. The order objects are made in is the order
 /// of their Awake, OnEnable and Start: the config first (scripts reach Engine.Instance, made from
 /// GameConfig, as they wake), then the world and services, the UI with WelcomeScreen and the
-/// tutorial, and EngineSupportClass last.
+/// tutorial, and EngineSupportClass last (after it only the level caption's script, which reads
+/// the loaded level at its Start).
 /// </summary>
 public static class GameScene
 {
@@ -61,6 +62,7 @@ public static class GameScene
         BuildServices();
         GameUi.Build();
         BuildEngineSupport();
+        GameUi.BuildLevelText();
 
         EndScene();
     }

@@ -26,7 +26,7 @@ public static class GameUi
     static Button inventoryButton, skillManagerButton, raidPanelButton, storeButton, fleetPanelButton, achievementsButton;
     static GameObject inventoryButtonPlaceholder;
     static LevelProgress levelProgress;
-    static GameObject levelProgressPanel, trainingLabel;
+    static GameObject levelProgressPanel, trainingLabel, levelCaption;
     static SkillButton[] skillButtons = new SkillButton[3];
     static GameObject skillButton1Placeholder, skillButton2Placeholder;
     static NotificationPanel notifications;
@@ -89,6 +89,20 @@ public static class GameUi
 
     // ------------------------------------------------------------------ HUD
 
+    /// <summary>
+    /// The level caption's script, made after EngineSupportClass: its Start reads the player's
+    /// level once, so it must come after the game's load.
+    /// </summary>
+    public static void BuildLevelText()
+    {
+        PlayerLevelText levelText = Add<PlayerLevelText>(levelCaption);
+        // A language change refreshes the level caption.
+        EventTrigger languageChange = Add<EventTrigger>(levelCaption);
+        languageChange.Event = Assets.Get<EventObject>("LocalizationChangeEvent");
+        languageChange.Trigger = new UnityEvent();
+        UnityEditor.Events.UnityEventTools.AddPersistentListener(languageChange.Trigger, levelText.UpdateText);
+    }
+
     static void BuildHud()
     {
         RectTransform hud = Ui("HUD", Canvas);
@@ -101,12 +115,7 @@ public static class GameUi
         Counter("PreNullElementsCounter", hud, -360f, 750f, GoldCounter.CounterType.PreNullElements, UIParticleArriveHandler.Types.Idle);
 
         TextMeshProUGUI level = Text("PlayerLevelText", hud, 0f, 890f, 300f, 70f);
-        PlayerLevelText levelText = Add<PlayerLevelText>(level.gameObject);
-        // A language change refreshes the level caption.
-        EventTrigger languageChange = Add<EventTrigger>(level.gameObject);
-        languageChange.Event = Assets.Get<EventObject>("LocalizationChangeEvent");
-        languageChange.Trigger = new UnityEvent();
-        UnityEditor.Events.UnityEventTools.AddPersistentListener(languageChange.Trigger, levelText.UpdateText);
+        levelCaption = level.gameObject;
         handlers.Add(Arrive(level.gameObject, UIParticleArriveHandler.Types.XP));
 
         // The level strip: two levels back, this one, two ahead; shown from level 1.
