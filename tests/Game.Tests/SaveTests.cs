@@ -1,0 +1,110 @@
+// Save, continue from the local save, and the welcome-back screen's offline earnings.
+using System.Reflection;
+using GameLogicEngine;
+using Newtonsoft.Json;
+using TMPro;
+using UnityEngine;
+using Xunit;
+
+public class SaveTests : GameTest
+{
+    [Fact]
+    public void ContinueRestoresTheGameSavedByTheExitDialog()
+    {
+        StartGame();
+        PlayToLevel(3);
+        // A paid starter kit and a research bonus bought with its tokens (each saved at once), then
+        // the exit dialog, which saves again as it opens.
+        string order = AndroidInAppPurchaseManager.Client.TestGrantPurchase("test_starter_kit_1").OrderId;
+        Engine.Instance.BuyBonus(Engine.Instance.BonusLib.BonusesForSale[0].id);
+        GameHost.Command("key Escape");
+        Assert.NotNull(GameHost.Find("ExitPanel"));
+        GameHost.Command("quit");
+        SaveDesc saved = (SaveDesc)Call("LoadOfflineSaveData");
+        Assert.Equal(3, saved.WorldLevel);
+        Assert.Contains(order, saved.PurchasesCache);
+
+        Restart();
+        SaveDesc live = new SaveDesc();
+        Engine.Instance.SaveAll(ref live);
+        EngineSupportClass.Instance.tutorial_engine.Save(ref live);
+        Assert.Equal(State(saved), State(live));
+        Assert.StartsWith(saved.PlayerLevel + " ", Text("PlayerLevelText"));
+    }
+
+    [Fact]
+    public void WelcomeBackPaysTheOfflineEarningsOnce()
+    {
+        StartGame();
+        PlayToLevel(3);
+        SaveLoader.Instance.Save();
+        GameHost.Command("quit");
+        // The game's own save, made an hour older.
+        SaveDesc save = (SaveDesc)Call("LoadOfflineSaveData");
+        save.SaveTime = save.SaveTime.AddHours(-1);
+        typeof(GameInfrastructure).GetField("SaveData", BindingFlags.Instance | BindingFlags.NonPublic)
+            .SetValue(EngineSupportClass.Instance.infrastructure, save);
+        Call("SaveOfflineData");
+
+        Restart();
+        Engine engine = Engine.Instance;
+        double earned = engine.world.moneys_earned;
+        Assert.True(earned > 0);
+        Assert.Equal(EngineUtilities.ConvertToString(earned), Text("WelcomeScreen/Money"));
+        Assert.Equal(save.Money, engine.Player.Money.Get());
+
+        // Double after the ad, then take: the coins fly to the gold counter.
+        GameHost.Run(1f);
+        GameHost.Command("click DoubleRewardButton");
+        GameHost.Command("click ConfirmationWindow/YesButton");
+        GameHost.Command("click TakeCommandButton");
+        Assert.Null(GameHost.Find("WelcomeScreen"));
+        double paid = save.Money + 2 * earned;
+        Assert.True(RunUntil(() => engine.Player.Money.Get() >= paid, 3f));
+        Assert.Equal(paid, engine.Player.Money.Get());
+
+        SaveLoader.Instance.Save();
+        GameHost.Command("quit");
+        Restart();
+        Assert.Null(GameHost.Find("WelcomeScreen"));
+        Assert.Equal(paid, Engine.Instance.Player.Money.Get());
+    }
+
+    /// <summary>Plays a new game as a player would: answers the lessons, closes the inventory, calls the bosses.</summary>
+    static void PlayToLevel(int level)
+    {
+        Engine engine = Engine.Instance;
+        for (int i = 0; i < 80 && engine.world.CurrentLevel < level; i++)
+        {
+            if (GameHost.Command("prompt") == "no prompt" && GameHost.Find("InventoryPanel/CloseButton") != null)
+            {
+                GameHost.Command("click InventoryPanel/CloseButton");
+            }
+            GameHost.Command("click CallTheBossButton");
+            GameHost.Run(2f);
+        }
+        Assert.Equal(level, engine.world.CurrentLevel);
+    }
+
+    /// <summary>What a save keeps of the world, the player, the tutorial and the purchases.</summary>
+    static string State(SaveDesc s)
+    {
+        return JsonConvert.SerializeObject(new
+        {
+            s.WorldLevel, s.WorldLevelProgress, s.Money, s.HardCurrency, s.Tokens, s.PreTokens, s.XP, s.PlayerLevel,
+            s.inventory, s.Abilities, s.Officers, s.EscortShips, s.TutorialStepsDone, s.StarterKitConsumed, s.PurchasesCache,
+            s.BonusesSaled, Technologies = s.TotalStats.Get(ActorStatistics.Items.TechnologiesBought)
+        });
+    }
+
+    static string Text(string path)
+    {
+        return GameHost.Find(path).GetComponent<TextMeshProUGUI>().text;
+    }
+
+    static object Call(string method)
+    {
+        return typeof(GameInfrastructure).GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic)
+            .Invoke(EngineSupportClass.Instance.infrastructure, null);
+    }
+}
