@@ -250,7 +250,7 @@ public static class GameScene
         AudioManager audioManager = Add<AudioManager>(audio);
         audioManager.AudioSourcePrefab = Prefabs.AudioSource.transform;
         audioManager.TimeToSnapshotTransit = 0.5f;
-        Add<GUIAudioManager>(audio);
+        Assets.Apply(Add<GUIAudioManager>(audio));
         Add<SoundManager>(audio);
 
         GameObject services = Obj("Services");

@@ -203,8 +203,10 @@ public static class GameUi
         buttonPanel = buttons.gameObject;
         inventoryButton = Button("InventoryButton", buttons, -420f, 0f, 160f, 140f, "Inventory");
         handlers.Add(Arrive(inventoryButton.gameObject, UIParticleArriveHandler.Types.InventoryItem));
-        FingerInventory fingerInventory = Add<FingerInventory>(inventoryButton.gameObject);
-        fingerInventory.finger = Finger(inventoryButton.transform, 0f, 110f);
+        // The hint sits on its own holder, which it switches off for good from level 6.
+        RectTransform fingerHolder = Ui("FingerInventory", inventoryButton.transform, 0f, 0f, 0f, 0f);
+        FingerInventory fingerInventory = Add<FingerInventory>(fingerHolder.gameObject);
+        fingerInventory.finger = Finger(fingerHolder, 0f, 110f);
         inventoryButtonPlaceholder = Image("InventoryButtonPlaceholder", buttons, -420f, 0f, 160f, 140f).gameObject;
         skillManagerButton = Button("SkillManagerButton", buttons, -250f, 0f, 160f, 140f, "Modules");
         skillManagerButton.interactable = false;
@@ -1090,7 +1092,7 @@ public static class GameUi
         // One-off hints outside the step chain.
         GameObject reminders = Obj("TutorialReminders", Canvas);
         TutorialCallTheBossReminder bossReminder = Add<TutorialCallTheBossReminder>(reminders);
-        bossReminder.LevelsRun = 1;
+        bossReminder.LevelsRun = 2;
         bossReminder.call_the_boss_button = levelProgress.CallTheBossButton;
         bossReminder.UILayer = layer;
         bossReminder.InfoPanel = Page("BossReminderInfo", pages, "Tutorial/TutorialCallTheBossReminder");

@@ -27,7 +27,7 @@ public class ApplicationController : MonoBehaviour
 
 	void Update()
 	{
-		if (Input.GetKey(KeyCode.Escape))
+		if (Input.GetKeyDown(KeyCode.Escape))
 		{
 			EscapeHandler.Invoke ();
 		}

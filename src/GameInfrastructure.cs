@@ -435,6 +435,7 @@ public class GameInfrastructure : ScriptableObject
         IAP_Manager.Instance.Init(false);
 
         CheckLanguage();
+        GameConfig.Instance.LocalizationChangeEvent.Invoke();
 
         try
         {

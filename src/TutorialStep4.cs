@@ -24,7 +24,8 @@ public class TutorialStep4 : TutorialStepBase
 		// hides in OnInit come back through OnStepDone.
 		if(GameLogicEngine.Engine.Instance.world.CurrentLevel != 0)
 		{
-			done = true;
+			DoneState();
+			return false;
 		}
         return trigger && !TutorialUILayer.UILayerIsOn && !TimeTool.isPauseOn();
     }
@@ -83,7 +84,9 @@ public class TutorialStep4 : TutorialStepBase
         StatEngine.Instance.TutorialStep(this.StepNum + 300);
         AbilityWavePanel.SetActive(false);
 
-        // The highlight is set one frame later, after the last panel has been hidden.
+        // The highlight is set one frame later, after the last panel has been hidden; the flag
+        // keeps other steps from taking the layer in that frame.
+        TutorialUILayer.UILayerIsOn = true;
         Timing.RunCoroutine(StepStrigger());      
     }
     private IEnumerator<float> StepStrigger()

@@ -20,7 +20,8 @@ public class TutorialStep5 : TutorialStepBase
 		// placeholder.
 		if(GameLogicEngine.Engine.Instance.world.CurrentLevel != 0)
 		{
-			done = true;
+			DoneState();
+			return false;
 		}
         return trigger && !TutorialUILayer.UILayerIsOn && !TimeTool.isPauseOn();
     }

@@ -30,7 +30,8 @@ public class TutorialStep6 : TutorialStepBase
         // Leaving level 0 finishes the step so the progress bar and indicator reappear.
         if (GameLogicEngine.Engine.Instance.world.CurrentLevel != 0)
         {
-            done = true;
+            DoneState();
+            return false;
         }
         return t1 && t2 && delay <= 0 && !TutorialUILayer.UILayerIsOn && !TimeTool.isPauseOn();
     }

@@ -59,7 +59,7 @@ public abstract class TutorialStepBase : MonoBehaviour
         OnInit();
     }
 
-    private void DoneState()
+    protected void DoneState()
     {
         // Every completion, played or loaded, runs OnStepDone with skip true, so subclasses cannot
         // tell the two apart.

@@ -1,5 +1,7 @@
-// Stand-in for the AppsFlyer SDK: tracking calls that send nothing.
+// Stand-in for the AppsFlyer SDK: tracking calls that send nothing; the events it would send are logged.
 using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
 
 public static class AppsFlyer
 {
@@ -25,5 +27,7 @@ public static class AppsFlyer
 
     public static void trackRichEvent(string eventName, Dictionary<string, string> eventValues)
     {
+        string data = eventValues == null ? "" : string.Join(", ", eventValues.Select(p => p.Key + "=" + p.Value));
+        Debug.Log("AppsFlyer.trackRichEvent: " + eventName + " {" + data + "}");
     }
 }

@@ -91,7 +91,7 @@ namespace I2.Loc
             return Term;
         }
 
-        /// <summary>Reads { "languages": { name: code }, "terms": { term: { code: text } } }; the first language is the current one.</summary>
+        /// <summary>Reads { "languages": { name: code }, "terms": { term: { code: text } } }.</summary>
         static void Load()
         {
             if (loaded)
@@ -117,7 +117,9 @@ namespace I2.Loc
             }
             if (languages.Count > 0)
             {
-                language = languages[0];
+                // As the plug-in starts: in the device's language when the terms have it, else the first.
+                string device = UnityEngine.Application.systemLanguage.ToString();
+                language = languages.Find(name => string.Equals(name, device, StringComparison.OrdinalIgnoreCase)) ?? languages[0];
                 code = codes[language];
             }
         }

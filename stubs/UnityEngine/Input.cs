@@ -6,13 +6,16 @@ namespace UnityEngine
     public static class Input
     {
         static HashSet<KeyCode> s_Keys = new HashSet<KeyCode>();
+        static Dictionary<KeyCode, int> s_KeyDownFrames = new Dictionary<KeyCode, int>();
         static bool[] s_MouseButtons = new bool[3];
         static Vector3 s_MousePosition = Vector3.zero;
         static Touch[] s_Touches = new Touch[0];
 
-        public static bool GetKey(KeyCode key)
+        /// <summary>True only in the first frame the key is held.</summary>
+        public static bool GetKeyDown(KeyCode key)
         {
-            return s_Keys.Contains(key);
+            int frame;
+            return s_Keys.Contains(key) && s_KeyDownFrames.TryGetValue(key, out frame) && frame == Time.frameCount;
         }
 
         public static bool GetMouseButton(int button)
@@ -32,7 +35,11 @@ namespace UnityEngine
         public static void SetKey(KeyCode key, bool down)
         {
             if (down)
-                s_Keys.Add(key);
+            {
+                // A key pressed between frames is down in the coming one.
+                if (s_Keys.Add(key))
+                    s_KeyDownFrames[key] = Time.frameCount + 1;
+            }
             else
                 s_Keys.Remove(key);
         }

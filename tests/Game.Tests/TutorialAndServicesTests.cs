@@ -1,0 +1,270 @@
+// The tutorial lessons, reminders and hints, and the services around the game: local notifications,
+// language, update check, back key and exit, sounds, graphics level and analytics.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using GameLogicEngine;
+using Newtonsoft.Json;
+using UnityEngine;
+using Xunit;
+
+public class TutorialAndServicesTests : GameTest
+{
+    readonly List<string> log = new List<string>();
+
+    void Listen()
+    {
+        Application.logMessageReceived += (text, trace, type) => log.Add(text);
+    }
+
+    static string Infrastructure(string field)
+    {
+        return (string)typeof(GameInfrastructure).GetField(field, BindingFlags.Instance | BindingFlags.NonPublic)
+            .GetValue(EngineSupportClass.Instance.infrastructure);
+    }
+
+    /// <summary>Writes the game's own save, edited, in the game's save format; a restart loads it.</summary>
+    static void EditSave(Action<SaveDesc> edit)
+    {
+        SaveDesc save = new SaveDesc();
+        EngineSupportClass.Instance.BuildSave(ref save, false);
+        edit(save);
+        PlayerPrefs.SetString(Infrastructure("SaveNameKey"), Crypt.Encrypt(JsonConvert.SerializeObject(save), Infrastructure("cached_string")));
+    }
+
+    /// <summary>The tutorial's steps, done ones too, in the engine's order.</summary>
+    static List<TutorialStepBase> Steps()
+    {
+        Transform engine = GameUi.Tutorial.transform;
+        List<TutorialStepBase> steps = new List<TutorialStepBase>();
+        for (int i = 0; i < engine.childCount; i++)
+        {
+            steps.Add(engine.GetChild(i).GetComponent<TutorialStepBase>());
+        }
+        return steps;
+    }
+
+    static TutorialStepBase Step<T>() where T : TutorialStepBase
+    {
+        return Steps().First(s => s is T);
+    }
+
+    /// <summary>A player past every lesson, on the level given.</summary>
+    void RestartAfterTheLessons(int level)
+    {
+        EditSave(s =>
+        {
+            s.WorldLevel = level;
+            s.TutorialStepsDone = Steps().Select(step => step.StepNum).ToList();
+        });
+        Restart();
+    }
+
+    static bool Shown(string path)
+    {
+        return GameHost.Find(path) != null;
+    }
+
+    // ------------------------------------------------------------------ tutorial
+
+    [Fact]
+    public void FirstLessonsRunAsTheirTriggersFireAndStayDoneAfterRestart()
+    {
+        StartGame();
+        List<TutorialStepBase> steps = Steps();
+        List<int> done = new List<int>();
+        for (int i = 0; i < 40 && done.Count < 7; i++)
+        {
+            GameHost.AnswerPrompt();
+            GameHost.Run(1f);
+            done.AddRange(steps.Where(s => !s.gameObject.activeSelf && !done.Contains(s.StepNum)).Select(s => s.StepNum));
+        }
+        // Steering (2, after its delay), the two skills (4, 5), the progress bar (6), the boss (7).
+        Assert.Equal(new[] { 1, 3, 2, 4, 5, 6, 7 }, done);
+        Assert.Equal(1, Engine.Instance.world.CurrentLevel);
+        Assert.True(Shown("ControlPanel/SkillButton0") && Shown("ControlPanel/SkillButton1") && Shown("LevelProgress/ProgressBar"));
+        Assert.NotEqual(AbilitySlot.AbilityStates.Closed, Engine.Instance.Player.Abilities[1].CurrentState);
+
+        // The level change is saved once the screen has faded out.
+        Assert.True(RunUntil(() => PlayerPrefs.HasKey(Infrastructure("SaveNameKey")), 20f));
+        Restart();
+        Assert.All(Steps().Where(s => done.Contains(s.StepNum)), s => Assert.False(s.gameObject.activeSelf));
+        Assert.True(Shown("ControlPanel/SkillButton0") && Shown("ControlPanel/SkillButton1") && Shown("LevelProgress/ProgressBar"));
+    }
+
+    [Fact]
+    public void LevelZeroLessonsMissingFromASaveOfALaterLevelEndAndGiveBackTheControls()
+    {
+        StartGame();
+        GameHost.Run(1f);
+        EditSave(s =>
+        {
+            s.WorldLevel = 1;
+            s.TutorialStepsDone = new List<int> { 1, 2, 3 };
+        });
+        Restart();
+        GameHost.Run(1f);
+
+        Assert.All(Steps().Where(s => s is TutorialStep4 || s is TutorialStep5 || s is TutorialStep6), s => Assert.False(s.gameObject.activeSelf));
+        Assert.True(Shown("ControlPanel/SkillButton0") && Shown("ControlPanel/SkillButton1") && Shown("LevelProgress/ProgressBar"));
+        Assert.NotEqual(AbilitySlot.AbilityStates.Closed, Engine.Instance.Player.Abilities[0].CurrentState);
+    }
+
+    // ------------------------------------------------------------------ services
+
+    [Fact]
+    public void RemindersAreScheduledOnceMoreThanTwoLevelsWereRun()
+    {
+        Listen();
+        StartGame();
+        GameHost.Run(2f);
+        Assert.DoesNotContain(log, l => l.Contains(" scheduled in "));
+
+        Engine.Instance.Player.AddStats(ActorStatistics.Items.LevelsRun, 3);
+        GameHost.Run(1.5f);
+        List<string> scheduled = log.Where(l => l.Contains(" scheduled in ")).ToList();
+        Assert.Equal(2, scheduled.Count);
+        Assert.Contains("then every 86400 s", scheduled[0]);
+        Assert.Contains("Your fleet is waiting for orders", scheduled[1]);
+    }
+
+    [Fact]
+    public void TextsComeInTheLanguageTheSystemLanguageMapsTo()
+    {
+        Environment.SetEnvironmentVariable("GAME_LANGUAGE", "Ukrainian");
+        try
+        {
+            StartGame();
+            GameHost.Run(1f);
+            Assert.Equal("ru", I2.Loc.LocalizationManager.CurrentLanguageCode);
+            Assert.Equal("1 уровень", GameHost.Find("PlayerLevelText").GetComponent<TMPro.TextMeshProUGUI>().text);
+            Assert.Equal("Выберите направление", GameHost.Find("TutorialPanel/Message").GetComponent<TMPro.TextMeshProUGUI>().text);
+        }
+        finally
+        {
+            Environment.SetEnvironmentVariable("GAME_LANGUAGE", null);
+        }
+    }
+
+    [Fact]
+    public void ANewerVersionOnTheServerOffersTheUpdateWhichSavesAndOpensTheStore()
+    {
+        string remote = Path.Combine(DataFolder, "remote.json");
+        File.WriteAllText(remote, "{\"version_arm7\": 4, \"version_x86\": 5}");
+        Environment.SetEnvironmentVariable("GAME_REMOTE_SETTINGS", remote);
+        Environment.SetEnvironmentVariable("GAME_APP_VERSION", "5");
+        try
+        {
+            Listen();
+            StartGame();
+            GameHost.Run(1f);
+            Assert.False(Shown("AppUpdateWindow"));
+
+            Environment.SetEnvironmentVariable("GAME_APP_VERSION", "3");
+            RestartAfterTheLessons(0);
+            Listen();
+            GameHost.Run(1f);
+            Assert.True(Shown("AppUpdateWindow"));
+            PlayerPrefs.DeleteKey(Infrastructure("SaveNameKey"));
+            GameHost.Command("click UpdateButton");
+            GameHost.Run(1f);
+            Assert.True(PlayerPrefs.HasKey(Infrastructure("SaveNameKey")));
+            Assert.Contains("OpenURL: market://details", log);
+        }
+        finally
+        {
+            Environment.SetEnvironmentVariable("GAME_REMOTE_SETTINGS", null);
+            Environment.SetEnvironmentVariable("GAME_APP_VERSION", null);
+        }
+    }
+
+    /// <summary>The back key as a device sends it: held for a few frames.</summary>
+    static void PressBack()
+    {
+        Input.SetKey(KeyCode.Escape, true);
+        GameHost.Run(4 * GameHost.Step);
+        Input.SetKey(KeyCode.Escape, false);
+        GameHost.Frame();
+    }
+
+    [Fact]
+    public void BackKeyClosesTheTopPanelThenOpensTheExitDialogWhichSavesAndQuits()
+    {
+        StartGame();
+        GameHost.Run(1f);
+        RestartAfterTheLessons(1);
+        GameHost.Run(1f);
+        GameHost.Command("click InventoryButton");
+        InventoryPanel inventory = UnityEngine.Object.FindObjectOfType<InventoryPanel>();
+        Assert.True(inventory.isOpend);
+
+        PressBack();
+        Assert.False(inventory.isOpend);
+        Assert.False(Shown("ExitPanel"));
+
+        PlayerPrefs.DeleteKey(Infrastructure("SaveNameKey"));
+        PressBack();
+        Assert.True(Shown("ExitPanel"));
+        Assert.True(PlayerPrefs.HasKey(Infrastructure("SaveNameKey")));
+        Assert.False(Application.isQuitRequested);
+
+        GameHost.Command("click ExitButton");
+        Assert.True(Application.isQuitRequested);
+    }
+
+    [Fact]
+    public void InterfaceSoundsPlayOnTheMixerGroupOfTheirChannel()
+    {
+        StartGame();
+        GameHost.Run(1f);
+        // The first lesson's panel plays its sound on the congratulations channel.
+        AudioSource panelSound = SceneRoot.Instance.AudioSources.GetComponentsInChildren<AudioSource>()
+            .Single(a => a.clip == GUIAudioManager.Instance.TutorialPanel.Clip);
+        Assert.Same(AudioManager.Instance.GuiCongratulationsGroup, panelSound.outputAudioMixerGroup);
+
+        // The steering lesson's highlight plays its sound on the common channel.
+        GameHost.AnswerPrompt();
+        GameHost.Run(1.5f);
+        GameHost.AnswerPrompt();
+        GameHost.Run(0.5f);
+        AudioSource[] playing = SceneRoot.Instance.AudioSources.GetComponentsInChildren<AudioSource>();
+        Assert.Contains(playing, a => a.clip == GUIAudioManager.Instance.TutorialCircle.Clip && a.outputAudioMixerGroup == AudioManager.Instance.GuiCommonGroup);
+        Assert.NotSame(AudioManager.Instance.GuiCommonGroup, AudioManager.Instance.GuiCongratulationsGroup);
+    }
+
+    [Fact]
+    public void AGraphicsDeviceOnTheListGetsItsPresetAndOthersTheDefault()
+    {
+        StartGame();
+        GraphicsLevelManager graphics = UnityEngine.Object.FindObjectOfType<GraphicsLevelManager>();
+        Assert.True(graphics.belts[0].activeSelf && graphics.nebulas[0].enabled && graphics.DebrisCombinedMesh.activeSelf);
+
+        Environment.SetEnvironmentVariable("GAME_DEVICE_NAME", "Low End GPU");
+        try
+        {
+            Restart();
+        }
+        finally
+        {
+            Environment.SetEnvironmentVariable("GAME_DEVICE_NAME", null);
+        }
+        graphics = UnityEngine.Object.FindObjectOfType<GraphicsLevelManager>();
+        Assert.False(graphics.belts[0].activeSelf || graphics.nebulas[0].enabled || graphics.DebrisCombinedMesh.activeSelf || graphics.EarthClouds.activeSelf);
+        Assert.True(graphics.DebrisManager.DebrisSpawnIgnore);
+    }
+
+    [Fact]
+    public void StatisticsReachEveryWriterTheGameRegisters()
+    {
+        Listen();
+        StartGame();
+        GameHost.Run(1f);
+        Assert.Contains(log, l => l.StartsWith("Analytics.CustomEvent: Tutorial {Step=1,"));
+
+        StatEngine.Instance.RealPayment("order-1", 1.99m, "test_starter_kit_1", "USD");
+        Assert.Contains(log, l => l.StartsWith("Analytics.Transaction: test_starter_kit_1"));
+        Assert.Contains(log, l => l.StartsWith("AppsFlyer.trackRichEvent: af_purchase {af_content_id=order-1"));
+    }
+}
