@@ -1083,7 +1083,7 @@ public static class GameUi
         mines3.PrevStep = mines2;
         mines3.InfoPanel = Page("Mines3Info", pages, "Tutorial/TutorialBossFightReminder");
         mines3.minefield = GameScene.Mines;
-        mines3.delay = 5f;
+        mines3.delay = 1f;
 
         TutorialStepLevelComplete complete = Step<TutorialStepLevelComplete>(engine, ++step);
         complete.LevelRun = 3;

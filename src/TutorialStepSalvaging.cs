@@ -29,7 +29,7 @@ public class TutorialStepSalvaging : TutorialStepBase
                 {
                     // Switching to a different marker adds one second to the countdown before the
                     // prompt can fire.
-                    if (WorkMarker != null)
+                    if (WorkMarker != null && WorkMarker != WrackInfoMarker.Markers[i])
                     {
                         delay += 1;
                     }
@@ -79,7 +79,7 @@ public class TutorialStepSalvaging : TutorialStepBase
 	protected override bool ProcessStep()
 	{
 		// Clicks alone do not finish the step; it stays pending until the world reaches level 2.
-		return done && GameLogicEngine.Engine.Instance.world.CurrentLevel == 2;
+		return done && GameLogicEngine.Engine.Instance.world.CurrentLevel >= 2;
 	}
 	#endregion
 

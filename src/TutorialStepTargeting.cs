@@ -109,7 +109,7 @@ public class TutorialStepTargeting : TutorialStepBase
     protected override bool ProcessStep()
     {
         // Clicks alone do not finish the step; it stays pending until the world reaches level 2.
-        return done && GameLogicEngine.Engine.Instance.world.CurrentLevel == 2;
+        return done && GameLogicEngine.Engine.Instance.world.CurrentLevel >= 2;
     }
     #endregion
 

@@ -51,15 +51,38 @@ public class TutorialAndServicesTests : GameTest
         return Steps().First(s => s is T);
     }
 
-    /// <summary>A player past every lesson, on the level given.</summary>
-    void RestartAfterTheLessons(int level)
+    /// <summary>A player past every lesson but the ones of the given kinds, on the level given.</summary>
+    void RestartAfterTheLessons(int level, params Type[] notDone)
     {
         EditSave(s =>
         {
             s.WorldLevel = level;
-            s.TutorialStepsDone = Steps().Select(step => step.StepNum).ToList();
+            s.TotalStats.Add(ActorStatistics.Items.LevelsRun, level);
+            s.TutorialStepsDone = Steps().Where(step => !notDone.Contains(step.GetType())).Select(step => step.StepNum).ToList();
         });
         Restart();
+    }
+
+    /// <summary>A new game saved once, then loaded as a player past the other lessons on that level.</summary>
+    void StartOnLevel(int level, params Type[] notDone)
+    {
+        StartGame();
+        GameHost.Run(1f);
+        RestartAfterTheLessons(level, notDone);
+    }
+
+    static void AnswerPrompts(int count, Func<bool> until)
+    {
+        for (int i = 0; i < count && !until(); i++)
+        {
+            GameHost.AnswerPrompt();
+            GameHost.Run(1f);
+        }
+    }
+
+    static bool Done<T>() where T : TutorialStepBase
+    {
+        return !Step<T>().gameObject.activeSelf;
     }
 
     static bool Shown(string path)
@@ -110,6 +133,73 @@ public class TutorialAndServicesTests : GameTest
         Assert.All(Steps().Where(s => s is TutorialStep4 || s is TutorialStep5 || s is TutorialStep6), s => Assert.False(s.gameObject.activeSelf));
         Assert.True(Shown("ControlPanel/SkillButton0") && Shown("ControlPanel/SkillButton1") && Shown("LevelProgress/ProgressBar"));
         Assert.NotEqual(AbilitySlot.AbilityStates.Closed, Engine.Instance.Player.Abilities[0].CurrentState);
+    }
+
+    [Fact]
+    public void LevelTwoLessonsUpgradeTheShieldRetargetAndClearTheMinefieldAndTheReminderCallsTheBoss()
+    {
+        StartOnLevel(2, typeof(TutorialStepShield1), typeof(TutorialStepShield2), typeof(TutorialStepShield3), typeof(TutorialStepTargeting),
+            typeof(TutorialMines1), typeof(TutorialMines2), typeof(TutorialMines3), typeof(TutorialStepLevelComplete));
+        Engine.Instance.Player.Money.Add(500);
+        ulong armor = Engine.Instance.Player.PlayerInventory.Armor.Level;
+
+        // Nobody but the call-the-boss reminder calls the boss here.
+        AnswerPrompts(60, () => Engine.Instance.world.CurrentLevel == 3);
+        Assert.Equal(3, Engine.Instance.world.CurrentLevel);
+        Assert.True(Engine.Instance.Player.PlayerInventory.Armor.Level > armor);
+        Assert.True(Done<TutorialStepShield3>() && Done<TutorialStepTargeting>() && Done<TutorialMines3>() && Done<TutorialStepLevelComplete>());
+        Assert.DoesNotContain(Mine.SpawnedMines, m => m.isActiveAndEnabled);
+    }
+
+    [Fact]
+    public void SalvagingAndTargetingLessonsMissedUntilLevelThreeStillShowAndEnd()
+    {
+        StartOnLevel(3, typeof(TutorialStepSalvaging), typeof(TutorialStepTargeting));
+        AnswerPrompts(40, () => Done<TutorialStepSalvaging>() && Done<TutorialStepTargeting>());
+        Assert.True(Done<TutorialStepSalvaging>() && Done<TutorialStepTargeting>());
+        Assert.Equal(3, Engine.Instance.world.CurrentLevel);
+    }
+
+    [Fact]
+    public void SkillLessonPutsTheUnlockedSkillInItsSlotAndOpensTheStore()
+    {
+        StartOnLevel(1, typeof(TutorialStepSkill), typeof(TutorialStepSkill2));
+        LevelUpData prize = Assets.Get<PlayerLevelUpConfig>("LevelUps").Data.First(d => d.reward.type == LevelUpReward.PrizeType.Ability);
+        SkillManager.Instance.ActivateSkill(prize.reward.prize);
+        AnswerPrompts(8, () => Done<TutorialStepSkill2>());
+        Assert.Equal(prize.reward.prize, Engine.Instance.Player.Abilities[2].WorkAbility.value.ID);
+        Assert.True(Shown("ControlPanel/SkillButton2") && GameHost.Find("StoreButton").GetComponent<UnityEngine.UI.Button>().interactable);
+    }
+
+    [Fact]
+    public void InventoryItemLessonActivatesTheNewGenerator()
+    {
+        StartOnLevel(2, typeof(TutorialStepInventoryItem1), typeof(TutorialStepInventoryItem2));
+        InventoryItem item = Engine.Instance.Player.PlayerInventory.AddItem(Assets.Get<InventoryItemConfig>("Generator_Germes"), 1);
+        AnswerPrompts(12, () => Done<TutorialStepInventoryItem2>());
+        Assert.Same(item, Engine.Instance.Player.PlayerInventory.Ability);
+    }
+
+    [Fact]
+    public void RaidLessonsStartTheRaidOnLevelTwentyOneThenShowTheRaidStore()
+    {
+        StartOnLevel(21, typeof(TutorialStepRaid1), typeof(TutorialStepRaid2));
+        AnswerPrompts(15, () => Done<TutorialStepRaid1>());
+        Assert.True(RunUntil(() => Engine.Instance.Player.TotalStats.Get(ActorStatistics.Items.Prestiges) == 1, 20f));
+
+        Engine.Instance.Player.Tokens.Add(10);
+        AnswerPrompts(15, () => Done<TutorialStepRaid2>());
+        Assert.True(Done<TutorialStepRaid2>() && Shown("RaidPanel/StorePage"));
+    }
+
+    [Fact]
+    public void InventoryHintRetiresFromLevelSixWithoutTakingTheInventoryButton()
+    {
+        StartOnLevel(6);
+        Engine.Instance.Player.Money.Add(10);
+        GameHost.Run(0.5f);
+        Assert.True(Shown("ButtonPanel/InventoryButton"));
+        Assert.False(Shown("InventoryButton/FingerInventory"));
     }
 
     // ------------------------------------------------------------------ services
