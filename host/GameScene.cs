@@ -14,8 +14,7 @@ using static SceneKit;
 /// Builds scene 1 as the editor would have saved it. The order objects are made in is the order
 /// of their Awake, OnEnable and Start: the config first (scripts reach Engine.Instance, made from
 /// GameConfig, as they wake), then the world and services, the UI with WelcomeScreen and the
-/// tutorial, and EngineSupportClass last (after it only the level caption's script, which reads
-/// the loaded level at its Start).
+/// tutorial, and EngineSupportClass last.
 /// </summary>
 public static class GameScene
 {
@@ -62,7 +61,6 @@ public static class GameScene
         BuildServices();
         GameUi.Build();
         BuildEngineSupport();
-        GameUi.BuildLevelText();
 
         EndScene();
     }
@@ -252,7 +250,7 @@ public static class GameScene
         AudioManager audioManager = Add<AudioManager>(audio);
         audioManager.AudioSourcePrefab = Prefabs.AudioSource.transform;
         audioManager.TimeToSnapshotTransit = 0.5f;
-        Add<GUIAudioManager>(audio);
+        Assets.Apply(Add<GUIAudioManager>(audio));
         Add<SoundManager>(audio);
 
         GameObject services = Obj("Services");

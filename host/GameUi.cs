@@ -26,7 +26,7 @@ public static class GameUi
     static Button inventoryButton, skillManagerButton, raidPanelButton, storeButton, fleetPanelButton, achievementsButton;
     static GameObject inventoryButtonPlaceholder;
     static LevelProgress levelProgress;
-    static GameObject levelProgressPanel, trainingLabel, levelCaption;
+    static GameObject levelProgressPanel, trainingLabel;
     static SkillButton[] skillButtons = new SkillButton[3];
     static GameObject skillButton1Placeholder, skillButton2Placeholder;
     static NotificationPanel notifications;
@@ -89,20 +89,6 @@ public static class GameUi
 
     // ------------------------------------------------------------------ HUD
 
-    /// <summary>
-    /// The level caption's script, made after EngineSupportClass: its Start reads the player's
-    /// level once, so it must come after the game's load.
-    /// </summary>
-    public static void BuildLevelText()
-    {
-        PlayerLevelText levelText = Add<PlayerLevelText>(levelCaption);
-        // A language change refreshes the level caption.
-        EventTrigger languageChange = Add<EventTrigger>(levelCaption);
-        languageChange.Event = Assets.Get<EventObject>("LocalizationChangeEvent");
-        languageChange.Trigger = new UnityEvent();
-        UnityEditor.Events.UnityEventTools.AddPersistentListener(languageChange.Trigger, levelText.UpdateText);
-    }
-
     static void BuildHud()
     {
         RectTransform hud = Ui("HUD", Canvas);
@@ -115,7 +101,12 @@ public static class GameUi
         Counter("PreNullElementsCounter", hud, -360f, 750f, GoldCounter.CounterType.PreNullElements, UIParticleArriveHandler.Types.Idle);
 
         TextMeshProUGUI level = Text("PlayerLevelText", hud, 0f, 890f, 300f, 70f);
-        levelCaption = level.gameObject;
+        PlayerLevelText levelText = Add<PlayerLevelText>(level.gameObject);
+        // A language change refreshes the level caption.
+        EventTrigger languageChange = Add<EventTrigger>(level.gameObject);
+        languageChange.Event = Assets.Get<EventObject>("LocalizationChangeEvent");
+        languageChange.Trigger = new UnityEvent();
+        UnityEditor.Events.UnityEventTools.AddPersistentListener(languageChange.Trigger, levelText.UpdateText);
         handlers.Add(Arrive(level.gameObject, UIParticleArriveHandler.Types.XP));
 
         // The level strip: two levels back, this one, two ahead; shown from level 1.
@@ -212,8 +203,10 @@ public static class GameUi
         buttonPanel = buttons.gameObject;
         inventoryButton = Button("InventoryButton", buttons, -420f, 0f, 160f, 140f, "Inventory");
         handlers.Add(Arrive(inventoryButton.gameObject, UIParticleArriveHandler.Types.InventoryItem));
-        FingerInventory fingerInventory = Add<FingerInventory>(inventoryButton.gameObject);
-        fingerInventory.finger = Finger(inventoryButton.transform, 0f, 110f);
+        // The hint sits on its own holder, which it switches off for good from level 6.
+        RectTransform fingerHolder = Ui("FingerInventory", inventoryButton.transform, 0f, 0f, 0f, 0f);
+        FingerInventory fingerInventory = Add<FingerInventory>(fingerHolder.gameObject);
+        fingerInventory.finger = Finger(fingerHolder, 0f, 110f);
         inventoryButtonPlaceholder = Image("InventoryButtonPlaceholder", buttons, -420f, 0f, 160f, 140f).gameObject;
         skillManagerButton = Button("SkillManagerButton", buttons, -250f, 0f, 160f, 140f, "Modules");
         skillManagerButton.interactable = false;
@@ -1094,7 +1087,7 @@ public static class GameUi
         mines3.PrevStep = mines2;
         mines3.InfoPanel = Page("Mines3Info", pages, "Tutorial/TutorialBossFightReminder");
         mines3.minefield = GameScene.Mines;
-        mines3.delay = 5f;
+        mines3.delay = 1f;
 
         TutorialStepLevelComplete complete = Step<TutorialStepLevelComplete>(engine, ++step);
         complete.LevelRun = 3;
@@ -1103,7 +1096,7 @@ public static class GameUi
         // One-off hints outside the step chain.
         GameObject reminders = Obj("TutorialReminders", Canvas);
         TutorialCallTheBossReminder bossReminder = Add<TutorialCallTheBossReminder>(reminders);
-        bossReminder.LevelsRun = 1;
+        bossReminder.LevelsRun = 2;
         bossReminder.call_the_boss_button = levelProgress.CallTheBossButton;
         bossReminder.UILayer = layer;
         bossReminder.InfoPanel = Page("BossReminderInfo", pages, "Tutorial/TutorialCallTheBossReminder");
