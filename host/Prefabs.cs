@@ -320,6 +320,8 @@ public static class Prefabs
         turret.FireMaxDistance = 200f;
         turret.FireMinDistance = 0f;
         turret.StartFiringDelay = 2f;
+        // The boss role's hull: twice the level's BossHP.
+        turret.HealthCoef = 2f;
         TurretWeapons[turret] = abilityId == 101 ? "Weapon_Boss_Missiles" : "Weapon_Enemy_Laser";
         Targets(ship, 3);
     }

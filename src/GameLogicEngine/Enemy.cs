@@ -10,6 +10,10 @@ namespace GameLogicEngine
     public class Enemy : GLEBase, IBattleActor, ICBOPoolObject
     {
         private float LastAttackTime;
+        // Damage and HP as given to the constructor or Init, so InitRole scales them once however
+        // often a ship is initialised (the boss on each fight).
+        private double BaseDamage;
+        private double BaseHP;
         public bool isBoss;
 
         public double XP;
@@ -25,6 +29,8 @@ namespace GameLogicEngine
         {
             Damage = dmg;
             MaxHP = hp;
+            BaseDamage = dmg;
+            BaseHP = hp;
             AbilityDPS = ability;
             CurrentHP = hp;
             RateOfFire = rof;
@@ -62,6 +68,8 @@ namespace GameLogicEngine
         {
             Damage = dmg;
             MaxHP = hp;
+            BaseDamage = dmg;
+            BaseHP = hp;
             AbilityPower = ability;
             CurrentHP = hp;
             RateOfFire = rof;
@@ -81,9 +89,9 @@ namespace GameLogicEngine
         /// </summary>
         public void InitRole(float HealthCoef, float ActionCoef, float BehaviourActionCoef, float RoF)
         {
-            MaxHP *= HealthCoef;
+            MaxHP = BaseHP * HealthCoef;
             CurrentHP = MaxHP;
-            Damage *= ActionCoef;
+            Damage = BaseDamage * ActionCoef;
             Damage *= BehaviourActionCoef;
             Damage /= RoF;
             RateOfFire = RoF;
