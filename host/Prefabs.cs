@@ -275,8 +275,9 @@ public static class Prefabs
         ship.layer = ShipLayer;
         Hull(ship, 8f);
 
+        // Bosses fly faster than the player (10), so they keep up with it when it flies away.
         ShipMoving moving = Add<ShipMoving>(ship);
-        moving.WorkSetup = Orbit(40f, 60f, 40f, 8f);
+        moving.WorkSetup = Orbit(40f, 60f, 40f, 15f);
         Add<FireHandler>(ship);
         Damage(ship);
         EnemyDespawn despawn = Add<EnemyDespawn>(ship);
@@ -304,14 +305,14 @@ public static class Prefabs
         if (behaviour == typeof(WaveShipBehaviour))
         {
             WaveShipBehaviour wave = Add<WaveShipBehaviour>(ship);
-            wave.IdleState = Orbit(40f, 60f, 40f, 8f);
+            wave.IdleState = Orbit(40f, 60f, 40f, 15f);
             wave.CloseCombatState = Orbit(10f, 20f, 90f, 20f);
         }
         else if (behaviour == typeof(TorpedoShipBehaviour))
         {
             TorpedoShipBehaviour torpedo = Add<TorpedoShipBehaviour>(ship);
-            torpedo.IdleState = Orbit(40f, 60f, 40f, 8f);
-            torpedo.AimingState = Orbit(40f, 60f, 60f, 4f);
+            torpedo.IdleState = Orbit(40f, 60f, 40f, 15f);
+            torpedo.AimingState = Orbit(40f, 60f, 60f, 15f);
             torpedo.ChargeState = Orbit(0f, 0f, 0f, 25f);
             torpedo.ChargeState.RotationStrat = ShipMovingSetup.RotatingStrategy.None;
         }

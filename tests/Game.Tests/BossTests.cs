@@ -54,20 +54,25 @@ public class BossTests : GameTest
         Assert.Equal(0, Engine.Instance.Player.GetHP());
     }
 
-    [Fact]
-    public void CalledBossWarpsInAndItsAbilitySummonsMinions()
+    [Theory]
+    [InlineData(8, "Boss_Wave(Clone)", "Ability_Wave(Clone)")]
+    [InlineData(11, "Boss_Torpedo(Clone)", "BossAbility_Torpedo(Clone)")]
+    public void CalledBossWarpsInAndItsAbilitySummonsMinions(int level, string ship, string abilityEffect)
     {
-        RestartOn(8, 20);
+        RestartOn(level, 20);
         Enemy boss = CallTheBoss();
         Assert.True(RunUntil(() => boss.Root.GetState() == ShipRoot.ShipStates.Battle, 3f));
-        Assert.Equal("Boss_Wave(Clone)", boss.Root.name);
+        Assert.Equal(ship, boss.Root.name);
         Assert.NotNull(GameHost.Find("BossHpBar"));
         Assert.Equal(0, Engine.Instance.world.GetCurrentLevel().CalcAliveMinions());
 
-        // The ability comes off its cooldown, fires when the boss is close, and calls a group.
-        BossAbilityController abilities = boss.Root.GetComponent<BossAbilityController>();
-        Assert.True(RunUntil(abilities.isReady, 20f));
-        Assert.True(RunUntil(() => !abilities.isReady(), 10f));
+        // The player steers away from the boss. One cooldown after it appeared the boss has kept up,
+        // closes in (the wave boss rushes, the torpedo boss aims and charges), fires its ability
+        // near the player and calls a group of minions.
+        Vector2 away = new Vector2(1080f, 1920f) - GameHost.ScreenPoint(boss.Root.gameObject);
+        GameHost.Tap(away, 0f);
+        Assert.True(RunUntil(() => Engine.Instance.world.GetCurrentLevel().CalcAliveMinions() > 0, 30f));
+        Assert.True(RunUntil(() => GameHost.Find(abilityEffect) != null, 1f));
         Assert.True(RunUntil(() => Engine.Instance.world.GetCurrentLevel().Enemies.Exists(e => e.isAlive() && e.Root.GetState() == ShipRoot.ShipStates.Battle), 3f));
         Assert.Equal(Engine.JourneyStates.BossFight, Engine.Instance.CurrentState);
         Assert.True(boss.isAlive());
