@@ -1,5 +1,4 @@
 // The boss fight, its loot box, death and respawn, and the shield-repair offer.
-using System.Collections.Generic;
 using System.Reflection;
 using GameLogicEngine;
 using UnityEngine;
@@ -150,7 +149,9 @@ public class BossTests : GameTest
         GameHost.Command("click ShieldRepairOffer/PaidButton");
         Assert.Equal(0, player.GetHP());
         Assert.NotNull(GameHost.Find("ShieldRepairOffer"));
+        Assert.NotNull(GameHost.Find("ShopPanel"));
         GameHost.Command("key Escape");
+        Assert.Null(GameHost.Find("ShopPanel"));
         player.AddHardCurrency(15);
         GameHost.Command("click ShieldRepairOffer/PaidButton");
         Assert.Equal(5, player.GetHardCurrency());
