@@ -186,6 +186,7 @@ public static class GameHost
         data.position = point;
         GameObject pressed = UiAt(point);
         GameObject clickTarget = pressed != null ? Handler<Button>(pressed) : null;
+        GameObject toggleTarget = pressed != null ? Handler<Toggle>(pressed) : null;
 
         Input.SetMousePosition(new Vector3(point.x, point.y, 0f));
         Input.SetMouseButton(0, true);
@@ -233,6 +234,10 @@ public static class GameHost
                     said.Append(" (not interactable)");
                 }
                 button.OnPointerClick(data);
+            }
+            if (toggleTarget != null && released != null && Handler<Toggle>(released) == toggleTarget)
+            {
+                toggleTarget.GetComponent<Toggle>().OnPointerClick(data);
             }
         }
         Frame();
@@ -486,6 +491,11 @@ public static class GameHost
                     sb.Append("button ").Append(PathOf(c.transform)).Append(" at ").Append(Coords(ScreenPoint(c.gameObject)))
                       .Append(button.interactable ? "" : " (not interactable)").AppendLine();
                 }
+                if (c is Toggle toggle && toggle.enabled)
+                {
+                    sb.Append("toggle ").Append(PathOf(c.transform)).Append(" at ").Append(Coords(ScreenPoint(c.gameObject)))
+                      .Append(toggle.isOn ? " on" : " off").AppendLine();
+                }
             }
         }
         if (GameObject.Find("__ROOT__") != null && Camera.main != null)
@@ -495,6 +505,15 @@ public static class GameHost
                 sb.Append("ship   ").Append(PathOf(ship.transform)).Append(" at ").Append(Coords(ScreenPoint(ship.gameObject)))
                   .Append(' ').Append(ship.CurrentState).AppendLine();
             }
+        }
+        // The test scene's shots in flight, and where the effect test last set off its effect.
+        foreach (TestProjectileManagerHandler shot in UnityEngine.Object.FindObjectsOfType<TestProjectileManagerHandler>())
+        {
+            sb.Append("shot   ").Append(PathOf(shot.transform)).Append(" at ").Append(Coords(ScreenPoint(shot.gameObject))).AppendLine();
+        }
+        foreach (test_particles_optimization test in UnityEngine.Object.FindObjectsOfType<test_particles_optimization>())
+        {
+            sb.Append("effect ").Append(test.state).Append(" at ").Append(Coords(ScreenPoint(test.Donor.gameObject))).AppendLine();
         }
         return sb.ToString().TrimEnd();
     }

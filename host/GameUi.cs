@@ -852,10 +852,10 @@ public static class GameUi
         Add<FPSCounter>(fps.gameObject);
 
         // The developer panel, opened by a small button in the top left corner.
-        RectTransform panel = Ui("DebugPanel", Canvas, -380f, 400f, 300f, 400f);
+        RectTransform panel = Ui("DebugPanel", Canvas, -200f, 400f, 640f, 400f);
         Add<Image>(panel.gameObject).color = new Color(0f, 0f, 0f, 0.5f);
         BackDebugPanel debug = Add<BackDebugPanel>(panel.gameObject);
-        debug.Content = Ui("Content", panel, 0f, -60f, 300f, 300f);
+        debug.Content = Ui("Content", panel, 0f, -60f, 600f, 300f);
         debug.TogglePrefab = Prefabs.DebugToggle.transform;
         VerticalLayout(debug.Content, 2f);
         OnClick(Button("PauseButton", panel, -80f, 170f, 130f, 60f, "Pause"), debug.SwitchStop);

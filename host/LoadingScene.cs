@@ -67,14 +67,14 @@ public static class TestScene
 
         GameObject managerObject = Obj("TestProjectileManager");
         TestProjectileManager manager = Add<TestProjectileManager>(managerObject);
-        manager.manager.StartCachedSize = 16;
+        manager.manager.StartCachedSize = 8;
         manager.manager.Lenght = 3f;
         manager.manager.Width = 1f;
         manager.manager.WorkCamera = cam.GetComponent<Camera>();
 
         GameObject shot = Obj("TestProjectile", prefabs.transform);
         TestProjectileManagerHandler handler = Add<TestProjectileManagerHandler>(shot);
-        handler.Speed = 20f;
+        handler.Speed = 6f;
 
         GameObject spawner = Obj("TestProjectilesSpawner");
         TestProjectilesSpawner spawn = Add<TestProjectilesSpawner>(spawner);

@@ -460,6 +460,8 @@ public static class Prefabs
     static void BuildEffects()
     {
         ExplosionSmall = Explosion("Explosion_Small", ExplosionEffect.Groups.MinionBlowUps);
+        // Minion blow-ups overlap, so each one gets its own copy from a pool.
+        Explosions[0].type = ExplosionEffect.Types.Pooling;
         ExplosionBig = Explosion("Explosion_Big", ExplosionEffect.Groups.BossesBlowUps);
         ExplosionPlayer = Explosion("Explosion_Player", ExplosionEffect.Groups.PlayerBlowUps);
         ExplosionWreck = Explosion("Explosion_Wreck", ExplosionEffect.Groups.None);
@@ -642,6 +644,8 @@ public static class Prefabs
         DebugToggle = toggleRow.gameObject;
         DebugBackgroundToggle toggle = Add<DebugBackgroundToggle>(DebugToggle);
         toggle.toggle = Add<Toggle>(Ui("Toggle", toggleRow, -260f, 0f, 50f, 50f).gameObject);
+        Add<Image>(toggle.toggle.gameObject);
+        UnityEditor.Events.UnityEventTools.AddPersistentListener(toggle.toggle.onValueChanged, toggle.OnToggle);
         toggle.name = Add<Text>(Ui("Name", toggleRow, 40f, 0f, 500f, 50f).gameObject);
         toggle.offset = Add<LayoutElement>(Ui("Offset", toggleRow, -290f, 0f, 10f, 50f).gameObject);
     }

@@ -19,6 +19,7 @@ public class ADS_TEST : MonoBehaviour
 
 	public void OnClick()
 	{
+		Advertisement.Show(new ShowOptions(){resultCallback = ShowResultHandler});
 	}
 
 	/// <summary>

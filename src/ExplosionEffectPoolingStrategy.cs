@@ -17,6 +17,7 @@ public class ExplosionEffectPoolingStrategy: ExplosionEffectStrategy {
 		itsManager.AddDrawCalls(DrawCallCost);
 		CurrentState = States.Alive;
 		var targetObj = itsPool.FastInstantiate(position, rotation, itsManager.transform);
+		PooledParticleSystem.Add(targetObj.GetComponent<ParticleSystem>());
 		var sfx = targetObj.GetComponent<SFXChoser>();
 		if (sfx!=null)
 			sfx.Play();

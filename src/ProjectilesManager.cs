@@ -205,9 +205,9 @@ public class ProjectilesManager
             ProjectileItem item = Items[i];
             if (item.isDurty)
             {
-                // Zero also means unset here. The range runs from the lowest to the highest dirty
-                // vertex.
-                if (item.TailVertexIndex < draw_start || draw_start == 0) draw_start = item.TailVertexIndex;
+                // The range runs from the lowest to the highest dirty vertex; draw_end is still
+                // zero until the first dirty item is found.
+                if (item.TailVertexIndex < draw_start || draw_end == 0) draw_start = item.TailVertexIndex;
                 if (item.HeadVertexIndex > draw_end) draw_end = item.HeadVertexIndex;
             }
             item.UpdateBuffers(ref Vertexies, ref SegmentsColor, ref SegmentsWidth);

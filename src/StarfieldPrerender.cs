@@ -33,6 +33,10 @@ public class StarfieldPrerender : MonoBehaviour
 			Init ();
 		}
 
+		// The texture is released after each render, so it is made again first.
+		if (rt == null || !rt.IsCreated ())
+			CreateRT ();
+
 		if (rt != null && rt.IsCreated ()) 
 		{
 			RenderTexture prevRT = camera.targetTexture;
@@ -66,8 +70,7 @@ public class StarfieldPrerender : MonoBehaviour
 		}
 		else
 		{
-			// When the texture is missing or was released, this call only recreates it, and the
-			// sprites change on the next call.
+			// Only when the texture could not be created: the sprites change on the next call.
 			CreateRT ();
 		}
 	}

@@ -16,6 +16,7 @@ public class TestLabController : MonoBehaviour
     
 
     public TutorialUILayer tutor_hover;
+    private bool isTestStarted = false;
     // Use this for initialization
     void Start()
     {
@@ -27,10 +28,11 @@ public class TestLabController : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if (!_testLabManager.IsTestingScenario)
+        if (!_testLabManager.IsTestingScenario || isTestStarted)
         {
             return;
         }
+        isTestStarted = true;
         
         StatEngine.Instance.DisableStatistics();
 
@@ -47,8 +49,7 @@ public class TestLabController : MonoBehaviour
             case LoadingGameSceneTest:
                 Timing.RunCoroutine(Test3(), Segment.RealtimeUpdate);
                 break;
-            // Any scenario number other than 1, 2 or 3 throws here, on every frame the scenario
-            // stays active.
+            // Any scenario number other than 1, 2 or 3 throws here, once.
             default:
                 throw new System.ArgumentOutOfRangeException();
         }

@@ -51,7 +51,7 @@ namespace GameLogicEngine
         }
 
         /// <summary>
-        /// Copies field references; isCrit is not copied, so the target keeps its own value.
+        /// Copies field references and values.
         /// </summary>
         public AttackDescriptor Clone(AttackDescriptor new_desc)
         {
@@ -62,6 +62,7 @@ namespace GameLogicEngine
             new_desc.TargetRoot = TargetRoot;
             new_desc.Type = Type;
             new_desc.isEvade = isEvade;
+            new_desc.isCrit = isCrit;
             new_desc.ability = ability;
 
             return new_desc;

@@ -23,5 +23,11 @@ namespace UnityEngine.Advertisements
             Debug.Log("Advertisement.Show: " + placementId);
             showOptions?.resultCallback?.Invoke(ShowResult.Finished);
         }
+
+        /// <summary>Shows the default placement.</summary>
+        public static void Show(ShowOptions showOptions)
+        {
+            Show("default", showOptions);
+        }
     }
 }

@@ -26,7 +26,7 @@ namespace UnityEngine.Events
 
         public void Invoke(T0 arg0)
         {
-            InvokePersistent();
+            InvokePersistent(new object[] { arg0 });
             foreach (UnityAction<T0> call in m_Calls.ToArray())
                 call(arg0);
         }

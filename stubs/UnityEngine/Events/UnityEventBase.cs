@@ -25,12 +25,16 @@ namespace UnityEngine.Events
             persistentCalls.Add(new PersistentCall { target = target, method = call.Method, arguments = arguments });
         }
 
-        /// <summary>Persistent listeners run before runtime ones; those of destroyed targets are skipped.</summary>
-        protected void InvokePersistent()
+        /// <summary>
+        /// Persistent listeners run before runtime ones; those of destroyed targets are skipped. A
+        /// listener with a parameter and no argument of its own gets the event's (dynamic) arguments.
+        /// </summary>
+        protected void InvokePersistent(object[] dynamicArguments = null)
         {
             foreach (PersistentCall call in persistentCalls.ToArray())
                 if (call.target != null)
-                    call.method.Invoke(call.target, BindingFlags.DoNotWrapExceptions, null, call.arguments, null);
+                    call.method.Invoke(call.target, BindingFlags.DoNotWrapExceptions, null,
+                        call.arguments ?? (call.method.GetParameters().Length == 0 ? null : dynamicArguments), null);
         }
     }
 }
