@@ -2,7 +2,11 @@
 // static state as at process start, and a data folder of its own.
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
+using GameLogicEngine;
+using Newtonsoft.Json;
+using UnityEngine;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -28,6 +32,27 @@ public abstract class GameTest : IDisposable
     {
         ResetStatics();
         StartGame();
+    }
+
+    /// <summary>
+    /// Starts a new game, saves it, edits the save (read and written in the game's own format, past
+    /// every lesson) and starts the program again on it, until the battle is on.
+    /// </summary>
+    protected void StartFromSave(Action<SaveDesc> edit)
+    {
+        StartGame();
+        SaveLoader.Instance.Save();
+        GameInfrastructure infrastructure = EngineSupportClass.Instance.infrastructure;
+        Func<string, string> field = name => (string)typeof(GameInfrastructure)
+            .GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(infrastructure);
+        string key = field("SaveNameKey"), password = field("cached_string");
+        SaveDesc save = JsonConvert.DeserializeObject<SaveDesc>(Crypt.Decrypt(PlayerPrefs.GetString(key), password));
+        save.TutorialStepsDone = UnityEngine.Object.FindObjectOfType<TutorialEngine>()
+            .GetComponentsInChildren<TutorialStepBase>().Select(step => step.StepNum).ToList();
+        edit(save);
+        PlayerPrefs.SetString(key, Crypt.Encrypt(JsonConvert.SerializeObject(save), password));
+        Restart();
+        Assert.True(RunUntil(() => Engine.Instance.Player.GetShipRoot().GetState() == ShipRoot.ShipStates.Battle, 10f));
     }
 
     /// <summary>Runs the game until the condition holds or the simulated seconds run out.</summary>

@@ -9,27 +9,6 @@ using Xunit;
 
 public class PrestigeTests : GameTest
 {
-    /// <summary>
-    /// Starts a new game, saves it, edits the save (read and written in the game's own format, past
-    /// every lesson) and starts the program again on it, until the battle is on.
-    /// </summary>
-    void StartFromSave(Action<SaveDesc> edit)
-    {
-        StartGame();
-        SaveLoader.Instance.Save();
-        GameInfrastructure infrastructure = EngineSupportClass.Instance.infrastructure;
-        Func<string, string> field = name => (string)typeof(GameInfrastructure)
-            .GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(infrastructure);
-        string key = field("SaveNameKey"), password = field("cached_string");
-        SaveDesc save = JsonConvert.DeserializeObject<SaveDesc>(Crypt.Decrypt(PlayerPrefs.GetString(key), password));
-        save.TutorialStepsDone = UnityEngine.Object.FindObjectOfType<TutorialEngine>()
-            .GetComponentsInChildren<TutorialStepBase>().Select(step => step.StepNum).ToList();
-        edit(save);
-        PlayerPrefs.SetString(key, Crypt.Encrypt(JsonConvert.SerializeObject(save), password));
-        Restart();
-        Assert.True(RunUntil(() => Engine.Instance.Player.GetShipRoot().GetState() == ShipRoot.ShipStates.Battle, 10f));
-    }
-
     /// <summary>Answers any tutorial prompt first, as a player would, then taps the object.</summary>
     static void Press(string target)
     {
