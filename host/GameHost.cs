@@ -441,9 +441,10 @@ public static class GameHost
     // ---------------------------------------------------------------- screen
 
     /// <summary>
-    /// What the screen shows: the game's state in one line, then every active text and button of
-    /// the canvases (buttons with their screen point and whether they take taps), then the ships
-    /// with the screen point to tap them.
+    /// What the screen shows: the game's state in one line, then every active text, button and
+    /// toggle of the canvases (buttons with their screen point and whether they take taps, toggles
+    /// with theirs and whether they are on), then the ships with the screen point to tap them, and
+    /// the test scene's shots and effect.
     /// </summary>
     public static string Screen()
     {
