@@ -67,7 +67,7 @@ public class PresentationTests : GameTest
     }
 
     [Fact]
-    public void EveryShotOfAVolleyCarriesTheCritAndShowsItsNumberInTheCritColour()
+    public void CritVolleyShotsShowTheirNumbersInTheCritColour()
     {
         // A weapon firing two-shot volleys (each shot a copy of the attack) and a sure crit.
         StartFromSave(save =>
