@@ -17,7 +17,7 @@ public class FastPool
         return true;
     }
 
-    /// <summary>Reuses a despawned clone or makes a new one, places and activates it, then tells its active IFastPoolItems.</summary>
+    /// <summary>Reuses a despawned clone or makes a new one, places and activates it, then tells its IFastPoolItems.</summary>
     public GameObject FastInstantiate(Vector3 position, Quaternion rotation, Transform parent = null)
     {
         GameObject clone = null;
@@ -38,7 +38,7 @@ public class FastPool
             clone.transform.rotation = rotation;
         }
         clone.SetActive(true);
-        foreach (IFastPoolItem item in clone.transform.GetComponentsInChildren<IFastPoolItem>())
+        foreach (IFastPoolItem item in Items(clone))
             item.OnFastInstantiate(this);
         return clone;
     }
@@ -58,12 +58,28 @@ public class FastPool
         return FastInstantiate<T>(position, prefab.transform.rotation, null);
     }
 
+    /// <summary>
+    /// Every IFastPoolItem of the clone, also where it sits under an inactive parent (a row added to
+    /// a closed panel is still a pooled item).
+    /// </summary>
+    static List<IFastPoolItem> Items(GameObject obj)
+    {
+        List<GameObject> all = new List<GameObject>();
+        obj.transform.CollectHierarchy(all);
+        List<IFastPoolItem> items = new List<IFastPoolItem>();
+        foreach (GameObject go in all)
+            foreach (Component c in go.components)
+                if (c is IFastPoolItem item)
+                    items.Add(item);
+        return items;
+    }
+
     /// <summary>Tells the clone's IFastPoolItems, deactivates it and keeps it for reuse.</summary>
     public void FastDestroy(GameObject obj)
     {
         if (cache.Contains(obj))
             return;
-        foreach (IFastPoolItem item in obj.transform.GetComponentsInChildren<IFastPoolItem>())
+        foreach (IFastPoolItem item in Items(obj))
             item.OnFastDestroy();
         obj.SetActive(false);
         cache.Add(obj);
