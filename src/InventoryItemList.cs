@@ -58,10 +58,6 @@ public class InventoryItemList : MonoBehaviour , ITabContent {
             it.Init(item, GameConfig.Instance.InventoryItemTypes[(int)item.Type].StrenghtIcon);
             itsItems.Add(it);
         }
-        else
-        {
-            FastPoolManager.GetPool(InventoryItemPrefab).FastDestroy(it.gameObject);
-        }
     }
 
     bool Exist(InventoryItem item)
