@@ -682,6 +682,9 @@ public static class Prefabs
         OnClick(item.ActivateButton, item.OnSetActive);
         item.OpenButton = Button("OpenButton", row, 360f, 0f, 240f, 120f, "Open");
         OnClick(item.OpenButton, item.OnGetDetailInfo);
+        // Quick sale: the game sells only a revealed item that is not equipped.
+        Button sell = Button("SellButton", row, 140f, 0f, 160f, 100f, "Sell");
+        OnClick(sell, item.OnSell);
 
         item.OnUpgradeEffect = BoxEffect("OnUpgradeEffect", row);
         item.OnUnknownEffect = BoxEffect("OnUnknownEffect", row);
