@@ -4,11 +4,11 @@ using UnityEngine;
 namespace GameLogicEngine
 {
     /// <summary>
-    /// Random numbers from a generator of its own, apart from UnityEngine.Random.
+    /// Random numbers from a generator of its own, apart from UnityEngine.Random, which seeds it.
     /// </summary>
     public class RND
     {
-        private System.Random random = new System.Random();
+        private System.Random random = new System.Random(UnityEngine.Random.Range(0, int.MaxValue));
 
         /// <summary>
         /// A whole number from min to max, max excluded.
