@@ -1,5 +1,4 @@
 // The boss fight, its loot box, death and respawn, and the shield-repair offer.
-using System.Reflection;
 using GameLogicEngine;
 using UnityEngine;
 using Xunit;
@@ -7,26 +6,18 @@ using Xunit;
 public class BossTests : GameTest
 {
     /// <summary>
-    /// Starts a new game, rewrites its save through the game's own save writer to the given level
-    /// and progress (reached that far, every lesson done, the given shield repairs) and restarts on it.
+    /// Starts from a save of a new game moved to the given level and progress (reached that far,
+    /// every lesson done, the given shield repairs).
     /// </summary>
     void RestartOn(int level, int progress, int shieldRepairs = 2)
     {
-        StartGame();
-        SaveDesc save = new SaveDesc();
-        EngineSupportClass.Instance.BuildSave(ref save, false);
-        save.WorldLevel = level;
-        save.WorldLevelProgress = progress;
-        save.ShieldRepairs = shieldRepairs;
-        save.TotalStats.Add(ActorStatistics.Items.MaxLevel, level);
-        foreach (TutorialStepBase step in EngineSupportClass.Instance.tutorial_engine.GetComponentsInChildren<TutorialStepBase>())
+        StartFromSave(save =>
         {
-            save.TutorialStepsDone.Add(step.StepNum);
-        }
-        GameInfrastructure infrastructure = EngineSupportClass.Instance.infrastructure;
-        typeof(GameInfrastructure).GetField("SaveData", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(infrastructure, save);
-        typeof(GameInfrastructure).GetMethod("SaveOfflineData", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(infrastructure, null);
-        Restart();
+            save.WorldLevel = level;
+            save.WorldLevelProgress = progress;
+            save.ShieldRepairs = shieldRepairs;
+            save.TotalStats.Add(ActorStatistics.Items.MaxLevel, level);
+        });
         Assert.Equal(level, Engine.Instance.world.CurrentLevel);
     }
 

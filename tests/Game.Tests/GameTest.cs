@@ -1,6 +1,7 @@
 // Puts each test on the start of the program: the stand-ins, the game and the host with their
 // static state as at process start, and a data folder of its own.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -34,25 +35,67 @@ public abstract class GameTest : IDisposable
         StartGame();
     }
 
-    /// <summary>
-    /// Starts a new game, saves it, edits the save (read and written in the game's own format, past
-    /// every lesson) and starts the program again on it, until the battle is on.
-    /// </summary>
-    protected void StartFromSave(Action<SaveDesc> edit)
+    /// <summary>Starts a new game and starts again on its save, edited (see RestartFromSave).</summary>
+    protected void StartFromSave(Action<SaveDesc> edit = null, params Type[] notDone)
     {
         StartGame();
-        SaveLoader.Instance.Save();
-        GameInfrastructure infrastructure = EngineSupportClass.Instance.infrastructure;
-        Func<string, string> field = name => (string)typeof(GameInfrastructure)
-            .GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(infrastructure);
-        string key = field("SaveNameKey"), password = field("cached_string");
-        SaveDesc save = JsonConvert.DeserializeObject<SaveDesc>(Crypt.Decrypt(PlayerPrefs.GetString(key), password));
-        save.TutorialStepsDone = UnityEngine.Object.FindObjectOfType<TutorialEngine>()
-            .GetComponentsInChildren<TutorialStepBase>().Select(step => step.StepNum).ToList();
-        edit(save);
-        PlayerPrefs.SetString(key, Crypt.Encrypt(JsonConvert.SerializeObject(save), password));
+        RestartFromSave(edit, notDone);
+    }
+
+    /// <summary>
+    /// Builds the running game's save with the game's own save writer, counts every lesson done but
+    /// those of the given kinds, lets edit change it further, writes it in the game's save format and
+    /// starts the program again on it, until the battle is on.
+    /// </summary>
+    protected void RestartFromSave(Action<SaveDesc> edit = null, params Type[] notDone)
+    {
+        SaveDesc save = new SaveDesc();
+        EngineSupportClass.Instance.BuildSave(ref save, false);
+        save.TutorialStepsDone = TutorialSteps().Where(step => !notDone.Contains(step.GetType())).Select(step => step.StepNum).ToList();
+        if (edit != null)
+        {
+            edit(save);
+        }
+        WriteSave(save);
         Restart();
         Assert.True(RunUntil(() => Engine.Instance.Player.GetShipRoot().GetState() == ShipRoot.ShipStates.Battle, 10f));
+    }
+
+    /// <summary>The tutorial's steps, done ones too, in the engine's order.</summary>
+    protected static List<TutorialStepBase> TutorialSteps()
+    {
+        Transform engine = GameUi.Tutorial.transform;
+        return Enumerable.Range(0, engine.childCount).Select(i => engine.GetChild(i).GetComponent<TutorialStepBase>()).ToList();
+    }
+
+    /// <summary>The key the game keeps its local save under.</summary>
+    protected static string SaveKey
+    {
+        get { return Private<string>(EngineSupportClass.Instance.infrastructure, "SaveNameKey"); }
+    }
+
+    static string SavePassword
+    {
+        get { return Private<string>(EngineSupportClass.Instance.infrastructure, "cached_string"); }
+    }
+
+    /// <summary>The local save, read in the game's save format.</summary>
+    protected static SaveDesc ReadSave()
+    {
+        return JsonConvert.DeserializeObject<SaveDesc>(Crypt.Decrypt(PlayerPrefs.GetString(SaveKey), SavePassword));
+    }
+
+    /// <summary>Writes the save as the local one, in the game's save format; a restart loads it.</summary>
+    protected static void WriteSave(SaveDesc save)
+    {
+        PlayerPrefs.SetString(SaveKey, Crypt.Encrypt(JsonConvert.SerializeObject(save), SavePassword));
+        PlayerPrefs.Save();
+    }
+
+    /// <summary>A private field of the target, as the game keeps it.</summary>
+    protected static T Private<T>(object target, string field)
+    {
+        return (T)target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
     }
 
     /// <summary>Runs the game until the condition holds or the simulated seconds run out.</summary>

@@ -1,10 +1,8 @@
 // The inventory: tabs and lists, item rows, item details, consumables and the null-element overload.
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using Forge3D;
 using GameLogicEngine;
-using Newtonsoft.Json;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -14,7 +12,7 @@ public class InventoryTests : GameTest
     [Fact]
     public void InventoryListsEachTypeOnItsTabWithNewLootAndBadges()
     {
-        StartWithLessonsDone();
+        StartFromSave();
         Inventory inventory = Engine.Instance.Player.PlayerInventory;
         InventoryItemConfig[] weapons = GameConfig.Instance.InventoryItemsConfig.Weapons;
         OpenInventory();
@@ -67,7 +65,7 @@ public class InventoryTests : GameTest
     [Fact]
     public void ItemRowRevealsEquipsUpgradesTapAndHoldAndSells()
     {
-        StartWithLessonsDone();
+        StartFromSave();
         PlayerActor player = Engine.Instance.Player;
         InventoryItem blade = player.PlayerInventory.Weapon;
         InventoryItem hammer = Give(GameConfig.Instance.InventoryItemsConfig.Weapons[2]);
@@ -114,7 +112,7 @@ public class InventoryTests : GameTest
     [Fact]
     public void ItemDetailsRerollBonusesForGemsSellAndEquip()
     {
-        StartWithLessonsDone();
+        StartFromSave();
         PlayerActor player = Engine.Instance.Player;
         InventoryItem storm = Give(GameConfig.Instance.InventoryItemsConfig.Weapons[4]);
         InventoryItem blade = player.PlayerInventory.Weapon;
@@ -154,7 +152,7 @@ public class InventoryTests : GameTest
     [Fact]
     public void HyperdriveTicketBoughtWithGemsSkipsToTheNextBoss()
     {
-        StartWithLessonsDone();
+        StartFromSave();
         Engine engine = Engine.Instance;
         OpenInventory();
         Tap("ConsumablesTab");
@@ -176,7 +174,7 @@ public class InventoryTests : GameTest
     [Fact]
     public void NullElementBoughtWithGemsOverloadsTheShipForItsTime()
     {
-        StartWithLessonsDone();
+        StartFromSave();
         PlayerActor player = Engine.Instance.Player;
         List<PlayerActor.EventTypes> events = new List<PlayerActor.EventTypes>();
         player.dispatcher.AddListener(e => events.Add((PlayerActor.EventTypes)e));
@@ -216,7 +214,7 @@ public class InventoryTests : GameTest
     [Fact]
     public void EmergencyBatteryBoughtWithGemsAddsAShieldRepair()
     {
-        StartWithLessonsDone();
+        StartFromSave();
         PlayerActor player = Engine.Instance.Player;
         double repairs = player.ShieldRepairs.Get();
         Tap("StoreButton");
@@ -229,7 +227,7 @@ public class InventoryTests : GameTest
     [Fact]
     public void UpgradeRerollAndPurchasesAreRefusedWithoutMoney()
     {
-        StartWithLessonsDone();
+        StartFromSave();
         PlayerActor player = Engine.Instance.Player;
         InventoryItem storm = Give(GameConfig.Instance.InventoryItemsConfig.Weapons[4]);
         player.SpendHardCurrency(player.GetHardCurrency(), "Inventory", "Test", 1);
@@ -265,33 +263,6 @@ public class InventoryTests : GameTest
         double repairs = player.ShieldRepairs.Get();
         Assert.Equal(0, Spent(player.GetHardCurrency, ActorStatistics.Items.HardCurrencyEarned, () => Tap("EmergencyBatteryItem/BuyButton")));
         Assert.Equal(repairs, player.ShieldRepairs.Get());
-    }
-
-    /// <summary>
-    /// A new game whose save, edited through the game's own save classes, counts every lesson done,
-    /// started again from that save and played to its first battle: the inventory and the store are
-    /// open to the player and no lesson takes the taps.
-    /// </summary>
-    void StartWithLessonsDone()
-    {
-        StartGame();
-        SaveDesc save = new SaveDesc();
-        EngineSupportClass.Instance.BuildSave(ref save, false);
-        foreach (TutorialStepBase step in GameUi.Tutorial.GetComponentsInChildren<TutorialStepBase>())
-        {
-            save.TutorialStepsDone.Add(step.StepNum);
-        }
-        GameInfrastructure infrastructure = EngineSupportClass.Instance.infrastructure;
-        PlayerPrefs.SetString(Field<string>(infrastructure, "SaveNameKey"),
-            Crypt.Encrypt(JsonConvert.SerializeObject(save), Field<string>(infrastructure, "cached_string")));
-        PlayerPrefs.Save();
-        Restart();
-        Assert.True(RunUntil(() => Engine.Instance.CurrentState == Engine.JourneyStates.Battle, 10f));
-    }
-
-    static T Field<T>(object owner, string name)
-    {
-        return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
     }
 
     /// <summary>Waits while a level change darkens the screen (the fade takes the taps).</summary>

@@ -3,7 +3,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using GameLogicEngine;
 using TMPro;
 using UnityEngine;
@@ -13,11 +12,6 @@ using Xunit;
 
 public class PresentationTests : GameTest
 {
-    static T Private<T>(object target, string field)
-    {
-        return (T)target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
-    }
-
     /// <summary>The enemies in battle, their ships on the field.</summary>
     static IEnumerable<ShipRoot> FightingEnemies()
     {
@@ -157,7 +151,7 @@ public class PresentationTests : GameTest
     [Fact]
     public void DebugPanelPausesListsSceneObjectsAsTogglesAndShowsTheAdResult()
     {
-        StartFromSave(save => { });
+        StartFromSave();
         Assert.Contains("DebugButton", GameHost.Command("click DebugButton"));
         GameHost.Command("click PauseButton");
         Assert.Equal(0f, Time.timeScale);

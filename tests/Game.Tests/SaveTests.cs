@@ -1,5 +1,4 @@
 // Save, continue from the local save, and the welcome-back screen's offline earnings.
-using System.Reflection;
 using GameLogicEngine;
 using Newtonsoft.Json;
 using TMPro;
@@ -20,7 +19,7 @@ public class SaveTests : GameTest
         GameHost.Command("key Escape");
         Assert.NotNull(GameHost.Find("ExitPanel"));
         GameHost.Command("quit");
-        SaveDesc saved = (SaveDesc)Call("LoadOfflineSaveData");
+        SaveDesc saved = ReadSave();
         Assert.Equal(3, saved.WorldLevel);
         Assert.Contains(order, saved.PurchasesCache);
 
@@ -40,11 +39,9 @@ public class SaveTests : GameTest
         SaveLoader.Instance.Save();
         GameHost.Command("quit");
         // The game's own save, made an hour older.
-        SaveDesc save = (SaveDesc)Call("LoadOfflineSaveData");
+        SaveDesc save = ReadSave();
         save.SaveTime = save.SaveTime.AddHours(-1);
-        typeof(GameInfrastructure).GetField("SaveData", BindingFlags.Instance | BindingFlags.NonPublic)
-            .SetValue(EngineSupportClass.Instance.infrastructure, save);
-        Call("SaveOfflineData");
+        WriteSave(save);
 
         Restart();
         Engine engine = Engine.Instance;
@@ -100,11 +97,5 @@ public class SaveTests : GameTest
     static string Text(string path)
     {
         return GameHost.Find(path).GetComponent<TextMeshProUGUI>().text;
-    }
-
-    static object Call(string method)
-    {
-        return typeof(GameInfrastructure).GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic)
-            .Invoke(EngineSupportClass.Instance.infrastructure, null);
     }
 }

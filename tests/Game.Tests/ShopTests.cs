@@ -1,8 +1,6 @@
 // The shop's slots, the ad chest and the in-app purchases, played from a save past the lessons.
 using System;
-using System.Reflection;
 using GameLogicEngine;
-using Newtonsoft.Json;
 using UnityEngine;
 using Xunit;
 
@@ -17,41 +15,24 @@ public class ShopTests : GameTest
     /// </summary>
     void StartPastTheLessons(Action<SaveDesc> edit = null)
     {
-        StartGame();
-        SaveDesc save = new SaveDesc();
-        EngineSupportClass.Instance.BuildSave(ref save, false);
-        Transform lessons = UnityEngine.Object.FindObjectOfType<TutorialEngine>().transform;
-        for (int i = 0; i < lessons.childCount; i++)
+        StartFromSave(save =>
         {
-            TutorialStepBase step = lessons.GetChild(i).GetComponent<TutorialStepBase>();
-            if (step != null)
+            save.TotalStats.Add(ActorStatistics.Items.LevelsRun, 11);
+            save.WorldLevel = 9;
+            save.TotalTimeInGame = 700f;
+            save.HardCurrency = 100;
+            save.Tokens = 50;
+            if (edit != null)
             {
-                save.TutorialStepsDone.Add(step.StepNum);
+                edit(save);
             }
-        }
-        save.TotalStats.Add(ActorStatistics.Items.LevelsRun, 11);
-        save.WorldLevel = 9;
-        save.TotalTimeInGame = 700f;
-        save.HardCurrency = 100;
-        save.Tokens = 50;
-        if (edit != null)
-        {
-            edit(save);
-        }
-        GameInfrastructure infrastructure = EngineSupportClass.Instance.infrastructure;
-        PlayerPrefs.SetString(Hidden(infrastructure, "SaveNameKey"), Crypt.Encrypt(JsonConvert.SerializeObject(save), Hidden(infrastructure, "cached_string")));
-        Restart();
+        });
         // Past the fade-in and, when the time away earned something, the welcome-back screen.
         GameHost.Run(1f);
         if (Shown("WelcomeScreen/TakeCommandButton"))
         {
             GameHost.Command("click TakeCommandButton");
         }
-    }
-
-    static string Hidden(object target, string field)
-    {
-        return (string)target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
     }
 
     static PlayerActor Player

@@ -1,5 +1,4 @@
 // The start (the host's scenes, a new game) and the save format the game keeps its progress in.
-using System.Reflection;
 using GameLogicEngine;
 using Newtonsoft.Json;
 using UnityEngine;
@@ -25,9 +24,7 @@ public class StartTests : GameTest
 
         Assert.True(engine.Player.Money.Get() > 0);
         Assert.True(engine.Player.XP.Get() > 0);
-        string key = (string)typeof(GameInfrastructure).GetField("SaveNameKey", BindingFlags.Instance | BindingFlags.NonPublic)
-            .GetValue(EngineSupportClass.Instance.infrastructure);
-        Assert.True(PlayerPrefs.HasKey(key));
+        Assert.True(PlayerPrefs.HasKey(SaveKey));
     }
 
     [Fact]

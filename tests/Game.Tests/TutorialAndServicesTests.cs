@@ -4,9 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using GameLogicEngine;
-using Newtonsoft.Json;
 using UnityEngine;
 using Xunit;
 
@@ -19,56 +17,19 @@ public class TutorialAndServicesTests : GameTest
         Application.logMessageReceived += (text, trace, type) => log.Add(text);
     }
 
-    static string Infrastructure(string field)
-    {
-        return (string)typeof(GameInfrastructure).GetField(field, BindingFlags.Instance | BindingFlags.NonPublic)
-            .GetValue(EngineSupportClass.Instance.infrastructure);
-    }
-
-    /// <summary>Writes the game's own save, edited, in the game's save format; a restart loads it.</summary>
-    static void EditSave(Action<SaveDesc> edit)
-    {
-        SaveDesc save = new SaveDesc();
-        EngineSupportClass.Instance.BuildSave(ref save, false);
-        edit(save);
-        PlayerPrefs.SetString(Infrastructure("SaveNameKey"), Crypt.Encrypt(JsonConvert.SerializeObject(save), Infrastructure("cached_string")));
-    }
-
-    /// <summary>The tutorial's steps, done ones too, in the engine's order.</summary>
-    static List<TutorialStepBase> Steps()
-    {
-        Transform engine = GameUi.Tutorial.transform;
-        List<TutorialStepBase> steps = new List<TutorialStepBase>();
-        for (int i = 0; i < engine.childCount; i++)
-        {
-            steps.Add(engine.GetChild(i).GetComponent<TutorialStepBase>());
-        }
-        return steps;
-    }
-
     static TutorialStepBase Step<T>() where T : TutorialStepBase
     {
-        return Steps().First(s => s is T);
+        return TutorialSteps().First(s => s is T);
     }
 
-    /// <summary>A player past every lesson but the ones of the given kinds, on the level given.</summary>
-    void RestartAfterTheLessons(int level, params Type[] notDone)
+    /// <summary>A new game, started again as a player past the other lessons on that level.</summary>
+    void StartOnLevel(int level, params Type[] notDone)
     {
-        EditSave(s =>
+        StartFromSave(s =>
         {
             s.WorldLevel = level;
             s.TotalStats.Add(ActorStatistics.Items.LevelsRun, level);
-            s.TutorialStepsDone = Steps().Where(step => !notDone.Contains(step.GetType())).Select(step => step.StepNum).ToList();
-        });
-        Restart();
-    }
-
-    /// <summary>A new game saved once, then loaded as a player past the other lessons on that level.</summary>
-    void StartOnLevel(int level, params Type[] notDone)
-    {
-        StartGame();
-        GameHost.Run(1f);
-        RestartAfterTheLessons(level, notDone);
+        }, notDone);
     }
 
     static void AnswerPrompts(int count, Func<bool> until)
@@ -96,7 +57,7 @@ public class TutorialAndServicesTests : GameTest
     public void FirstLessonsRunAsTheirTriggersFireAndStayDoneAfterRestart()
     {
         StartGame();
-        List<TutorialStepBase> steps = Steps();
+        List<TutorialStepBase> steps = TutorialSteps();
         List<int> done = new List<int>();
         for (int i = 0; i < 80 && done.Count < 7; i++)
         {
@@ -111,26 +72,23 @@ public class TutorialAndServicesTests : GameTest
         Assert.NotEqual(AbilitySlot.AbilityStates.Closed, Engine.Instance.Player.Abilities[1].CurrentState);
 
         // The level change is saved once the screen has faded out.
-        Assert.True(RunUntil(() => PlayerPrefs.HasKey(Infrastructure("SaveNameKey")), 20f));
+        Assert.True(RunUntil(() => PlayerPrefs.HasKey(SaveKey), 20f));
         Restart();
-        Assert.All(Steps().Where(s => done.Contains(s.StepNum)), s => Assert.False(s.gameObject.activeSelf));
+        Assert.All(TutorialSteps().Where(s => done.Contains(s.StepNum)), s => Assert.False(s.gameObject.activeSelf));
         Assert.True(Shown("ControlPanel/SkillButton0") && Shown("ControlPanel/SkillButton1") && Shown("LevelProgress/ProgressBar"));
     }
 
     [Fact]
     public void LevelZeroLessonsMissingFromASaveOfALaterLevelEndAndGiveBackTheControls()
     {
-        StartGame();
-        GameHost.Run(1f);
-        EditSave(s =>
+        StartFromSave(s =>
         {
             s.WorldLevel = 1;
             s.TutorialStepsDone = new List<int> { 1, 2, 3 };
         });
-        Restart();
         GameHost.Run(1f);
 
-        Assert.All(Steps().Where(s => s is TutorialStep4 || s is TutorialStep5 || s is TutorialStep6), s => Assert.False(s.gameObject.activeSelf));
+        Assert.All(TutorialSteps().Where(s => s is TutorialStep4 || s is TutorialStep5 || s is TutorialStep6), s => Assert.False(s.gameObject.activeSelf));
         Assert.True(Shown("ControlPanel/SkillButton0") && Shown("ControlPanel/SkillButton1") && Shown("LevelProgress/ProgressBar"));
         Assert.NotEqual(AbilitySlot.AbilityStates.Closed, Engine.Instance.Player.Abilities[0].CurrentState);
     }
@@ -252,14 +210,14 @@ public class TutorialAndServicesTests : GameTest
             Assert.False(Shown("AppUpdateWindow"));
 
             Environment.SetEnvironmentVariable("GAME_APP_VERSION", "3");
-            RestartAfterTheLessons(0);
+            RestartFromSave();
             Listen();
             GameHost.Run(1f);
             Assert.True(Shown("AppUpdateWindow"));
-            PlayerPrefs.DeleteKey(Infrastructure("SaveNameKey"));
+            PlayerPrefs.DeleteKey(SaveKey);
             GameHost.Command("click UpdateButton");
             GameHost.Run(1f);
-            Assert.True(PlayerPrefs.HasKey(Infrastructure("SaveNameKey")));
+            Assert.True(PlayerPrefs.HasKey(SaveKey));
             Assert.Contains("OpenURL: market://details", log);
         }
         finally
@@ -281,9 +239,7 @@ public class TutorialAndServicesTests : GameTest
     [Fact]
     public void BackKeyClosesTheTopPanelThenOpensTheExitDialogWhichSavesAndQuits()
     {
-        StartGame();
-        GameHost.Run(1f);
-        RestartAfterTheLessons(1);
+        StartOnLevel(1);
         GameHost.Run(1f);
         GameHost.Command("click InventoryButton");
         InventoryPanel inventory = UnityEngine.Object.FindObjectOfType<InventoryPanel>();
@@ -293,10 +249,10 @@ public class TutorialAndServicesTests : GameTest
         Assert.False(inventory.isOpend);
         Assert.False(Shown("ExitPanel"));
 
-        PlayerPrefs.DeleteKey(Infrastructure("SaveNameKey"));
+        PlayerPrefs.DeleteKey(SaveKey);
         PressBack();
         Assert.True(Shown("ExitPanel"));
-        Assert.True(PlayerPrefs.HasKey(Infrastructure("SaveNameKey")));
+        Assert.True(PlayerPrefs.HasKey(SaveKey));
         Assert.False(Application.isQuitRequested);
 
         GameHost.Command("click ExitButton");
