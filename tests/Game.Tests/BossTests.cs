@@ -30,7 +30,7 @@ public class BossTests : GameTest
     /// <summary>Waits for the call-the-boss button of a finished boss level and taps it.</summary>
     static Enemy CallTheBoss()
     {
-        Assert.True(RunUntil(() => GameHost.Find("CallTheBossButton") != null && ScreenClear(), 15f));
+        Assert.True(RunUntil(() => Shown("CallTheBossButton") && ScreenClear(), 15f));
         GameHost.Command("click CallTheBossButton");
         Assert.Equal(Engine.JourneyStates.BossFight, Engine.Instance.CurrentState);
         return Engine.Instance.world.GetCurrentLevel().Boss;
@@ -40,7 +40,7 @@ public class BossTests : GameTest
     static void WaitForRepairOffer()
     {
         Engine.Instance.Player.SetHP(1);
-        Assert.True(RunUntil(() => GameHost.Find("ShieldRepairOffer") != null, 10f));
+        Assert.True(RunUntil(() => Shown("ShieldRepairOffer"), 10f));
         Assert.Equal(0, Engine.Instance.Player.GetHP());
     }
 
@@ -62,7 +62,7 @@ public class BossTests : GameTest
         Vector2 away = new Vector2(1080f, 1920f) - GameHost.ScreenPoint(boss.Root.gameObject);
         GameHost.Tap(away, 0f);
         Assert.True(RunUntil(() => Engine.Instance.world.GetCurrentLevel().CalcAliveMinions() > 0, 30f));
-        Assert.True(RunUntil(() => GameHost.Find(abilityEffect) != null, 1f));
+        Assert.True(RunUntil(() => Shown(abilityEffect), 1f));
         Assert.True(RunUntil(() => Engine.Instance.world.GetCurrentLevel().Enemies.Exists(e => e.isAlive() && e.Root.GetState() == ShipRoot.ShipStates.Battle), 3f));
         Assert.Equal(Engine.JourneyStates.BossFight, Engine.Instance.CurrentState);
         Assert.True(boss.isAlive());
@@ -84,10 +84,8 @@ public class BossTests : GameTest
         NotificationQueue boxes = NotificationPanel.Instance.GetQueue(Notification.Priority.BossItem);
         Assert.Single(boxes.queue);
         InventoryItem item = ((BossItemNotification)boxes.queue[0]).Item;
-        Assert.True(RunUntil(() => GameHost.Find("CongratulationPanel/IconButton") != null && ScreenClear(), 10f));
-        while (!GameHost.Command("prompt").StartsWith("no prompt"))
-        {
-        }
+        Assert.True(RunUntil(() => Shown("CongratulationPanel/IconButton") && ScreenClear(), 10f));
+        AnswerPrompts();
         GameHost.Command("click InventoryPanel/CloseButton");
         Assert.EndsWith("CongratulationPanel/IconButton", GameHost.Command("click CongratulationPanel/IconButton"));
         Assert.Equal(1, player.TotalStats.Get(ActorStatistics.Items.ChestOpend));

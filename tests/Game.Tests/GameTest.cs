@@ -7,6 +7,7 @@ using System.Linq;
 using System.Reflection;
 using GameLogicEngine;
 using Newtonsoft.Json;
+using TMPro;
 using UnityEngine;
 using Xunit;
 
@@ -35,6 +36,11 @@ public abstract class GameTest : IDisposable
         StartGame();
     }
 
+    protected static PlayerActor Player
+    {
+        get { return Engine.Instance.Player; }
+    }
+
     /// <summary>Starts a new game and starts again on its save, edited (see RestartFromSave).</summary>
     protected void StartFromSave(Action<SaveDesc> edit = null, params Type[] notDone)
     {
@@ -58,7 +64,7 @@ public abstract class GameTest : IDisposable
         }
         WriteSave(save);
         Restart();
-        Assert.True(RunUntil(() => Engine.Instance.Player.GetShipRoot().GetState() == ShipRoot.ShipStates.Battle, 10f));
+        Assert.True(RunUntil(() => Player.GetShipRoot().GetState() == ShipRoot.ShipStates.Battle, 10f));
     }
 
     /// <summary>The tutorial's steps, done ones too, in the engine's order.</summary>
@@ -96,6 +102,51 @@ public abstract class GameTest : IDisposable
     protected static T Private<T>(object target, string field)
     {
         return (T)target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
+    }
+
+    protected static bool Shown(string path)
+    {
+        return GameHost.Find(path) != null;
+    }
+
+    protected static string Text(string path)
+    {
+        return GameHost.Find(path).GetComponent<TextMeshProUGUI>().text;
+    }
+
+    /// <summary>Answers the tutorial's prompts on screen, as a player would (ten at the most).</summary>
+    protected static void AnswerPrompts()
+    {
+        for (int i = 0; i < 10 && GameHost.AnswerPrompt() != "no prompt"; i++)
+        {
+        }
+    }
+
+    /// <summary>Plays on, answering the tutorial's prompts as they come, until the condition holds.</summary>
+    protected static bool PlayUntil(Func<bool> condition, float seconds)
+    {
+        for (float t = 0f; t < seconds && !condition(); t += 1f)
+        {
+            GameHost.AnswerPrompt();
+            GameHost.Run(1f);
+        }
+        return condition();
+    }
+
+    /// <summary>Plays a new game as a player would: answers the lessons, closes the inventory, calls the bosses.</summary>
+    protected static void PlayToLevel(int level)
+    {
+        Engine engine = Engine.Instance;
+        for (int i = 0; i < 80 && engine.world.CurrentLevel < level; i++)
+        {
+            if (GameHost.Command("prompt") == "no prompt" && Shown("InventoryPanel/CloseButton"))
+            {
+                GameHost.Command("click InventoryPanel/CloseButton");
+            }
+            GameHost.Command("click CallTheBossButton");
+            GameHost.Run(2f);
+        }
+        Assert.Equal(level, engine.world.CurrentLevel);
     }
 
     /// <summary>Runs the game until the condition holds or the simulated seconds run out.</summary>

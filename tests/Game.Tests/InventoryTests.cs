@@ -159,7 +159,7 @@ public class InventoryTests : GameTest
         engine.Player.AddHardCurrency(10);
         Assert.Equal(10, Spent(engine.Player.GetHardCurrency, ActorStatistics.Items.HardCurrencyEarned, () => Tap("HyperdriveItem/BuyButton")));
         Assert.Equal(1, engine.Player.HyperdriveTicket.Get());
-        Assert.Equal("1", GameHost.Find("HyperdriveItem/Counter").GetComponent<TMPro.TextMeshProUGUI>().text);
+        Assert.Equal("1", Text("HyperdriveItem/Counter"));
 
         int boss = engine.world.CurrentLevel + 1;
         while ((boss + 1) % 3 != 0)
@@ -221,7 +221,7 @@ public class InventoryTests : GameTest
         player.AddHardCurrency(10);
         Assert.Equal(10, Spent(player.GetHardCurrency, ActorStatistics.Items.HardCurrencyEarned, () => Tap("EmergencyBatteryItem/BuyButton")));
         Assert.Equal(repairs + 1, player.ShieldRepairs.Get());
-        Assert.Equal((repairs + 1).ToString(), GameHost.Find("EmergencyBatteryItem/Count").GetComponent<TMPro.TextMeshProUGUI>().text);
+        Assert.Equal((repairs + 1).ToString(), Text("EmergencyBatteryItem/Count"));
     }
 
     [Fact]
@@ -291,7 +291,7 @@ public class InventoryTests : GameTest
 
     static void OpenInventory()
     {
-        if (GameHost.Find("InventoryPanel") == null)
+        if (!Shown("InventoryPanel"))
         {
             Tap("InventoryButton");
         }
@@ -321,7 +321,7 @@ public class InventoryTests : GameTest
     static void Clear()
     {
         WaitForFade();
-        for (int i = 0; i < 4 && GameHost.Find("CongratulationPanel/IconButton") != null; i++)
+        for (int i = 0; i < 4 && Shown("CongratulationPanel/IconButton"); i++)
         {
             GameHost.Command("click CongratulationPanel/IconButton");
             GameHost.Run(0.5f);

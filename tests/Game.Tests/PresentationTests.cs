@@ -100,12 +100,7 @@ public class PresentationTests : GameTest
         Assert.DoesNotContain("LEVEL_NAME", first);
         Sprite firstSky = starfield.sprite;
 
-        for (int i = 0; i < 60 && engine.world.CurrentLevel < 1; i++)
-        {
-            GameHost.Command("prompt");
-            GameHost.Command("click CallTheBossButton");
-            GameHost.Run(2f);
-        }
+        PlayToLevel(1);
         Assert.True(RunUntil(() => name.text != first, 10f));
         Assert.Equal(1, engine.world.CurrentLevel);
         Assert.Equal((string)BackgroundsConfig.Instance.GetLevelConfig(1).Name, name.text);

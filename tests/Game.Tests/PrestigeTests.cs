@@ -1,9 +1,7 @@
 // Prestige from the raid summary, and the research bonuses bought with its tokens in the raid panel.
 using System;
 using System.Linq;
-using System.Reflection;
 using GameLogicEngine;
-using Newtonsoft.Json;
 using UnityEngine;
 using Xunit;
 
@@ -12,16 +10,9 @@ public class PrestigeTests : GameTest
     /// <summary>Answers any tutorial prompt first, as a player would, then taps the object.</summary>
     static void Press(string target)
     {
-        for (int i = 0; i < 10 && GameHost.AnswerPrompt() != "no prompt"; i++)
-        {
-        }
+        AnswerPrompts();
         string said = GameHost.Click(target, 0f);
         Assert.True(said.Contains(target), said);
-    }
-
-    static string Text(string path)
-    {
-        return GameHost.Find(path).GetComponent<TMPro.TextMeshProUGUI>().text;
     }
 
     [Fact]
@@ -56,7 +47,7 @@ public class PrestigeTests : GameTest
         Assert.Equal(damageBonus, BonusRegistry.Instance.GetBonusSize(ItemBonus.BonusTarget.Damage));
 
         // Cut-scene, then the warp-in at level 1 brings the tokens pop-up.
-        Assert.True(RunUntil(() => GameHost.Find("CongratulationPanel") != null, 60f));
+        Assert.True(RunUntil(() => Shown("CongratulationPanel"), 60f));
         Assert.Equal(1, engine.world.CurrentLevel);
         Assert.Equal(Engine.JourneyStates.Battle, engine.CurrentState);
         Assert.Equal("97", Text("CongratulationPanel/PrizeSize"));

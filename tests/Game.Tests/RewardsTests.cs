@@ -1,7 +1,6 @@
 // Level-up prizes, skills, officers, escort ships, the notification bar and achievements, played
 // through the HUD, the fleet panel and the reward pop-up.
 using System;
-using System.Reflection;
 using GameLogicEngine;
 using TMPro;
 using UnityEngine;
@@ -10,22 +9,6 @@ using Xunit;
 
 public class RewardsTests : GameTest
 {
-    static PlayerActor Player
-    {
-        get { return Engine.Instance.Player; }
-    }
-
-    /// <summary>Plays on, answering the tutorial's prompts as they come, until the condition holds.</summary>
-    static bool PlayUntil(Func<bool> condition, float seconds)
-    {
-        for (float t = 0f; t < seconds && !condition(); t += 0.5f)
-        {
-            GameHost.AnswerPrompt();
-            GameHost.Run(0.5f);
-        }
-        return condition();
-    }
-
     /// <summary>
     /// Taps the object, answering the tutorial's prompts first, as a player would, until the tap
     /// has done what it should (a prompt coming up during a tap takes it).
@@ -34,9 +17,7 @@ public class RewardsTests : GameTest
     {
         for (int i = 0; i < 10 && !done(); i++)
         {
-            for (int k = 0; k < 10 && GameHost.AnswerPrompt() != "no prompt"; k++)
-            {
-            }
+            AnswerPrompts();
             if (beforeTap != null)
             {
                 beforeTap();
@@ -44,11 +25,6 @@ public class RewardsTests : GameTest
             GameHost.Command("click " + target);
         }
         Assert.True(done(), "tapping " + target + " did nothing");
-    }
-
-    static bool Shown(string name)
-    {
-        return GameHost.Find(name) != null;
     }
 
     /// <summary>Sends XP particles that lift the player one level, as kills do, and waits for the level-up.</summary>
@@ -101,7 +77,7 @@ public class RewardsTests : GameTest
         TakeNotification(Notification.Priority.LevelUp);
         Assert.True(RunUntil(() => Player.OfficerMedals.Get() == 6, 10f));
 
-        Assert.Equal("6 level", GameHost.Find("PlayerLevelText").GetComponent<TextMeshProUGUI>().text);
+        Assert.Equal("6 level", Text("PlayerLevelText"));
         Assert.Equal(0, NotificationPanel.Instance.GetQueueLenth(Notification.Priority.LevelUp));
     }
 
@@ -109,13 +85,7 @@ public class RewardsTests : GameTest
     public void SkillsGoIntoTheirSlotsFireAndCoolDownWhileEmptySlotsStayClosed()
     {
         StartGame();
-        for (int i = 0; i < 60 && Engine.Instance.world.CurrentLevel < 1; i++)
-        {
-            GameHost.Command("prompt");
-            GameHost.Command("click CallTheBossButton");
-            GameHost.Run(2f);
-        }
-        Assert.Equal(1, Engine.Instance.world.CurrentLevel);
+        PlayToLevel(1);
         // The level changes reset the slots; the empty third one stays closed.
         Assert.Equal(AbilitySlot.AbilityStates.Closed, Player.Abilities[2].CurrentState);
         Assert.False(Shown("SkillButton2"));
@@ -133,7 +103,7 @@ public class RewardsTests : GameTest
         Tap("SkillButton0", () => !slot.isReady());
         Assert.True(RunUntil(() => slot.CurrentState == AbilitySlot.AbilityStates.Cooldown, 10f));
         GameHost.Frame();
-        double effect = (double)typeof(AbilitySlot).GetField("Effect", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(slot);
+        double effect = Private<double>(slot, "Effect");
         Assert.True(effect >= Engine.Instance.GetSkillDamage(0) / 3);
         Assert.False(GameHost.Find("SkillButton0").GetComponent<Button>().interactable);
         Assert.True(GameHost.Find("SkillButton0/CooldownText").GetComponent<TextMeshProUGUI>().enabled);
@@ -158,7 +128,7 @@ public class RewardsTests : GameTest
         }
         Assert.Equal(25 - (2 + 4 + 6 + 8), Player.OfficerMedals.Get());
         Assert.Equal(damage + 10, BonusRegistry.Instance.GetBonusSize(ItemBonus.BonusTarget.Damage));
-        Assert.EndsWith(": 5 level", GameHost.Find("OfficerInfo").GetComponent<TextMeshProUGUI>().text);
+        Assert.EndsWith(": 5 level", Text("OfficerInfo"));
 
         // At the top level the upgrade is refused and the medals stay.
         bool tapped = false;
@@ -223,8 +193,8 @@ public class RewardsTests : GameTest
 
         Assert.Equal(2, TakeNotification(Notification.Priority.Achievement));
         Tap("AchievementsButton", () => Shown("AchievementsPanel"));
-        Assert.Equal("2", GameHost.Find("AchievementsPanel/Value").GetComponent<TextMeshProUGUI>().text);
-        Assert.Equal("42", GameHost.Find("AchievementsPanel/Total").GetComponent<TextMeshProUGUI>().text);
+        Assert.Equal("2", Text("AchievementsPanel/Value"));
+        Assert.Equal("42", Text("AchievementsPanel/Total"));
 
         Restart();
         Assert.Equal(1, NotificationPanel.Instance.GetQueueLenth(Notification.Priority.Achievement));

@@ -1,7 +1,6 @@
 // Save, continue from the local save, and the welcome-back screen's offline earnings.
 using GameLogicEngine;
 using Newtonsoft.Json;
-using TMPro;
 using UnityEngine;
 using Xunit;
 
@@ -67,22 +66,6 @@ public class SaveTests : GameTest
         Assert.Equal(paid, Engine.Instance.Player.Money.Get());
     }
 
-    /// <summary>Plays a new game as a player would: answers the lessons, closes the inventory, calls the bosses.</summary>
-    static void PlayToLevel(int level)
-    {
-        Engine engine = Engine.Instance;
-        for (int i = 0; i < 80 && engine.world.CurrentLevel < level; i++)
-        {
-            if (GameHost.Command("prompt") == "no prompt" && GameHost.Find("InventoryPanel/CloseButton") != null)
-            {
-                GameHost.Command("click InventoryPanel/CloseButton");
-            }
-            GameHost.Command("click CallTheBossButton");
-            GameHost.Run(2f);
-        }
-        Assert.Equal(level, engine.world.CurrentLevel);
-    }
-
     /// <summary>What a save keeps of the world, the player, the tutorial and the purchases.</summary>
     static string State(SaveDesc s)
     {
@@ -92,10 +75,5 @@ public class SaveTests : GameTest
             s.inventory, s.Abilities, s.Officers, s.EscortShips, s.TutorialStepsDone, s.StarterKitConsumed, s.PurchasesCache,
             s.BonusesSaled, Technologies = s.TotalStats.Get(ActorStatistics.Items.TechnologiesBought)
         });
-    }
-
-    static string Text(string path)
-    {
-        return GameHost.Find(path).GetComponent<TextMeshProUGUI>().text;
     }
 }

@@ -35,16 +35,6 @@ public class ShopTests : GameTest
         }
     }
 
-    static PlayerActor Player
-    {
-        get { return Engine.Instance.Player; }
-    }
-
-    static bool Shown(string path)
-    {
-        return GameHost.Find(path) != null;
-    }
-
     /// <summary>Taps the notification slot that holds the ad chest, once one does.</summary>
     static void TakeTheChestNotification()
     {
@@ -154,7 +144,7 @@ public class ShopTests : GameTest
     {
         StartPastTheLessons();
         GameHost.Command("click StoreButton");
-        Assert.Equal("0.99 USD", GameHost.Find("StoreSlot_Purchase/BuyButton/Price").GetComponent<TMPro.TextMeshProUGUI>().text);
+        Assert.Equal("0.99 USD", Text("StoreSlot_Purchase/BuyButton/Price"));
         Assert.DoesNotContain("not interactable", GameHost.Command("click StoreSlot_Purchase/BuyButton"));
         Assert.Equal(100, Player.GetHardCurrency());
         Assert.False(Player.isStarterKitConsumed());

@@ -14,13 +14,7 @@ public class StartTests : GameTest
         Assert.Equal(0, engine.world.CurrentLevel);
         Assert.Equal(2, engine.Player.ShieldRepairs.Get());
 
-        for (int i = 0; i < 60 && engine.world.CurrentLevel < 2; i++)
-        {
-            GameHost.Command("prompt");
-            GameHost.Command("click CallTheBossButton");
-            GameHost.Run(2f);
-        }
-        Assert.Equal(2, engine.world.CurrentLevel);
+        PlayToLevel(2);
 
         Assert.True(engine.Player.Money.Get() > 0);
         Assert.True(engine.Player.XP.Get() > 0);

@@ -32,23 +32,9 @@ public class TutorialAndServicesTests : GameTest
         }, notDone);
     }
 
-    static void AnswerPrompts(int count, Func<bool> until)
-    {
-        for (int i = 0; i < count && !until(); i++)
-        {
-            GameHost.AnswerPrompt();
-            GameHost.Run(1f);
-        }
-    }
-
     static bool Done<T>() where T : TutorialStepBase
     {
         return !Step<T>().gameObject.activeSelf;
-    }
-
-    static bool Shown(string path)
-    {
-        return GameHost.Find(path) != null;
     }
 
     // ------------------------------------------------------------------ tutorial
@@ -102,7 +88,7 @@ public class TutorialAndServicesTests : GameTest
         ulong armor = Engine.Instance.Player.PlayerInventory.Armor.Level;
 
         // Nobody but the call-the-boss reminder calls the boss here.
-        AnswerPrompts(120, () => Engine.Instance.world.CurrentLevel == 3);
+        PlayUntil(() => Engine.Instance.world.CurrentLevel == 3, 120f);
         Assert.Equal(3, Engine.Instance.world.CurrentLevel);
         Assert.True(Engine.Instance.Player.PlayerInventory.Armor.Level > armor);
         Assert.True(Done<TutorialStepShield3>() && Done<TutorialMines3>() && Done<TutorialStepLevelComplete>());
@@ -113,7 +99,7 @@ public class TutorialAndServicesTests : GameTest
     public void SalvagingAndTargetingLessonsMissedUntilLevelThreeStillShowAndEnd()
     {
         StartOnLevel(3, typeof(TutorialStepSalvaging), typeof(TutorialStepTargeting));
-        AnswerPrompts(40, () => Done<TutorialStepSalvaging>() && Done<TutorialStepTargeting>());
+        PlayUntil(() => Done<TutorialStepSalvaging>() && Done<TutorialStepTargeting>(), 40f);
         Assert.True(Done<TutorialStepSalvaging>() && Done<TutorialStepTargeting>());
     }
 
@@ -123,7 +109,7 @@ public class TutorialAndServicesTests : GameTest
         StartOnLevel(1, typeof(TutorialStepSkill), typeof(TutorialStepSkill2));
         LevelUpData prize = Assets.Get<PlayerLevelUpConfig>("LevelUps").Data.First(d => d.reward.type == LevelUpReward.PrizeType.Ability);
         SkillManager.Instance.ActivateSkill(prize.reward.prize);
-        AnswerPrompts(8, () => Done<TutorialStepSkill2>());
+        PlayUntil(() => Done<TutorialStepSkill2>(), 8f);
         Assert.Equal(prize.reward.prize, Engine.Instance.Player.Abilities[2].WorkAbility.value.ID);
         Assert.True(Shown("ControlPanel/SkillButton2") && GameHost.Find("StoreButton").GetComponent<UnityEngine.UI.Button>().interactable);
     }
@@ -133,7 +119,7 @@ public class TutorialAndServicesTests : GameTest
     {
         StartOnLevel(2, typeof(TutorialStepInventoryItem1), typeof(TutorialStepInventoryItem2));
         InventoryItem item = Engine.Instance.Player.PlayerInventory.AddItem(Assets.Get<InventoryItemConfig>("Generator_Germes"), 1);
-        AnswerPrompts(12, () => Done<TutorialStepInventoryItem2>());
+        PlayUntil(() => Done<TutorialStepInventoryItem2>(), 12f);
         Assert.Same(item, Engine.Instance.Player.PlayerInventory.Ability);
     }
 
@@ -141,11 +127,11 @@ public class TutorialAndServicesTests : GameTest
     public void RaidLessonsStartTheRaidOnLevelTwentyOneThenShowTheRaidStore()
     {
         StartOnLevel(21, typeof(TutorialStepRaid1), typeof(TutorialStepRaid2));
-        AnswerPrompts(15, () => Done<TutorialStepRaid1>());
+        PlayUntil(() => Done<TutorialStepRaid1>(), 15f);
         Assert.True(RunUntil(() => Engine.Instance.Player.TotalStats.Get(ActorStatistics.Items.Prestiges) == 1, 20f));
 
         Engine.Instance.Player.Tokens.Add(10);
-        AnswerPrompts(15, () => Done<TutorialStepRaid2>());
+        PlayUntil(() => Done<TutorialStepRaid2>(), 15f);
         Assert.True(Done<TutorialStepRaid2>() && Shown("RaidPanel/StorePage"));
     }
 
@@ -186,8 +172,8 @@ public class TutorialAndServicesTests : GameTest
             StartGame();
             GameHost.Run(1f);
             Assert.Equal("ru", I2.Loc.LocalizationManager.CurrentLanguageCode);
-            Assert.Equal("1 уровень", GameHost.Find("PlayerLevelText").GetComponent<TMPro.TextMeshProUGUI>().text);
-            Assert.Equal("Выберите направление", GameHost.Find("TutorialPanel/Message").GetComponent<TMPro.TextMeshProUGUI>().text);
+            Assert.Equal("1 уровень", Text("PlayerLevelText"));
+            Assert.Equal("Выберите направление", Text("TutorialPanel/Message"));
         }
         finally
         {
