@@ -149,6 +149,20 @@ public abstract class GameTest : IDisposable
         Assert.Equal(level, engine.world.CurrentLevel);
     }
 
+    /// <summary>Runs the action with a device setting (an environment variable) set, and clears it after.</summary>
+    protected static void WithSetting(string name, string value, Action run)
+    {
+        Environment.SetEnvironmentVariable(name, value);
+        try
+        {
+            run();
+        }
+        finally
+        {
+            Environment.SetEnvironmentVariable(name, null);
+        }
+    }
+
     /// <summary>Runs the game until the condition holds or the simulated seconds run out.</summary>
     protected static bool RunUntil(Func<bool> condition, float seconds)
     {

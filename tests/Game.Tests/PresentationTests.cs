@@ -1,6 +1,5 @@
 // Presentation in the host's scenes (flight, camera, hit numbers, blasts, level scenery, graphics
 // level) and the developer tools (test scene, debug panel, test-lab loop).
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using GameLogicEngine;
@@ -110,15 +109,7 @@ public class PresentationTests : GameTest
     [Fact]
     public void LowEndDeviceSwitchesOffBeltsNebulasDebrisAndClouds()
     {
-        Environment.SetEnvironmentVariable("GAME_DEVICE_NAME", "Low End GPU");
-        try
-        {
-            StartGame();
-        }
-        finally
-        {
-            Environment.SetEnvironmentVariable("GAME_DEVICE_NAME", null);
-        }
+        WithSetting("GAME_DEVICE_NAME", "Low End GPU", StartGame);
         GraphicsLevelManager graphics = UnityEngine.Object.FindObjectOfType<GraphicsLevelManager>();
         Assert.False(graphics.belts[0].activeSelf);
         Assert.False(graphics.nebulas[0].enabled);
@@ -193,16 +184,11 @@ public class PresentationTests : GameTest
                 results.Add(message);
             }
         };
-        Environment.SetEnvironmentVariable("GAME_TESTLAB_SCENARIO", "1");
-        try
+        WithSetting("GAME_TESTLAB_SCENARIO", "1", () =>
         {
             StartGame();
             Assert.True(RunUntil(() => Application.isQuitRequested, 200f));
-        }
-        finally
-        {
-            Environment.SetEnvironmentVariable("GAME_TESTLAB_SCENARIO", null);
-        }
+        });
         Assert.True(Time.realtimeSinceStartup >= 180f);
         Assert.Equal("no prompt", GameHost.AnswerPrompt());
         for (int i = 0; i < 30; i++)

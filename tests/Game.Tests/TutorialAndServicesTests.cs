@@ -166,19 +166,14 @@ public class TutorialAndServicesTests : GameTest
     [Fact]
     public void TextsComeInTheLanguageTheSystemLanguageMapsTo()
     {
-        Environment.SetEnvironmentVariable("GAME_LANGUAGE", "Ukrainian");
-        try
+        WithSetting("GAME_LANGUAGE", "Ukrainian", () =>
         {
             StartGame();
             GameHost.Run(1f);
             Assert.Equal("ru", I2.Loc.LocalizationManager.CurrentLanguageCode);
             Assert.Equal("1 уровень", Text("PlayerLevelText"));
             Assert.Equal("Выберите направление", Text("TutorialPanel/Message"));
-        }
-        finally
-        {
-            Environment.SetEnvironmentVariable("GAME_LANGUAGE", null);
-        }
+        });
     }
 
     [Fact]
@@ -186,9 +181,7 @@ public class TutorialAndServicesTests : GameTest
     {
         string remote = Path.Combine(DataFolder, "remote.json");
         File.WriteAllText(remote, "{\"version_arm7\": 4, \"version_x86\": 5}");
-        Environment.SetEnvironmentVariable("GAME_REMOTE_SETTINGS", remote);
-        Environment.SetEnvironmentVariable("GAME_APP_VERSION", "5");
-        try
+        WithSetting("GAME_REMOTE_SETTINGS", remote, () => WithSetting("GAME_APP_VERSION", "5", () =>
         {
             Listen();
             StartGame();
@@ -205,12 +198,7 @@ public class TutorialAndServicesTests : GameTest
             GameHost.Run(1f);
             Assert.True(PlayerPrefs.HasKey(SaveKey));
             Assert.Contains("OpenURL: market://details", log);
-        }
-        finally
-        {
-            Environment.SetEnvironmentVariable("GAME_REMOTE_SETTINGS", null);
-            Environment.SetEnvironmentVariable("GAME_APP_VERSION", null);
-        }
+        }));
     }
 
     /// <summary>The back key as a device sends it: held for a few frames.</summary>
@@ -272,15 +260,7 @@ public class TutorialAndServicesTests : GameTest
         GraphicsLevelManager graphics = UnityEngine.Object.FindObjectOfType<GraphicsLevelManager>();
         Assert.True(graphics.belts[0].activeSelf && graphics.nebulas[0].enabled && graphics.DebrisCombinedMesh.activeSelf);
 
-        Environment.SetEnvironmentVariable("GAME_DEVICE_NAME", "Low End GPU");
-        try
-        {
-            Restart();
-        }
-        finally
-        {
-            Environment.SetEnvironmentVariable("GAME_DEVICE_NAME", null);
-        }
+        WithSetting("GAME_DEVICE_NAME", "Low End GPU", Restart);
         graphics = UnityEngine.Object.FindObjectOfType<GraphicsLevelManager>();
         Assert.False(graphics.belts[0].activeSelf || graphics.nebulas[0].enabled || graphics.DebrisCombinedMesh.activeSelf || graphics.EarthClouds.activeSelf);
         Assert.True(graphics.DebrisManager.DebrisSpawnIgnore);
