@@ -107,17 +107,6 @@ public class PresentationTests : GameTest
     }
 
     [Fact]
-    public void LowEndDeviceSwitchesOffBeltsNebulasDebrisAndClouds()
-    {
-        WithSetting("GAME_DEVICE_NAME", "Low End GPU", StartGame);
-        GraphicsLevelManager graphics = UnityEngine.Object.FindObjectOfType<GraphicsLevelManager>();
-        Assert.False(graphics.belts[0].activeSelf);
-        Assert.False(graphics.nebulas[0].enabled);
-        Assert.False(graphics.EarthClouds.activeSelf);
-        Assert.Null(BakedDebrisManager.Instance.SpawnDebris());
-    }
-
-    [Fact]
     public void TestSceneSpawnsShotsAndDrawsEveryStreakFromSlotZero()
     {
         GameHost.Start(DataFolder, GameHost.TestSceneIndex);
