@@ -202,8 +202,8 @@ namespace GameLogicEngine
         }
 
         /// <summary>
-        /// Damage equal to remaining HP kills. Died is raised on every such hit, including hits on
-        /// an already dead enemy.
+        /// Damage equal to remaining HP kills. Died is raised once, by the hit that kills; a hit on
+        /// an enemy already at 0 HP changes nothing.
         /// </summary>
         public double ApplyDamage(double damage)
         {
@@ -211,7 +211,7 @@ namespace GameLogicEngine
             {
                 CurrentHP -= damage;
             }
-            else
+            else if (CurrentHP > 0)
             {
                 CurrentHP = 0;
                 Die();

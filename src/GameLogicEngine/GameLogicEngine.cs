@@ -587,9 +587,10 @@ namespace GameLogicEngine
 
         public AttackResultDescriptor ApplyDamage(AttackDescriptor desc, IBattleActor true_hit)
         {
-            // A remaining HP of exactly zero counts as a kill; the reward below is given only when
-            // the player lands it on an enemy.
-            bool dead = true_hit.ApplyDamage(desc.Damage) == 0;
+            // A hit that takes the HP to zero counts as a kill, not one on an actor already at zero;
+            // the reward below is given only when the player lands it on an enemy.
+            bool was_alive = true_hit.GetHpPercent() > 0;
+            bool dead = true_hit.ApplyDamage(desc.Damage) == 0 && was_alive;
             if (desc.Type == AttackDescriptor.AttackType.Skill && desc.ability != null)
             {
                 desc.ability.AddEffect(desc.Damage);
