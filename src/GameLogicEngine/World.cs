@@ -92,13 +92,13 @@ namespace GameLogicEngine
         }
 
         /// <summary>
-        /// Scans forward with no upper bound; if no boss level follows, Levels will be indexed out
-        /// of range.
+        /// Scans forward by level number, as levels not yet entered keep the boss flag of their
+        /// construction; past the last level it starts from the last one, as GetCurrentLevel does.
         /// </summary>
         public WorldLevel GetNearestBossLevel()
         {
-            int curr_index = CurrentLevel;
-            while (!GetLevelByIndex(curr_index).isBossLevel())
+            int curr_index = Math.Min(CurrentLevel, Levels.Count - 1);
+            while (!GetLevelByIndex(curr_index).isBossLevel(curr_index))
                 curr_index++;
             return GetLevelByIndex(curr_index);
         }

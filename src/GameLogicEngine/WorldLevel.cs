@@ -29,8 +29,9 @@ namespace GameLogicEngine
             // The list capacity is only a hint; the real group size comes from BuildGroupOfEnemies
             // and can differ.
             Enemies = new List<Enemy>(data.GroupSize); //размер списка врагов
-            // With -1 the LevelProgressUpdate event is skipped and isBossLevel(-1) is false, so no
-            // boss is created here.
+            // With -1 the LevelProgressUpdate event is skipped; isBossLevel(-1) is true, so every
+            // level starts flagged as a boss level with its boss made (a new game plays level 0 on
+            // this), and Init(level) sets the real flag when the level is entered.
             Init(-1); //вызываем конструкцию
         }
 
