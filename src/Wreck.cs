@@ -104,7 +104,7 @@ public class Wreck : MonoBehaviour {
             case Types.Story:
                 break;
             case Types.Tokens:
-                Engine.Instance.BonusLib.CalcPrice(1);
+                UIParticleManager.Instance.CreateCurrencyUIparticles(RewardSize, 10f, 1, 0f, transform, UIParticleManager.CurrencyType.Tokens, 0.5f, 0f, false);
                 break;
             case Types.Chest:
                 UIParticleManager.Instance.CreateAdsChestParticle(transform.position);
