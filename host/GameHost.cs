@@ -490,10 +490,25 @@ public static class GameHost
         }
         if (GameObject.Find("__ROOT__") != null && Camera.main != null)
         {
+            EnergyBarFollowObject[] bars = UnityEngine.Object.FindObjectsOfType<EnergyBarFollowObject>();
             foreach (ShipRoot ship in SceneRoot.Instance.Ships.GetComponentsInChildren<ShipRoot>())
             {
                 sb.Append("ship   ").Append(PathOf(ship.transform)).Append(" at ").Append(Coords(ScreenPoint(ship.gameObject)))
-                  .Append(' ').Append(ship.CurrentState).AppendLine();
+                  .Append(' ').Append(ship.CurrentState).Append(", heading ").Append(Math.Round(ship.transform.eulerAngles.y));
+                // The HP bar over the ship, as the player sees it.
+                foreach (EnergyBarFollowObject bar in bars)
+                {
+                    if (bar.followObject == ship.gameObject && bar.GetComponent<EnergyBar>() != null)
+                    {
+                        sb.Append(", HP bar ").Append(Math.Round(bar.GetComponent<EnergyBar>().ValueF * 100f)).Append('%');
+                    }
+                }
+                sb.AppendLine();
+            }
+            MainTargetMarker marker = UnityEngine.Object.FindObjectOfType<MainTargetMarker>();
+            if (marker != null)
+            {
+                sb.Append("marker main target at ").Append(Coords(ScreenPoint(marker.gameObject))).AppendLine();
             }
         }
         return sb.ToString().TrimEnd();

@@ -4,7 +4,8 @@ using UnityEngine;
 /// <summary>
 /// Sends an enemy ship back to its pool when its actor leaves: on Died with an explosion, a wreck of
 /// LootType and debris (a boss leaves only its agony model, shown by DamageApplyer), on Despawn
-/// quietly. PlayerDespawn is the player's counterpart.
+/// quietly. The ship's HP bar (HPBarsController) is shown from Init until then. PlayerDespawn is
+/// the player's counterpart.
 /// </summary>
 public class EnemyDespawn : MonoBehaviour, IFastPoolItem
 {
@@ -29,6 +30,7 @@ public class EnemyDespawn : MonoBehaviour, IFastPoolItem
         if (enemy != null)
         {
             enemy.dispatcher.AddListener(EnemyEventsHandler);
+            HPBarsController.Instance.AddActor(enemy);
         }
     }
 
@@ -101,6 +103,7 @@ public class EnemyDespawn : MonoBehaviour, IFastPoolItem
 
     void ReturnToPool()
     {
+        HPBarsController.Instance.DelActor(enemy);
         if (itsPool != null)
         {
             itsPool.FastDestroy(gameObject);
