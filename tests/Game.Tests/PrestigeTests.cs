@@ -85,7 +85,7 @@ public class PrestigeTests : GameTest
         StartFromSave(save =>
         {
             save.WorldLevel = 5;
-            save.Tokens = 20;
+            save.Tokens = 2000;
         });
         Engine engine = Engine.Instance;
         double damage = engine.Player.CalcDamage();
@@ -94,19 +94,19 @@ public class PrestigeTests : GameTest
         Press("RaidStoreTab");
         Func<double, StoreItemController> row = price => UnityEngine.Object.FindObjectOfType<RaidPanel>().Container
             .GetComponentsInChildren<StoreItemController>().FirstOrDefault(r => r.PreInitDesc.Price == price);
-        // Too dear for 20 tokens.
-        Assert.False(row(36).BuyButton.interactable);
-        Assert.Equal("Damage", row(8).GoodsName.text);
-        Assert.Contains("BuyButton", GameHost.Tap(GameHost.ScreenPoint(row(8).BuyButton.gameObject), 0f));
+        // Too dear for 2000 tokens.
+        Assert.False(row(3600).BuyButton.interactable);
+        Assert.Equal("Damage", row(800).GoodsName.text);
+        Assert.Contains("BuyButton", GameHost.Tap(GameHost.ScreenPoint(row(800).BuyButton.gameObject), 0f));
 
-        Assert.Equal(12, engine.Player.Tokens.Get());
+        Assert.Equal(1200, engine.Player.Tokens.Get());
         Assert.Equal(damage * 1.1, engine.Player.CalcDamage(), 6);
         Assert.Equal(1, engine.Player.TotalStats.Get(ActorStatistics.Items.TechnologiesBought));
-        Assert.NotEqual("Damage", row(8).GoodsName.text);
+        Assert.NotEqual("Damage", row(800).GoodsName.text);
 
         Restart();
         engine = Engine.Instance;
-        Assert.Equal(12, engine.Player.Tokens.Get());
+        Assert.Equal(1200, engine.Player.Tokens.Get());
         Assert.Equal(damage * 1.1, engine.Player.CalcDamage(), 6);
         Assert.Equal(1, engine.Player.TotalStats.Get(ActorStatistics.Items.TechnologiesBought));
         Assert.DoesNotContain(engine.BonusLib.BonusesForSale, b => b.id == 2);

@@ -11,7 +11,7 @@ public class ShopTests : GameTest
     /// <summary>
     /// Starts from a save the game wrote, moved on as a player's would be: every lesson done (the
     /// store unlocked), 11 levels run, on level 9, 700 s played since the last ad chest, 100 gems
-    /// and 50 tokens; edit changes it further.
+    /// and 5000 tokens; edit changes it further.
     /// </summary>
     void StartPastTheLessons(Action<SaveDesc> edit = null)
     {
@@ -21,7 +21,7 @@ public class ShopTests : GameTest
             save.WorldLevel = 9;
             save.TotalTimeInGame = 700f;
             save.HardCurrency = 100;
-            save.Tokens = 50;
+            save.Tokens = 5000;
             if (edit != null)
             {
                 edit(save);
@@ -123,8 +123,8 @@ public class ShopTests : GameTest
         StartPastTheLessons();
         // Slot, then gems, tokens and at least the coins after buying.
         string[] slots = { "StoreSlot_Ads", "StoreSlot_AdsGems", "StoreSlot_Gems", "StoreSlot_Tokens", "StoreSlot_Upgrade" };
-        double[,] after = { { 100, 50, 500 }, { 105, 50, 0 }, { 95, 50, 2000 }, { 95, 40, 5000 },
-            { 80, 40, Player.PlayerInventory.CalcUpgradeCost(3UL) } };
+        double[,] after = { { 100, 5000, 500 }, { 105, 5000, 0 }, { 95, 5000, 2000 }, { 95, 4000, 5000 },
+            { 80, 4000, Player.PlayerInventory.CalcUpgradeCost(3UL) } };
         for (int i = 0; i < slots.Length; i++)
         {
             Assert.True(RunUntil(() => ads_manager.Instance.isReady, 3f));
@@ -152,7 +152,7 @@ public class ShopTests : GameTest
 
         AndroidInAppPurchaseManager.Client.TestGrantPurchase(StarterKit);
         Assert.Equal(375, Player.GetHardCurrency());
-        Assert.Equal(5050, Player.Tokens.Get());
+        Assert.Equal(10000, Player.Tokens.Get());
         Assert.True(Player.isStarterKitConsumed());
         Assert.False(Shown("ShopPanel"));
         Assert.True(Shown("CongratulationPanel/IconButton"));
