@@ -302,10 +302,48 @@ public class BattleTests : GameTest
         // Level 1 is the first whose wrecks carry loot.
         Assert.True(Play(() => engine.world.CurrentLevel == 1, 120f));
         // A ship carrying health leaves a health wreck where it dies.
+        double gained;
+        Wreck wreck = PullInAWreckOf(Wreck.Types.Health, out gained);
+        // Pulled in, it is collected: the health wreck sends drones to the ship.
+        Assert.True(RunUntil(() => !wreck.Tracked, 10f));
+        Assert.True(Stat(ActorStatistics.Items.WracksGained) > gained);
+        Assert.DoesNotContain(WrackInfoMarker.Markers, m => m.itsWrack == wreck);
+        Assert.Contains(UnityEngine.Object.FindObjectsOfType<PlayerDroneSwarm>(), d => d.target_actor == engine.Player);
+    }
+
+    [Fact]
+    public void AfterAPrestigeATokensWreckPaysTokens()
+    {
+        // A player past the first prestige (the highest level then kept), back on level 12, whose
+        // groups carry tokens loot: the wreck keeps its type only with a reward of 1 or more.
+        StartFromSave(save =>
+        {
+            save.WorldLevel = 12;
+            save.TotalStats.Add(ActorStatistics.Items.Prestiges, 1);
+            save.TotalStats.Add(ActorStatistics.Items.MaxLevel, 24);
+        });
+        engine = Engine.Instance;
+        double gained;
+        Wreck wreck = PullInAWreckOf(Wreck.Types.Tokens, out gained);
+        double tokens = engine.Player.Tokens.Get();
+        double reward = Private<double>(wreck, "RewardSize");
+        Assert.True(reward >= 1);
+        // Pulled in, it is collected: its reward arrives as tokens.
+        Assert.True(RunUntil(() => engine.Player.Tokens.Get() >= tokens + reward, 15f));
+        Assert.True(Stat(ActorStatistics.Items.WracksGained) > gained);
+        Assert.DoesNotContain(WrackInfoMarker.Markers, m => m.itsWrack == wreck);
+    }
+
+    /// <summary>
+    /// Plays until a kill leaves a wreck of that loot and a tap on its marker pulls it in; gives
+    /// the wreck and the wrecks gained before the tap.
+    /// </summary>
+    Wreck PullInAWreckOf(Wreck.Types loot, out double gained)
+    {
         List<Wreck> left = new List<Wreck>();
         HashSet<Enemy> watched = new HashSet<Enemy>();
         Wreck wreck = null;
-        double gained = 0;
+        gained = 0;
         for (int attempt = 0; attempt < 10 && wreck == null; attempt++)
         {
             WrackInfoMarker marker = null;
@@ -313,9 +351,9 @@ public class BattleTests : GameTest
             {
                 foreach (Enemy enemy in LiveEnemies().Where(e => watched.Add(e)))
                 {
-                    WatchLoot(enemy, watched, left);
+                    WatchLoot(enemy, loot, watched, left);
                 }
-                marker = TappableMarker(left);
+                marker = TappableMarker(loot, left);
                 return marker != null;
             }, 300f));
             Wreck candidate = marker.itsWrack;
@@ -330,26 +368,22 @@ public class BattleTests : GameTest
             }
         }
         Assert.NotNull(wreck);
-        // Pulled in, it is collected: the health wreck sends drones to the ship.
-        Assert.True(RunUntil(() => !wreck.Tracked, 10f));
-        Assert.True(Stat(ActorStatistics.Items.WracksGained) > gained);
-        Assert.DoesNotContain(WrackInfoMarker.Markers, m => m.itsWrack == wreck);
-        Assert.Contains(UnityEngine.Object.FindObjectsOfType<PlayerDroneSwarm>(), d => d.target_actor == engine.Player);
+        return wreck;
     }
 
     /// <summary>
-    /// Until the pooled enemy leaves, watches it: if it dies carrying health, adds the health wreck
-    /// found where its ship was (null if there is none).
+    /// Until the pooled enemy leaves, watches it: if it dies carrying that loot, adds the wreck of
+    /// that loot found where its ship was (null if there is none).
     /// </summary>
-    void WatchLoot(Enemy enemy, HashSet<Enemy> watched, List<Wreck> left)
+    void WatchLoot(Enemy enemy, Wreck.Types loot, HashSet<Enemy> watched, List<Wreck> left)
     {
         UnityEngine.Events.UnityAction<int> handler = null;
         handler = ev =>
         {
-            if (ev == (int)Enemy.EventTypes.Died && engine.CurrentState == Engine.JourneyStates.Battle && enemy.Root.GetComponent<EnemyDespawn>().LootType == Wreck.Types.Health)
+            if (ev == (int)Enemy.EventTypes.Died && engine.CurrentState == Engine.JourneyStates.Battle && enemy.Root.GetComponent<EnemyDespawn>().LootType == loot)
             {
                 Vector3 at = enemy.Root.transform.position;
-                left.Add(UnityEngine.Object.FindObjectsOfType<Wreck>().FirstOrDefault(w => (w.transform.position - at).magnitude < 0.01f && w.Type == Wreck.Types.Health));
+                left.Add(UnityEngine.Object.FindObjectsOfType<Wreck>().FirstOrDefault(w => (w.transform.position - at).magnitude < 0.01f && w.Type == loot));
             }
             enemy.dispatcher.RemoveListener(handler);
             watched.Remove(enemy);
@@ -358,10 +392,10 @@ public class BattleTests : GameTest
     }
 
     /// <summary>
-    /// The marker of one of these health wrecks, on screen, if it is out for a while yet, away from
-    /// the ship, early in a level's battle (whether it is on top is up to the tap).
+    /// The marker of one of these wrecks, still of that loot, on screen, if it is out for a while
+    /// yet, away from the ship, early in a level's battle (whether it is on top is up to the tap).
     /// </summary>
-    WrackInfoMarker TappableMarker(List<Wreck> wrecks)
+    WrackInfoMarker TappableMarker(Wreck.Types loot, List<Wreck> wrecks)
     {
         if (engine.CurrentState != Engine.JourneyStates.Battle || engine.world.GetCurrentLevel().Progress > 14)
         {
@@ -370,7 +404,7 @@ public class BattleTests : GameTest
         return WrackInfoMarker.Markers.FirstOrDefault(m =>
         {
             Vector2 point = GameHost.ScreenPoint(m.gameObject);
-            return wrecks.Contains(m.itsWrack) && m.itsWrack.Type == Wreck.Types.Health
+            return wrecks.Contains(m.itsWrack) && m.itsWrack.Type == loot
                 && m.itsWrack.TimeTillDestroyCurrent > 2f && m.itsWrack.TimeTillDestroyCurrent < 9.5f
                 && (m.itsWrack.transform.position - engine.Player.Root.transform.position).magnitude > 25f
                 && point.x > 50f && point.x < 1030f && point.y > 300f && point.y < 1600f;
