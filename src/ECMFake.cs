@@ -25,14 +25,7 @@ public class ECMFake : MonoBehaviour, IFastPoolItem
 
     void Despawn()
     {
-        if (itsPool != null)
-        {
-            itsPool.FastDestroy(gameObject);
-        }
-        else
-        {
-            Destroy(gameObject);
-        }
+        itsPool.FastDestroy(gameObject);
     }
 
     public void OnFastInstantiate(FastPool pool)

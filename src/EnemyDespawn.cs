@@ -104,14 +104,7 @@ public class EnemyDespawn : MonoBehaviour, IFastPoolItem
     void ReturnToPool()
     {
         HPBarsController.Instance.DelActor(enemy);
-        if (itsPool != null)
-        {
-            itsPool.FastDestroy(gameObject);
-        }
-        else
-        {
-            gameObject.SetActive(false);
-        }
+        itsPool.FastDestroy(gameObject);
     }
 
     void Unsubscribe()

@@ -70,14 +70,7 @@ public class Mine : MonoBehaviour, IFastPoolItem
     public void Remove()
     {
         SpawnedMines.Remove(this);
-        if (itsPool != null)
-        {
-            itsPool.FastDestroy(gameObject);
-        }
-        else
-        {
-            Destroy(gameObject);
-        }
+        itsPool.FastDestroy(gameObject);
     }
 
     public void OnFastInstantiate(FastPool pool)

@@ -65,14 +65,7 @@ public class PlayerDroneSwarm : MonoBehaviour, IFastPoolItem
 
     void Despawn()
     {
-        if (itsPool != null)
-        {
-            itsPool.FastDestroy(gameObject);
-        }
-        else
-        {
-            Destroy(gameObject);
-        }
+        itsPool.FastDestroy(gameObject);
     }
 
     public void OnFastInstantiate(FastPool pool)

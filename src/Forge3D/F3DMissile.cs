@@ -147,14 +147,7 @@ namespace Forge3D
         private void Explode()
         {
             F3DProjectile.SpawnImpact(ImpactPrefab, transform.position, transform.rotation);
-            if (itsPool != null)
-            {
-                itsPool.FastDestroy(gameObject);
-            }
-            else
-            {
-                Destroy(gameObject);
-            }
+            itsPool.FastDestroy(gameObject);
         }
 
         public void OnFastInstantiate(FastPool pool)

@@ -66,14 +66,7 @@ namespace Forge3D
 
         private void Despawn()
         {
-            if (itsPool != null)
-            {
-                itsPool.FastDestroy(gameObject);
-            }
-            else
-            {
-                Destroy(gameObject);
-            }
+            itsPool.FastDestroy(gameObject);
         }
 
         /// <summary>

@@ -73,14 +73,7 @@ namespace Forge3D
         private void Finish()
         {
             arrived = true;
-            if (itsPool != null)
-            {
-                itsPool.FastDestroy(gameObject);
-            }
-            else
-            {
-                Destroy(gameObject);
-            }
+            itsPool.FastDestroy(gameObject);
         }
 
         /// <summary>
