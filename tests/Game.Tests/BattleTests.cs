@@ -3,10 +3,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using Forge3D;
 using GameLogicEngine;
-using Newtonsoft.Json;
 using UnityEngine;
 using Xunit;
 
@@ -54,14 +52,9 @@ public class BattleTests : GameTest
         EngineSupportClass.Instance.BuildSave(ref save, false);
         save.WorldLevel = level;
         save.WorldLevelProgress = 0;
-        PlayerPrefs.SetString(Infrastructure("SaveNameKey"), Crypt.Encrypt(JsonConvert.SerializeObject(save), Infrastructure("cached_string")));
+        WriteSave(save);
         Restart();
         engine = Engine.Instance;
-    }
-
-    static string Infrastructure(string field)
-    {
-        return (string)typeof(GameInfrastructure).GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(EngineSupportClass.Instance.infrastructure);
     }
 
     List<Enemy> LiveEnemies()
@@ -142,13 +135,6 @@ public class BattleTests : GameTest
         Assert.Equal("6", Text("LevelIndicator2/LevelNum"));
         Assert.Null(Text("LevelIndicator-2/LevelNum"));
         Assert.Null(Text("LevelIndicator1/LevelNum"));
-    }
-
-    static string Text(string path)
-    {
-        GameObject go = GameHost.Find(path);
-        TMPro.TextMeshProUGUI text = go != null ? go.GetComponent<TMPro.TextMeshProUGUI>() : null;
-        return text != null && text.enabled ? text.text : null;
     }
 
     [Fact]

@@ -109,9 +109,12 @@ public abstract class GameTest : IDisposable
         return GameHost.Find(path) != null;
     }
 
+    /// <summary>The text shown at that path, or null where none is shown.</summary>
     protected static string Text(string path)
     {
-        return GameHost.Find(path).GetComponent<TextMeshProUGUI>().text;
+        GameObject go = GameHost.Find(path);
+        TextMeshProUGUI text = go != null ? go.GetComponent<TextMeshProUGUI>() : null;
+        return text != null && text.enabled ? text.text : null;
     }
 
     /// <summary>Answers the tutorial's prompts on screen, as a player would (ten at the most).</summary>
