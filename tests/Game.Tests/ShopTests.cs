@@ -156,6 +156,11 @@ public class ShopTests : GameTest
         Assert.True(Player.isStarterKitConsumed());
         Assert.False(Shown("ShopPanel"));
         Assert.True(Shown("CongratulationPanel/IconButton"));
+
+        // Saved again and reconnected, the billing still lists the purchase: it is not granted twice.
+        SaveLoader.Instance.Save();
+        IAP_Manager.Instance.Init(true);
+        Assert.Equal(375, Player.GetHardCurrency());
     }
 
     [Fact]
