@@ -12,6 +12,7 @@ public class FPSCounter : MonoBehaviour
     // Use this for initialization
     void Start()
     {
+        text = GetComponent<TMPro.TextMeshProUGUI>();
         gameObject.SetActive(false);
     }
 

@@ -107,6 +107,19 @@ public class PresentationTests : GameTest
     }
 
     [Fact]
+    public void FpsCounterSwitchedOnShowsTheFrameRate()
+    {
+        StartGame();
+        GameObject counter = Enumerable.Range(0, GameUi.Canvas.childCount).Select(i => GameUi.Canvas.GetChild(i).gameObject).First(go => go.name == "FPSCounter");
+        Assert.False(counter.activeSelf);
+
+        // A developer switches it on, as in the editor.
+        counter.SetActive(true);
+        GameHost.Run(1.1f);
+        Assert.Equal("FPS: 30", Text("FPSCounter"));
+    }
+
+    [Fact]
     public void TestSceneSpawnsShotsAndDrawsEveryStreakFromSlotZero()
     {
         GameHost.Start(DataFolder, GameHost.TestSceneIndex);
