@@ -476,7 +476,7 @@ public class GameInfrastructure : ScriptableObject
     /// </summary>
     public void SignOutManual()
     {
-        SaveOfflineData();
+        SaveGame();
         PlayerPrefs.SetInt(OfflineFlagKey, 1);
         PlayerPrefs.Save();
         GooglePlayConnection.Instance.SignOut();

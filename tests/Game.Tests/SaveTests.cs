@@ -2,6 +2,7 @@
 using GameLogicEngine;
 using Newtonsoft.Json;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 public class SaveTests : GameTest
@@ -64,6 +65,17 @@ public class SaveTests : GameTest
         Restart();
         Assert.Null(GameHost.Find("WelcomeScreen"));
         Assert.Equal(paid, Engine.Instance.Player.Money.Get());
+    }
+
+    [Fact]
+    public void SignOutWritesTheContinuedGameAndSignsOut()
+    {
+        StartFromSave(save => save.WorldLevel = 4);
+        GameHost.Command("click DebugButton");
+        GameHost.Command("click SignOutButton");
+        Assert.False(GameHost.Find("SignOutButton").GetComponent<Button>().interactable);
+        Assert.True(PlayerPrefs.HasKey("offline_flag"));
+        Assert.Equal(4, ReadSave().WorldLevel);
     }
 
     /// <summary>What a save keeps of the world, the player, the tutorial and the purchases.</summary>
