@@ -48,6 +48,14 @@ public class EscortShipButton : MonoBehaviour {
         }
 
         ActiveIndicator.enabled = true;
+
+        // An open ship joins the fleet, a ship in the fleet leaves it.
+        GameLogicEngine.EscortShip escort_ship = GameLogicEngine.Engine.Instance.Player.GetEscortShip(ShipDesc);
+        if (escort_ship.CurrentState == EscortShip.States.Opend)
+            escort_ship.AddToFleet();
+        else if (escort_ship.CurrentState == EscortShip.States.InFleet)
+            escort_ship.RemoveFromFleet();
+        UpdateButton();
     }
 
     private void UpdateButton()

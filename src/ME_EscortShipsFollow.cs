@@ -2,8 +2,9 @@ using UnityEngine;
 
 /// <summary>
 /// An escort ship flying in formation: while enabled it closes on its Anchor (a point on the leader
-/// ship) and turns to the leader's heading. It joins the player's ship by itself on Start; in warp
-/// the leader parents it to the anchor and switches it off (ShipRoot.SetState).
+/// ship) and turns to the leader's heading. Its EscortShip attaches it to the player's ship while
+/// it is in the fleet; in warp the leader parents it to the anchor and switches it off
+/// (ShipRoot.SetState).
 /// </summary>
 public class ME_EscortShipsFollow : MonoBehaviour
 {
@@ -14,18 +15,6 @@ public class ME_EscortShipsFollow : MonoBehaviour
     public Transform Anchor;
     [HideInInspector]
     public ShipMoving Leader;
-
-    void Start()
-    {
-        if (Anchor == null)
-        {
-            ShipRoot player = GameLogicEngine.Engine.Instance.Player.GetShipRoot();
-            if (player != null && !player.EscortShips.Contains(this))
-            {
-                player.AttachEscortShip(this);
-            }
-        }
-    }
 
     public void Setup(Transform anchor, ShipMoving leader)
     {

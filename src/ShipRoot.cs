@@ -195,10 +195,10 @@ public class ShipRoot : MonoBehaviour
             }
             else if(TriggerNext)
             {
-                // Ships after the removed one are moved back one anchor. The removed ship itself
-                // is still left in the list.
+                // Ships after the removed one are moved back one anchor.
                 EscortShips[i].Setup(EscortShipsAnchors[(i-1) % EscortShipsAnchors.Length], this.MovingController as ShipMoving);
             }
         }
+        EscortShips.Remove(ship);
     }
 }

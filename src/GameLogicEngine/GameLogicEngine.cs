@@ -986,6 +986,9 @@ namespace GameLogicEngine
         [JsonIgnore]
         public EngineEvent dispatcher = new EngineEvent();
 
+        [JsonIgnore]
+        public ME_EscortShipsFollow Ship;
+
         public EscortShip(EscortShipDesc desc)
         {
             ShipDescID = desc;
@@ -1011,6 +1014,7 @@ namespace GameLogicEngine
                 Level = desc.Level;
                 ShipDescID = GameConfig.Instance.GetEscortShipDesc(desc.ShipDescID);
                 UpdateBonuses();
+                UpdateFleetShip();
             }
         }
 
@@ -1071,13 +1075,32 @@ namespace GameLogicEngine
         public void AddToFleet()
         {
             CurrentState = States.InFleet;
+            UpdateFleetShip();
             dispatcher.Invoke((int)EventTypes.FleetStateChange);
         }
 
         public void RemoveFromFleet()
         {
             CurrentState = States.Opend;
+            UpdateFleetShip();
             dispatcher.Invoke((int)EventTypes.FleetStateChange);
+        }
+
+        // A ship in the fleet flies with the player's ship; it leaves when it leaves the fleet.
+        void UpdateFleetShip()
+        {
+            ShipRoot player = Engine.Instance.Player.GetShipRoot();
+            if (CurrentState == States.InFleet && Ship == null)
+            {
+                Ship = FastPoolManager.GetPool(ShipDescID.ShipPrefab).FastInstantiate(player.transform.position, player.transform.rotation, SceneRoot.Instance.Ships).GetComponent<ME_EscortShipsFollow>();
+                player.AttachEscortShip(Ship);
+            }
+            else if (CurrentState != States.InFleet && Ship != null)
+            {
+                player.DetachEscortShip(Ship);
+                FastPoolManager.GetPool(ShipDescID.ShipPrefab).FastDestroy(Ship.gameObject);
+                Ship = null;
+            }
         }
 
         

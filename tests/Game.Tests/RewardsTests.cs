@@ -150,23 +150,38 @@ public class RewardsTests : GameTest
         dragon.AddBlueprints(5);
         Assert.Equal(2, dragon.Level);
         Assert.Equal(damage + 15, BonusRegistry.Instance.GetBonusSize(ItemBonus.BonusTarget.Damage));
-        dragon.AddToFleet();
 
         Tap("FleetPanelButton", () => Shown("FleetPanel"));
         Tap("EscortsTab", () => Shown("EscortShipButton_Dragon"));
         EscortShipButton button = GameHost.Find("EscortShipButton_Dragon").GetComponent<EscortShipButton>();
-        Image falcon = GameHost.Find("EscortShipButton_Falcon/ActiveIndicator").GetComponent<Image>();
         Assert.Equal(2, Array.FindAll(button.Stars, s => s.sprite == button.GoldStar).Length);
-        Assert.True(button.FleetIndicator.activeSelf);
-
-        Tap("EscortShipButton_Falcon", () => !button.ActiveIndicator.enabled);
-        Tap("EscortShipButton_Dragon", () => button.ActiveIndicator.enabled);
-        Assert.False(falcon.enabled);
-
-        dragon.RemoveFromFleet();
-        Tap("OfficersTab", () => !Shown("EscortShipButton_Dragon"));
-        Tap("EscortsTab", () => Shown("EscortShipButton_Dragon"));
         Assert.False(button.FleetIndicator.activeSelf);
+
+        // A tap takes the open ship into the fleet: it flies along at its anchor on the player's ship.
+        Tap("EscortShipButton_Dragon", () => button.FleetIndicator.activeSelf);
+        ShipRoot ship = Player.GetShipRoot();
+        Assert.Equal(new[] { dragon.Ship }, ship.EscortShips);
+        Vector3 start = ship.transform.position;
+        PlayUntil(() => false, 5f);
+        Assert.True(Vector3.Distance(start, ship.transform.position) > 20f);
+        Assert.True(Vector3.Distance(dragon.Ship.transform.position, dragon.Ship.Anchor.position) < 5f);
+        Tap("EscortShipButton_Falcon", () => !button.ActiveIndicator.enabled);
+        Assert.Equal(EscortShip.States.Closed, Player.EscortShips[1].CurrentState);
+        Assert.Single(ship.EscortShips);
+
+        SaveLoader.Instance.Save();
+        Restart();
+        dragon = Player.EscortShips[0];
+        Assert.Equal(EscortShip.States.InFleet, dragon.CurrentState);
+        Assert.Equal(new[] { dragon.Ship }, Player.GetShipRoot().EscortShips);
+
+        Tap("FleetPanelButton", () => Shown("FleetPanel"));
+        Tap("EscortsTab", () => Shown("EscortShipButton_Dragon"));
+        button = GameHost.Find("EscortShipButton_Dragon").GetComponent<EscortShipButton>();
+        GameObject escort = dragon.Ship.gameObject;
+        Tap("EscortShipButton_Dragon", () => !button.FleetIndicator.activeSelf);
+        Assert.Empty(Player.GetShipRoot().EscortShips);
+        Assert.False(escort.activeSelf);
     }
 
     [Fact]

@@ -154,6 +154,7 @@ public class ShopTests : GameTest
         Assert.Equal(375, Player.GetHardCurrency());
         Assert.Equal(10000, Player.Tokens.Get());
         Assert.True(Player.isStarterKitConsumed());
+        Assert.Equal(EscortShip.States.Opend, Player.EscortShips[0].CurrentState);
         Assert.False(Shown("ShopPanel"));
         Assert.True(Shown("CongratulationPanel/IconButton"));
 
