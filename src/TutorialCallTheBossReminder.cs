@@ -21,6 +21,7 @@ public class TutorialCallTheBossReminder : MonoBehaviour
 
         bool capturePanelIsOn =
             !TimeTool.isPauseOn() &&
+            !TutorialUILayer.UILayerIsOn &&
             Engine.Instance.CurrentState != Engine.JourneyStates.BossFight &&
             Engine.Instance.Player.GetShipRoot().CurrentState != ShipRoot.ShipStates.InWarp &&
             Engine.Instance.Player.TotalStats.Get(ActorStatistics.Items.LevelsRun) == LevelsRun &&

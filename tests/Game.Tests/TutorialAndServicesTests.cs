@@ -86,6 +86,10 @@ public class TutorialAndServicesTests : GameTest
             typeof(TutorialMines1), typeof(TutorialMines2), typeof(TutorialMines3), typeof(TutorialStepLevelComplete));
         Engine.Instance.Player.Money.Add(500);
         ulong armor = Engine.Instance.Player.PlayerInventory.Armor.Level;
+        // The level fills up while the shield lesson's second prompt waits: the reminder waits too.
+        Assert.True(PlayUntil(() => Shown("Shield1Info"), 20f));
+        GameHost.AnswerPrompt();
+        Engine.Instance.world.GetCurrentLevel().SetProgress(20);
 
         // Nobody but the call-the-boss reminder calls the boss here.
         PlayUntil(() => Engine.Instance.world.CurrentLevel == 3, 120f);
