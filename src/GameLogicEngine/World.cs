@@ -86,9 +86,12 @@ namespace GameLogicEngine
             return CurrentLevel < Levels.Count ? Levels[CurrentLevel] : Levels[Levels.Count - 1];
         }
 
+        /// <summary>
+        /// An index past the end clamps to the last level, as in GetCurrentLevel.
+        /// </summary>
         public WorldLevel GetLevelByIndex(int index)
         {
-            return index >= 0 ? Levels[index] : null;
+            return index >= 0 ? Levels[Math.Min(index, Levels.Count - 1)] : null;
         }
 
         /// <summary>

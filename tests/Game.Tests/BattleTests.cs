@@ -138,6 +138,17 @@ public class BattleTests : GameTest
     }
 
     [Fact]
+    public void PlayGoesOnPastTheLastLevelOfTheDataWithTheStripShowingTheLevelsAhead()
+    {
+        // The data holds levels 0 to 59; the strip reads two levels ahead.
+        StartFromSave(s => s.WorldLevel = 60);
+        engine = Engine.Instance;
+        Assert.True(RunUntil(() => engine.CurrentState == Engine.JourneyStates.Battle && LiveEnemies().Count > 0, 10f));
+        Assert.Equal("58", Text("LevelIndicator-2/LevelNum"));
+        Assert.Equal("61", Text("LevelIndicator1/LevelNum"));
+    }
+
+    [Fact]
     public void AHitOnADeadEnemyNeitherKillsNorPaysAgain()
     {
         Begin();
