@@ -103,10 +103,7 @@ public static class GameUi
         TextMeshProUGUI level = Text("PlayerLevelText", hud, 0f, 890f, 300f, 70f);
         PlayerLevelText levelText = Add<PlayerLevelText>(level.gameObject);
         // A language change refreshes the level caption.
-        EventTrigger languageChange = Add<EventTrigger>(level.gameObject);
-        languageChange.Event = Assets.Get<EventObject>("LocalizationChangeEvent");
-        languageChange.Trigger = new UnityEvent();
-        UnityEditor.Events.UnityEventTools.AddPersistentListener(languageChange.Trigger, levelText.UpdateText);
+        OnLanguageChange(level.gameObject, levelText.UpdateText);
         handlers.Add(Arrive(level.gameObject, UIParticleArriveHandler.Types.XP));
 
         // The level strip: two levels back, this one, two ahead; shown from level 1.
@@ -129,7 +126,10 @@ public static class GameUi
         trainingLabel = Text("TrainingLabel", hud, 0f, 700f, 600f, 60f, "Training").gameObject;
 
         TextMeshProUGUI levelName = Text("LevelNameIndicator", hud, 0f, 630f, 900f, 60f);
-        Add<LevelNameIndicator>(levelName.gameObject).LevelName = levelName;
+        LevelNameIndicator levelNameIndicator = Add<LevelNameIndicator>(levelName.gameObject);
+        levelNameIndicator.LevelName = levelName;
+        // A language change shows the name again in the new language.
+        OnLanguageChange(levelName.gameObject, levelNameIndicator.UpdateText);
 
         // Level progress: the bar to the boss, then the call-the-boss button, the boss's HP bar.
         RectTransform progress = Ui("LevelProgress", hud, 0f, 550f, 800f, 80f);
@@ -1135,6 +1135,15 @@ public static class GameUi
         Assets.Apply(setup, "TutorPanelSetup");
         page.gameObject.SetActive(false);
         return page.gameObject;
+    }
+
+    /// <summary>The EventTrigger that calls the method whenever the language changes.</summary>
+    static void OnLanguageChange(GameObject go, UnityAction call)
+    {
+        EventTrigger trigger = Add<EventTrigger>(go);
+        trigger.Event = Assets.Get<EventObject>("LocalizationChangeEvent");
+        trigger.Trigger = new UnityEvent();
+        UnityEditor.Events.UnityEventTools.AddPersistentListener(trigger.Trigger, call);
     }
 
     // ------------------------------------------------------------------ dynamic canvas

@@ -2,7 +2,8 @@ using UnityEngine;
 using I2.Loc;
 
 /// <summary>
-/// Shows the name of the current level; EngineSupportClass sets it at each level change.
+/// Shows the name of the current level; EngineSupportClass sets it at each level change, and a
+/// language change shows it again in the new language.
 /// </summary>
 public class LevelNameIndicator : MonoBehaviour
 {
@@ -21,9 +22,16 @@ public class LevelNameIndicator : MonoBehaviour
     }
 
     public TMPro.TextMeshProUGUI LevelName;
+    private LocalizedString levelName;
 
     public void Init(LocalizedString name)
     {
-        LevelName.text = name;
+        levelName = name;
+        UpdateText();
+    }
+
+    public void UpdateText()
+    {
+        LevelName.text = levelName;
     }
 }

@@ -177,6 +177,7 @@ public class TutorialAndServicesTests : GameTest
             Assert.Equal("ru", I2.Loc.LocalizationManager.CurrentLanguageCode);
             Assert.Equal("1 уровень", Text("PlayerLevelText"));
             Assert.Equal("Выберите направление", Text("TutorialPanel/Message"));
+            Assert.Equal("Туманность Альфа", Text("LevelNameIndicator"));
         });
     }
 
