@@ -19,14 +19,11 @@ public class EnemyDespawn : MonoBehaviour, IFastPoolItem
 
     private Enemy enemy;
     private FastPool itsPool;
-    // Late hits raise Died again; only the first one counts.
-    private bool gone;
 
     void Init(GLEDescriptor desc)
     {
         Unsubscribe();
         enemy = desc.gle_object as Enemy;
-        gone = false;
         if (enemy != null)
         {
             enemy.dispatcher.AddListener(EnemyEventsHandler);
@@ -36,15 +33,9 @@ public class EnemyDespawn : MonoBehaviour, IFastPoolItem
 
     void EnemyEventsHandler(int event_type)
     {
-        if (gone)
-        {
-            return;
-        }
-
         switch ((Enemy.EventTypes)event_type)
         {
             case Enemy.EventTypes.Died:
-                gone = true;
                 if (!enemy.isBoss)
                 {
                     Blow();
@@ -55,7 +46,6 @@ public class EnemyDespawn : MonoBehaviour, IFastPoolItem
                 break;
 
             case Enemy.EventTypes.Despawn:
-                gone = true;
                 ReturnToPool();
                 break;
         }
@@ -119,7 +109,6 @@ public class EnemyDespawn : MonoBehaviour, IFastPoolItem
     public void OnFastInstantiate(FastPool pool)
     {
         itsPool = pool;
-        gone = false;
     }
 
     public void OnFastDestroy()

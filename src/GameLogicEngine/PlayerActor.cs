@@ -798,14 +798,12 @@ namespace GameLogicEngine
         {
             NullElementOverloadOn = true;
             CurrentHP = 2 * CurrentHP;
-            dispatcher.Invoke((int)EventTypes.OverloadStart);
         }
 
         public void StopNullElementOverload()
         {
             NullElementOverloadOn = false;
             CurrentHP = CurrentHP / 2;
-            dispatcher.Invoke((int)EventTypes.OverloadStop);
         }
     }
 }

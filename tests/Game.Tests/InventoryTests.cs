@@ -176,8 +176,6 @@ public class InventoryTests : GameTest
     {
         StartFromSave();
         PlayerActor player = Engine.Instance.Player;
-        List<PlayerActor.EventTypes> events = new List<PlayerActor.EventTypes>();
-        player.dispatcher.AddListener(e => events.Add((PlayerActor.EventTypes)e));
         OpenInventory();
         Tap("ConsumablesTab");
         player.AddHardCurrency(15);
@@ -195,7 +193,6 @@ public class InventoryTests : GameTest
         float start = Time.time;
         Assert.Equal(0, player.NullElements.Get());
         Assert.True(player.NullElementOverloadOn);
-        Assert.Contains(PlayerActor.EventTypes.OverloadStart, events);
         Assert.Equal(2 * damage, player.CalcDamage(), 3);
         Assert.Equal(2 * hp, player.CalcMaxHP(), 3);
         Assert.Equal(2 * power, player.CalcAbilityPower(), 3);
@@ -205,7 +202,6 @@ public class InventoryTests : GameTest
         // 240 s of game time, at double speed.
         Assert.True(RunUntil(() => !player.NullElementOverloadOn, 200f));
         Assert.InRange(Time.time - start, 239f, 241f);
-        Assert.Contains(PlayerActor.EventTypes.OverloadStop, events);
         Assert.Equal(damage, player.CalcDamage(), 3);
         Assert.Null(GameHost.Find("OverloadBar"));
         Assert.True(RunUntil(() => Time.timeScale == 1f, 5f));

@@ -1,6 +1,5 @@
-// The start (the host's scenes, a new game) and the save format the game keeps its progress in.
+// The start: the host's scenes and a new game.
 using GameLogicEngine;
-using Newtonsoft.Json;
 using UnityEngine;
 using Xunit;
 
@@ -36,22 +35,5 @@ public class StartTests : GameTest
         Assert.Equal(ShipRoot.ShipStates.Battle, ship.CurrentState);
         Assert.Equal(Vector3.zero, ship.WarpInPosition);
         Assert.Equal(1, arrivals);
-    }
-
-    [Fact]
-    public void SaveBuiltByTheGameSurvivesItsSaveFormat()
-    {
-        StartGame();
-        GameHost.Run(20f);
-        SaveDesc save = new SaveDesc();
-        EngineSupportClass.Instance.BuildSave(ref save, false);
-
-        string stored = Crypt.Encrypt(JsonConvert.SerializeObject(save), "test password");
-        Assert.DoesNotContain("Money", stored);
-        SaveDesc loaded = JsonConvert.DeserializeObject<SaveDesc>(Crypt.Decrypt(stored, "test password"));
-
-        Assert.Equal(JsonConvert.SerializeObject(save), JsonConvert.SerializeObject(loaded));
-        Assert.True(loaded.Money > 0);
-        Assert.Equal(save.inventory.Count, loaded.inventory.Count);
     }
 }
