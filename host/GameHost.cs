@@ -433,6 +433,11 @@ public static class GameHost
         return path;
     }
 
+    static string Hex(float channel)
+    {
+        return ((int)Math.Round(Mathf.Clamp01(channel) * 255f)).ToString("X2", CultureInfo.InvariantCulture);
+    }
+
     static string Coords(Vector2 p)
     {
         return "(" + p.x.ToString("0", CultureInfo.InvariantCulture) + ", " + p.y.ToString("0", CultureInfo.InvariantCulture) + ")";
@@ -443,8 +448,8 @@ public static class GameHost
     /// <summary>
     /// What the screen shows: the game's state in one line, then every active text, button and
     /// toggle of the canvases (buttons with their screen point and whether they take taps, toggles
-    /// with theirs and whether they are on), then the ships with the screen point to tap them, and
-    /// the test scene's shots and effect.
+    /// with theirs and whether they are on, floating numbers with their screen point and colour),
+    /// then the ships with the screen point to tap them, and the test scene's shots and effect.
     /// </summary>
     public static string Screen()
     {
@@ -483,7 +488,15 @@ public static class GameHost
                 {
                     text = uiText.text;
                 }
-                if (!string.IsNullOrEmpty(text))
+                if (!string.IsNullOrEmpty(text) && c.transform == t && c is TextMeshProUGUI number)
+                {
+                    // A floating number: a canvas of its own, placed from the screen's centre.
+                    Color colour = number.color;
+                    sb.Append("number ").Append(PathOf(c.transform)).Append(": ").Append(text).Append(" at ")
+                      .Append(Coords(new Vector2(UnityEngine.Screen.width / 2f + t.localPosition.x, UnityEngine.Screen.height / 2f + t.localPosition.y)))
+                      .Append(", colour ").Append(Hex(colour.r)).Append(Hex(colour.g)).Append(Hex(colour.b)).AppendLine();
+                }
+                else if (!string.IsNullOrEmpty(text))
                 {
                     sb.Append("text   ").Append(PathOf(c.transform)).Append(": ").Append(text.Replace("\n", " / ")).AppendLine();
                 }

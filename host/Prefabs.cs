@@ -581,10 +581,15 @@ public static class Prefabs
 
     // ------------------------------------------------------------------ texts and UI
 
+    /// <summary>
+    /// A floating number: a canvas of its own, so a clone spawned at the scene's root is drawn over
+    /// the game, its position measured from the screen's centre (as DamageText and MoneyText set it).
+    /// </summary>
     static GameObject FloatingText(string name)
     {
         GameObject go = new GameObject(name, typeof(RectTransform));
         go.transform.SetParent(Root, false);
+        Add<Canvas>(go);
         TextMeshProUGUI text = Add<TextMeshProUGUI>(go);
         text.fontSize = 30f;
         Add<BeamsDespawn>(go).DespawnTime = 1f;
