@@ -358,8 +358,13 @@ public static class GameScene
         support.WarpOutCamera = WarpOutCamera;
         support.CameraBrain = Brain;
         support.MinionsJumpSFX = new AudioSampleDescriptor();
+        // The music: a placeholder track, looped, that the engine starts as the scene wakes.
         GameObject music = Obj("Music", esc.transform);
         support.Music = Add<AudioSource>(music);
+        support.Music.clip = new AudioClip();
+        support.Music.clip.name = "Music_Track";
+        support.Music.clip.length = 120f;
         support.Music.loop = true;
+        support.Music.playOnAwake = true;
     }
 }

@@ -1,4 +1,5 @@
-// Stand-in for UnityEngine.AudioSource: holds its settings and logs the clip it plays.
+// Stand-in for UnityEngine.AudioSource: holds its settings, logs the clip it plays, and plays its clip
+// when it wakes if playOnAwake is set.
 using UnityEngine.Audio;
 
 namespace UnityEngine
@@ -10,12 +11,19 @@ namespace UnityEngine
         public float pitch = 1f;
         public int priority = 128;
         public bool loop;
+        public bool playOnAwake = true;
         public float minDistance = 1f;
         public AudioMixerGroup outputAudioMixerGroup;
 
+        void Awake()
+        {
+            if (playOnAwake && clip != null)
+                Play();
+        }
+
         public void Play()
         {
-            Debug.Log("AudioSource.Play: " + (clip != null ? clip.name : "(no clip)"));
+            Debug.Log("AudioSource.Play: " + (clip != null ? clip.name : "(no clip)") + (loop ? " (looped)" : ""));
         }
 
         public void Stop()
