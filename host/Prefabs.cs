@@ -67,10 +67,12 @@ public static class Prefabs
         warpIn.isWarpIn = true;
         warpIn.WarpTime = 1f;
         warpIn.SFXDelay = 0.8f;
+        warpIn.JumpSFX = JumpSound("WarpIn_Effect_Sound");
         WarpOut = Obj("WarpOut_Effect", Root);
         F3DWarpJump warpOut = Add<F3DWarpJump>(WarpOut);
         warpOut.isWarpIn = false;
         warpOut.WarpTime = 1f;
+        warpOut.JumpSFX = JumpSound("WarpOut_Effect_Sound");
 
         PlayerShip = BuildPlayer();
         BuildMinion("Ship_Enemy_Fighter", MinionRole.DEFAULT, "Weapon_Enemy_Vulcan");
@@ -437,6 +439,16 @@ public static class Prefabs
             sfx.clips = new AudioClip[] { clip };
         }
         return effect;
+    }
+
+    /// <summary>A warp's jump sound: a placeholder clip, as the effects' sounds are.</summary>
+    static AudioSampleDescriptor JumpSound(string name)
+    {
+        AudioSampleDescriptor sound = new AudioSampleDescriptor();
+        sound.Clip = new AudioClip();
+        sound.Clip.name = name;
+        sound.Clip.length = 1f;
+        return sound;
     }
 
     static GameObject Explosion(string name, ExplosionEffect.Groups group)
