@@ -18,6 +18,7 @@ using static SceneKit;
 /// </summary>
 public static class GameScene
 {
+    public static GameConfig Config;
     public static Camera MainCamera;
     public static SceneRoot Root;
     public static BakedDebrisManager DebrisManager;
@@ -39,7 +40,7 @@ public static class GameScene
         Prefabs.Build(prefabs);
 
         GameObject config = Obj("GameConfig");
-        GameConfig gameConfig = Add<GameConfig>(config);
+        GameConfig gameConfig = Config = Add<GameConfig>(config);
         BackgroundsConfig backgrounds = Add<BackgroundsConfig>(config);
 
         GameObject rootObject = Obj("__ROOT__");

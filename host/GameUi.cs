@@ -551,8 +551,16 @@ public static class GameUi
 
         RectTransform officers = Ui("OfficersPage", panel, 0f, -100f, 1040f, 1400f);
         OfficersPanel officersPanel = Add<OfficersPanel>(officers.gameObject);
-        firstOfficer = Button("FirstOfficer", officers, 0f, 400f, 800f, 200f, "Officer");
-        OnClick(firstOfficer, officersPanel.Select, 0);
+        // One button per officer of the data, three to a row; the lesson points at the first.
+        for (int i = 0; i < GameScene.Config.Officers.Length; i++)
+        {
+            Button officer = Button(i == 0 ? "FirstOfficer" : "Officer" + i, officers, (i % 3 - 1) * 340f, 560f - i / 3 * 160f, 320f, 140f, "Officer " + (i + 1));
+            OnClick(officer, officersPanel.Select, i);
+            if (i == 0)
+            {
+                firstOfficer = officer;
+            }
+        }
         officersPanel.OfficerInfo = Text("OfficerInfo", officers, 0f, 260f, 800f, 60f);
         officerUpgrade = Button("OfficerUpgradeButton", officers, 0f, 150f, 400f, 140f, "Upgrade");
         OnClick(officerUpgrade, officersPanel.Upgrade);
