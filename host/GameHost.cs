@@ -448,8 +448,9 @@ public static class GameHost
     /// <summary>
     /// What the screen shows: the game's state in one line, then every active text, button and
     /// toggle of the canvases (buttons with their screen point and whether they take taps, toggles
-    /// with theirs and whether they are on, floating numbers with their screen point and colour),
-    /// then the ships with the screen point to tap them, and the test scene's shots and effect.
+    /// with theirs and whether they are on, floating numbers with their screen point and colour,
+    /// inventory badges with their sprite), then the ships with the screen point to tap them, and
+    /// the test scene's shots and effect.
     /// </summary>
     public static string Screen()
     {
@@ -504,6 +505,12 @@ public static class GameHost
                 {
                     sb.Append("button ").Append(PathOf(c.transform)).Append(" at ").Append(Coords(ScreenPoint(c.gameObject)))
                       .Append(button.interactable ? "" : " (not interactable)").AppendLine();
+                }
+                // The NEW or UPGRADE badge on the inventory button and its tabs.
+                Image badge = c is UpgradeAvailobleIndicator indicator ? indicator.IndicatorBack : c is TabUpgradeIndicator ? c.GetComponent<Image>() : null;
+                if (badge != null && badge.enabled && badge.sprite != null)
+                {
+                    sb.Append("badge  ").Append(PathOf(badge.transform)).Append(": ").Append(badge.sprite.name).AppendLine();
                 }
                 if (c is Toggle toggle && toggle.enabled)
                 {

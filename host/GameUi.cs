@@ -354,13 +354,20 @@ public static class GameUi
         // consumables are no inventory items).
         UpgradeAvailobleIndicator badge = Add<UpgradeAvailobleIndicator>(inventoryButton.gameObject);
         badge.IndicatorBack = Image("Badge", inventoryButton.transform, 60f, 50f, 40f, 40f);
+        badge.IconOpen = NamedSprite("Badge_New");
+        badge.IconUpgrade = NamedSprite("Badge_Upgrade");
         InventoryItem.ItemTypes[] kinds = { InventoryItem.ItemTypes.Weapon, InventoryItem.ItemTypes.Armor, InventoryItem.ItemTypes.Ability };
         badge.TabsIndicators = new TabUpgradeIndicator[3];
         for (int i = 0; i < 3; i++)
         {
-            TabUpgradeIndicator tabBadge = Add<TabUpgradeIndicator>(Image("Badge", all[i].transform, 100f, 40f, 36f, 36f).gameObject);
+            Image tabImage = Image("Badge", all[i].transform, 100f, 40f, 36f, 36f);
+            // Hidden, as its first state (None) shows it.
+            tabImage.enabled = false;
+            TabUpgradeIndicator tabBadge = Add<TabUpgradeIndicator>(tabImage.gameObject);
             tabBadge.WorkTab = all[i];
             tabBadge.WorkType = kinds[i];
+            tabBadge.NewItemSprite = NamedSprite("TabBadge_New");
+            tabBadge.UpgradeSprite = NamedSprite("TabBadge_Upgrade");
             badge.TabsIndicators[i] = tabBadge;
         }
     }
