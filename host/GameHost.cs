@@ -433,6 +433,11 @@ public static class GameHost
         return path;
     }
 
+    static string Hex(float channel)
+    {
+        return ((int)Math.Round(Mathf.Clamp01(channel) * 255f)).ToString("X2", CultureInfo.InvariantCulture);
+    }
+
     static string Coords(Vector2 p)
     {
         return "(" + p.x.ToString("0", CultureInfo.InvariantCulture) + ", " + p.y.ToString("0", CultureInfo.InvariantCulture) + ")";
@@ -443,7 +448,8 @@ public static class GameHost
     /// <summary>
     /// What the screen shows: the game's state in one line, then every active text, button and
     /// toggle of the canvases (buttons with their screen point and whether they take taps, toggles
-    /// with theirs and whether they are on), then the ships with the screen point to tap them, and
+    /// with theirs and whether they are on, floating numbers with their screen point and colour,
+    /// inventory badges with their sprite), then the ships with the screen point to tap them, and
     /// the test scene's shots and effect.
     /// </summary>
     public static string Screen()
@@ -483,7 +489,15 @@ public static class GameHost
                 {
                     text = uiText.text;
                 }
-                if (!string.IsNullOrEmpty(text))
+                if (!string.IsNullOrEmpty(text) && c.transform == t && c is TextMeshProUGUI number)
+                {
+                    // A floating number: a canvas of its own, placed from the screen's centre.
+                    Color colour = number.color;
+                    sb.Append("number ").Append(PathOf(c.transform)).Append(": ").Append(text).Append(" at ")
+                      .Append(Coords(new Vector2(UnityEngine.Screen.width / 2f + t.localPosition.x, UnityEngine.Screen.height / 2f + t.localPosition.y)))
+                      .Append(", colour ").Append(Hex(colour.r)).Append(Hex(colour.g)).Append(Hex(colour.b)).AppendLine();
+                }
+                else if (!string.IsNullOrEmpty(text))
                 {
                     sb.Append("text   ").Append(PathOf(c.transform)).Append(": ").Append(text.Replace("\n", " / ")).AppendLine();
                 }
@@ -491,6 +505,12 @@ public static class GameHost
                 {
                     sb.Append("button ").Append(PathOf(c.transform)).Append(" at ").Append(Coords(ScreenPoint(c.gameObject)))
                       .Append(button.interactable ? "" : " (not interactable)").AppendLine();
+                }
+                // The NEW or UPGRADE badge on the inventory button and its tabs.
+                Image badge = c is UpgradeAvailobleIndicator indicator ? indicator.IndicatorBack : c is TabUpgradeIndicator ? c.GetComponent<Image>() : null;
+                if (badge != null && badge.enabled && badge.sprite != null)
+                {
+                    sb.Append("badge  ").Append(PathOf(badge.transform)).Append(": ").Append(badge.sprite.name).AppendLine();
                 }
                 if (c is Toggle toggle && toggle.enabled)
                 {

@@ -18,6 +18,7 @@ using static SceneKit;
 /// </summary>
 public static class GameScene
 {
+    public static GameConfig Config;
     public static Camera MainCamera;
     public static SceneRoot Root;
     public static BakedDebrisManager DebrisManager;
@@ -39,7 +40,7 @@ public static class GameScene
         Prefabs.Build(prefabs);
 
         GameObject config = Obj("GameConfig");
-        GameConfig gameConfig = Add<GameConfig>(config);
+        GameConfig gameConfig = Config = Add<GameConfig>(config);
         BackgroundsConfig backgrounds = Add<BackgroundsConfig>(config);
 
         GameObject rootObject = Obj("__ROOT__");
@@ -358,8 +359,13 @@ public static class GameScene
         support.WarpOutCamera = WarpOutCamera;
         support.CameraBrain = Brain;
         support.MinionsJumpSFX = new AudioSampleDescriptor();
+        // The music: a placeholder track, looped, that the engine starts as the scene wakes.
         GameObject music = Obj("Music", esc.transform);
         support.Music = Add<AudioSource>(music);
+        support.Music.clip = new AudioClip();
+        support.Music.clip.name = "Music_Track";
+        support.Music.clip.length = 120f;
         support.Music.loop = true;
+        support.Music.playOnAwake = true;
     }
 }

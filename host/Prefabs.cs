@@ -67,10 +67,12 @@ public static class Prefabs
         warpIn.isWarpIn = true;
         warpIn.WarpTime = 1f;
         warpIn.SFXDelay = 0.8f;
+        warpIn.JumpSFX = JumpSound("WarpIn_Effect_Sound");
         WarpOut = Obj("WarpOut_Effect", Root);
         F3DWarpJump warpOut = Add<F3DWarpJump>(WarpOut);
         warpOut.isWarpIn = false;
         warpOut.WarpTime = 1f;
+        warpOut.JumpSFX = JumpSound("WarpOut_Effect_Sound");
 
         PlayerShip = BuildPlayer();
         BuildMinion("Ship_Enemy_Fighter", MinionRole.DEFAULT, "Weapon_Enemy_Vulcan");
@@ -439,6 +441,16 @@ public static class Prefabs
         return effect;
     }
 
+    /// <summary>A warp's jump sound: a placeholder clip, as the effects' sounds are.</summary>
+    static AudioSampleDescriptor JumpSound(string name)
+    {
+        AudioSampleDescriptor sound = new AudioSampleDescriptor();
+        sound.Clip = new AudioClip();
+        sound.Clip.name = name;
+        sound.Clip.length = 1f;
+        return sound;
+    }
+
     static GameObject Explosion(string name, ExplosionEffect.Groups group)
     {
         GameObject effect = Effect(name, Root, true);
@@ -581,10 +593,15 @@ public static class Prefabs
 
     // ------------------------------------------------------------------ texts and UI
 
+    /// <summary>
+    /// A floating number: a canvas of its own, so a clone spawned at the scene's root is drawn over
+    /// the game, its position measured from the screen's centre (as DamageText and MoneyText set it).
+    /// </summary>
     static GameObject FloatingText(string name)
     {
         GameObject go = new GameObject(name, typeof(RectTransform));
         go.transform.SetParent(Root, false);
+        Add<Canvas>(go);
         TextMeshProUGUI text = Add<TextMeshProUGUI>(go);
         text.fontSize = 30f;
         Add<BeamsDespawn>(go).DespawnTime = 1f;
