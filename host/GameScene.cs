@@ -366,6 +366,5 @@ public static class GameScene
         support.Music.clip.name = "Music_Track";
         support.Music.clip.length = 120f;
         support.Music.loop = true;
-        support.Music.playOnAwake = true;
     }
 }

@@ -361,7 +361,7 @@ public static class GameUi
         for (int i = 0; i < 3; i++)
         {
             Image tabImage = Image("Badge", all[i].transform, 100f, 40f, 36f, 36f);
-            // Hidden, as its first state (None) shows it.
+            // Hidden at first, as its first state (None) shows it hidden.
             tabImage.enabled = false;
             TabUpgradeIndicator tabBadge = Add<TabUpgradeIndicator>(tabImage.gameObject);
             tabBadge.WorkTab = all[i];
