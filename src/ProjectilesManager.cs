@@ -224,12 +224,12 @@ public class ProjectilesManager
 
     public int SpawnProjectile(Color color, Transform start_pos)
     {
-        // Computed on the first spawn: the on-screen length of one world unit ten units along the
-        // camera's forward axis, times 10 and 2.
+        // Computed on the first spawn: the on-screen length of one world unit ten units in front of
+        // the camera, times 10 and 2.
         if (WidthModifier == 0.0f)
         {
-            Vector3 diff_1 = WorkCamera.WorldToScreenPoint(WorkCamera.transform.forward * 10.0f);
-            Vector3 diff_2 = WorkCamera.WorldToScreenPoint(WorkCamera.transform.forward * 10.0f +
+            Vector3 diff_1 = WorkCamera.WorldToScreenPoint(WorkCamera.transform.position + WorkCamera.transform.forward * 10.0f);
+            Vector3 diff_2 = WorkCamera.WorldToScreenPoint(WorkCamera.transform.position + WorkCamera.transform.forward * 10.0f +
                                                            WorkCamera.transform.right.normalized);
             WidthModifier = (diff_1 - diff_2).magnitude * 10.0f*2.0f;
         }

@@ -64,12 +64,12 @@ public class TrailManager : MonoBehaviour
 
     public void Init(string name, Camera WorkCamera)
     {
-        // On-screen length of one world unit ten units along the camera's forward axis, times 10.
-        // It is passed to every handler.
+        // On-screen length of one world unit ten units in front of the camera, times 10. It is
+        // passed to every handler.
         if (WidthModifier == 0.0f)
         {
-            Vector3 diff_1 = WorkCamera.WorldToScreenPoint(WorkCamera.transform.forward * 10.0f);
-            Vector3 diff_2 = WorkCamera.WorldToScreenPoint(WorkCamera.transform.forward * 10.0f +
+            Vector3 diff_1 = WorkCamera.WorldToScreenPoint(WorkCamera.transform.position + WorkCamera.transform.forward * 10.0f);
+            Vector3 diff_2 = WorkCamera.WorldToScreenPoint(WorkCamera.transform.position + WorkCamera.transform.forward * 10.0f +
                                                            WorkCamera.transform.right.normalized);
             WidthModifier = (diff_1 - diff_2).magnitude*10.0f;
         }

@@ -137,6 +137,20 @@ public class PresentationTests : GameTest
     }
 
     [Fact]
+    public void StreaksAndTrailsScaleTheirWidthsByAUnitTenUnitsInFrontOfTheCamera()
+    {
+        StartGame();
+        Assert.True(RunUntil(() => ProjectilesManagersHolder.Instance.Managers.Any(m => Private<float>(m, "WidthModifier") > 0f), 10f));
+        // The camera looks down on the ship from far off the origin.
+        Transform camera = Camera.main.transform;
+        Vector3 ahead = camera.position + camera.forward * 10f;
+        float unit = (Camera.main.WorldToScreenPoint(ahead + camera.right) - Camera.main.WorldToScreenPoint(ahead)).magnitude;
+        float streaks = ProjectilesManagersHolder.Instance.Managers.Max(m => Private<float>(m, "WidthModifier"));
+        Assert.Equal(unit * 20f, streaks, unit * 0.01f);
+        Assert.Equal(unit * 10f, Private<float>(TrailManager.Instance, "WidthModifier"), unit * 0.01f);
+    }
+
+    [Fact]
     public void DebugPanelPausesListsSceneObjectsAsTogglesAndShowsTheAdResult()
     {
         StartFromSave();
