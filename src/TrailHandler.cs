@@ -176,7 +176,7 @@ public class TrailHandler : MonoBehaviour {
     public int GetStreamSize() {
         // Live vertices plus head, entry and exit links; must match how many indices UpdateBuffers
         // advances.
-        return TrailVertexies.Count - 1 - TailIndex + 3;
+        return TrailVertexies.Count - TailIndex + 3;
     }
 
 }
