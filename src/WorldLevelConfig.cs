@@ -110,8 +110,11 @@ public class WorldLevelConfig : ScriptableObject
 
         foreach (FirstPlaneObjectConfig conf in BackgroundFrontPlaneObjects)
         {
-            // No null check here, unlike Enable; an unresolved object throws.
-            conf.ObjectCache.SetActive(false);
+            // As in Enable, an object the cache could not resolve is skipped.
+            if (conf.ObjectCache)
+            {
+                conf.ObjectCache.SetActive(false);
+            }
         }
     }
 
