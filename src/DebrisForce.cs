@@ -31,8 +31,10 @@ public class DebrisForce : MonoBehaviour {
 
     void OnTriggerEnter(Collider other)
     {
-        // Adds the result of GetComponent even when the collider has no Debris.
-        DebrisInRange.Add(other.gameObject.GetComponent<Debris>());
+        // Only colliders that carry a Debris are tracked.
+        Debris debris = other.gameObject.GetComponent<Debris>();
+        if (debris != null)
+            DebrisInRange.Add(debris);
     }
 
     void OnTriggerExit(Collider other)
