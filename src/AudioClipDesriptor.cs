@@ -21,6 +21,8 @@ public class AudioClipDesriptor
     public int Priority;
 
     AudioClip LastChosenClip;
+    // The clip each looped play chose, so each OnFinish releases the clip of one play.
+    List<AudioClip> LoopedChosenClips = new List<AudioClip>();
    
     public bool loop = false;
 
@@ -130,17 +132,20 @@ public class AudioClipDesriptor
             }
             //увеличиваем счетчик звуковой песни
             dataPair.counter++;
+            LoopedChosenClips.Add(LastChosenClip);
         }
     }
     // метод вызывается из экземпляра AudioSurce 
     public void OnFinish()
     {
-        // Only LastChosenClip's count goes down. If SetupAndPlayClip ran more than once with
-        // different clips, the counts can fall out of step.
-        if (loop && LastChosenClip != null)
+        // Releases the clip of the latest looped play still running, so each play's clip count
+        // goes down once.
+        if (loop && LoopedChosenClips.Count > 0)
         {
+            AudioClip clip = LoopedChosenClips[LoopedChosenClips.Count - 1];
+            LoopedChosenClips.RemoveAt(LoopedChosenClips.Count - 1);
             DataPair dataPair = null;
-            if (LoopedClipsCache.TryGetValue(LastChosenClip, out dataPair))
+            if (LoopedClipsCache.TryGetValue(clip, out dataPair))
             {
                 dataPair.counter--;
                 // The source stops only when the last user releases it. The source is stopped but
