@@ -36,8 +36,8 @@ public class Crypt
    public static byte[] Decrypt(byte[] data, string password)
    {
       BinaryReader input = new BinaryReader(InternalDecrypt(data, password));
-      // This reads BaseStream.Length, which is the length of the CryptoStream.
-      return input.ReadBytes((int)input.BaseStream.Length);
+      // The plain bytes are never longer than the encrypted ones, and ReadBytes stops at the end.
+      return input.ReadBytes(data.Length);
    }
 
    public static string Decrypt(string data, string password)

@@ -21,6 +21,10 @@ public class SaveTests : GameTest
         GameHost.Command("quit");
         SaveDesc saved = ReadSave();
         Assert.Equal(3, saved.WorldLevel);
+        // The byte form of the decryption reads the same save.
+        byte[] plain = Crypt.Decrypt(System.Convert.FromBase64String(PlayerPrefs.GetString(SaveKey)),
+            Private<string>(EngineSupportClass.Instance.infrastructure, "cached_string"));
+        Assert.Equal(3, JsonConvert.DeserializeObject<SaveDesc>(System.Text.Encoding.UTF8.GetString(plain)).WorldLevel);
         Assert.Contains(order, saved.PurchasesCache);
 
         Restart();
