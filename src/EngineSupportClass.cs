@@ -696,14 +696,13 @@ public class EngineSupportClass : MonoBehaviour
 
     public void AddGemsFromPush(double value) {
 
-        if (GameWasLoaded)
+        if (GameInited)
         {
             Engine.Instance.Player.AddHardCurrency(value);
         }
         else {
-            // Before a load, a pushed value is stored until LoadSave credits it. A second push
-            // replaces it rather than adding to it.
-            this.PushGems = value;
+            // Before the game is set up, pushed values are stored until LoadSave credits them.
+            this.PushGems += value;
         }
     }
 }

@@ -165,6 +165,11 @@ public class TutorialAndServicesTests : GameTest
         Assert.Equal(2, scheduled.Count);
         Assert.Contains("then every 86400 s", scheduled[0]);
         Assert.Contains("Your fleet is waiting for orders", scheduled[1]);
+
+        // Gems from a push are credited in a new game too.
+        double gems = Engine.Instance.Player.GetHardCurrency();
+        EngineSupportClass.Instance.AddGemsFromPush(5);
+        Assert.Equal(gems + 5, Engine.Instance.Player.GetHardCurrency());
     }
 
     [Fact]
