@@ -119,11 +119,11 @@ namespace GameLogicEngine
                 case AbilityStates.Ready:
                 {
                     // Ready is reached from Cooldown in normal play. Active -> Ready only happens
-                    // through Reset, so it raises Ready; every other path raises Reseted.
+                    // through Reset, so it raises Reseted; every other path raises Ready.
                     if (oldState == AbilityStates.Active)
-                        dispatcher.Invoke((int)EventTypes.Ready);
-                    else
                         dispatcher.Invoke((int)EventTypes.Reseted);
+                    else
+                        dispatcher.Invoke((int)EventTypes.Ready);
                 }
                     break;
             }

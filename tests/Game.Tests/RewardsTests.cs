@@ -107,6 +107,12 @@ public class RewardsTests : GameTest
         Assert.True(effect >= Engine.Instance.GetSkillDamage(0) / 3);
         Assert.False(GameHost.Find("SkillButton0").GetComponent<Button>().interactable);
         Assert.True(GameHost.Find("SkillButton0/CooldownText").GetComponent<TextMeshProUGUI>().enabled);
+
+        // The end of the cooldown raises Ready.
+        bool ready = false;
+        slot.dispatcher.AddListener(e => ready |= e == (int)AbilitySlot.EventTypes.Ready);
+        Assert.True(RunUntil(() => slot.isReady(), 20f));
+        Assert.True(ready);
     }
 
     [Fact]
