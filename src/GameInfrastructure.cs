@@ -452,7 +452,7 @@ public class GameInfrastructure : ScriptableObject
         bool playTimeMore = newSave.TotalTimeInGame >= oldSave.TotalTimeInGame;
         bool playerLevelMore = newSave.PlayerLevel >= oldSave.PlayerLevel;
         bool runsMore = newSave.TotalStats.Get(ActorStatistics.Items.LevelsRun) >= oldSave.TotalStats.Get(ActorStatistics.Items.LevelsRun);
-        return (playerLevelMore || runsMore || playTimeMore);
+        return (playerLevelMore && runsMore && playTimeMore);
     }
 
     public void SaveGame()
