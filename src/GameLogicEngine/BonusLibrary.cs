@@ -108,6 +108,7 @@ namespace GameLogicEngine
             }
 
             string data = reader.text;
+            reader.Dispose();
 
             if (data == string.Empty)
             {
@@ -137,7 +138,7 @@ namespace GameLogicEngine
                 return;
             }
 
-            FileStream fs = new FileStream(path_file, FileMode.Open);
+            FileStream fs = new FileStream(path_file, FileMode.Open, FileAccess.Read);
             StreamReader reader = new StreamReader(fs);
             while (!reader.EndOfStream)
             {
@@ -168,12 +169,12 @@ namespace GameLogicEngine
                         }
 
                         break;
-                    case RuntimePlatform.OSXEditor:
-                    case RuntimePlatform.OSXPlayer:
                     case RuntimePlatform.IPhonePlayer:
                         path_file = Application.dataPath + "/Raw/" + filename;
                         ReadDataOnOther(path_file, ref data_lines);
                         break;
+                    case RuntimePlatform.OSXEditor:
+                    case RuntimePlatform.OSXPlayer:
                     default:
                         path_file = Path.Combine(Application.streamingAssetsPath, filename);
                         ReadDataOnOther(path_file, ref data_lines);
@@ -203,11 +204,11 @@ namespace GameLogicEngine
                             break;
                         }
                     }
-                    // After a failed row, the slots from that row on stay null and are still
-                    // added.
+                    // After a failed row, the slots from that row on stay null and are left out.
                     for (int i = 0; i < CentresData.Length; ++i)
                     {
-                        BonusesForSale.Add(CentresData[i]);
+                        if (CentresData[i] != null)
+                            BonusesForSale.Add(CentresData[i]);
                     }
                 }
             }
@@ -216,6 +217,10 @@ namespace GameLogicEngine
                 done = false;
                 Fabric.Crashlytics.Crashlytics.RecordCustomException("Bonus library", "ReadBonusConfig", ex.StackTrace);
             }
+
+            TmpBonuses.Clear();
+            TmpBonuses.AddRange(BonusesForSale);
+            TmpBonuses.Sort();
 
             if (BonusesForSale.Count > 0)
             {

@@ -115,6 +115,7 @@ namespace GameLogicEngine
                 float progress = read_operation.progress;
             }
             string all_data = read_operation.text;
+            read_operation.Dispose();
             if (all_data == string.Empty)
                 return false;
             Debug.Log("Readed file data is: " + all_data);
@@ -138,7 +139,7 @@ namespace GameLogicEngine
             }
             else
             {
-                FileStream Read = new FileStream(path_file, FileMode.Open);
+                FileStream Read = new FileStream(path_file, FileMode.Open, FileAccess.Read);
                 StreamReader ReadResource = new StreamReader(Read);
 
                 while (!ReadResource.EndOfStream)
@@ -151,9 +152,9 @@ namespace GameLogicEngine
         }
 
         /// <summary>
-        /// Android reads from inside the packaged archive through a jar URL; Apple platforms read
-        /// from the Raw folder; everything else reads from StreamingAssets. Only non-empty lines
-        /// are returned.
+        /// Android reads from inside the packaged archive through a jar URL; iOS reads from the Raw
+        /// folder; everything else, macOS too, reads from StreamingAssets. Only non-empty lines are
+        /// returned.
         /// </summary>
         public static List<string> ReadCSV(string filename)
         {
@@ -167,12 +168,12 @@ namespace GameLogicEngine
                     if (ReadDataOnAndroid(fullpath, ref Lines))
                         Debug.Log("Read of " + fullpath + " was succesfull. Readed " + Lines.Count + " data lines");
                     break;
-                case RuntimePlatform.OSXEditor:
-                case RuntimePlatform.OSXPlayer:
                 case RuntimePlatform.IPhonePlayer:
                     fullpath = Application.dataPath + "/Raw/" + filename;
                     ReadDataOnOther(fullpath, ref Lines);
                     break;
+                case RuntimePlatform.OSXEditor:
+                case RuntimePlatform.OSXPlayer:
                 default:
                     fullpath = System.IO.Path.Combine(Application.streamingAssetsPath, filename);
                     ReadDataOnOther(fullpath, ref Lines);

@@ -1,9 +1,10 @@
 // Stand-in for UnityEngine.WWW: reads a local file at once (the scripts use it on Android only).
+using System;
 using System.IO;
 
 namespace UnityEngine
 {
-    public class WWW
+    public class WWW : IDisposable
     {
         string m_Text;
 
@@ -18,5 +19,9 @@ namespace UnityEngine
         public float progress { get { return 1f; } }
 
         public string text { get { return m_Text; } }
+
+        public void Dispose()
+        {
+        }
     }
 }
