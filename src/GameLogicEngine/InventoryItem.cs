@@ -281,7 +281,7 @@ namespace GameLogicEngine
             {
                 // Active item always at start of list
                 // One Acive item can be only
-              return -1;
+              return obj == this ? 0 : -1;
             }
 
             // Active is checked before null, so an active item sorts before null as well.
