@@ -24,6 +24,11 @@ public class CheckUpdates: MonoBehaviour
 		UnityEngine.RemoteSettings.ForceUpdate ();
 	}
 
+	void OnDestroy()
+	{
+		UnityEngine.RemoteSettings.Updated -= UpdateReceived;
+	}
+
 	void Update()
 	{
 		try

@@ -105,10 +105,6 @@ public class ads_manager : MonoBehaviour
 
     public void Show(Action<ShowResult> callback, string where, string what, int how_much)
     {
-        this.WhatToBuy = what;
-        this.HowMuchWasBought = how_much;
-        this.WhereWasPurchase = where;
-
         // A non-null callback marks a show in progress, so a second call is dropped until the
         // result handler clears it.
         if (UserCallback != null)
@@ -116,6 +112,10 @@ public class ads_manager : MonoBehaviour
             Debug.LogError("Parallel ADS.Show call!");
             return;
         }
+
+        this.WhatToBuy = what;
+        this.HowMuchWasBought = how_much;
+        this.WhereWasPurchase = where;
 
         // If no ad is ready, nothing is shown and the callback is never invoked.
         if (Advertisement.IsReady(PlacementID))

@@ -22,8 +22,8 @@ namespace GameLogicEngine
         public bool isNew;
 
         /// <summary>
-        /// This constructor stores the ability value in AbilityDPS, while Init stores it in
-        /// AbilityPower, which CalcAbilityPower returns.
+        /// This constructor stores the ability value in AbilityDPS, which boss abilities read, and
+        /// in AbilityPower, which CalcAbilityPower returns, as Init does.
         /// </summary>
         public Enemy(double dmg, double hp, double ability, float rof, double gold_reward, double tokens_reward, double xp)
         {
@@ -32,6 +32,7 @@ namespace GameLogicEngine
             BaseDamage = dmg;
             BaseHP = hp;
             AbilityDPS = ability;
+            AbilityPower = ability;
             CurrentHP = hp;
             RateOfFire = rof;
             LastAttackTime = Time.time;
