@@ -97,6 +97,12 @@ public class AchevementRow : MonoBehaviour
         OnReach(0);  // текущий уровень открытия 
     }
 
+    private void OnDestroy()
+    {
+        if (WorkAchievement != null)
+            WorkAchievement.dispatcher.RemoveListener(OnReach);
+    }
+
     private void OnReach(int msg)
     {
         Name.text = WorkAchievement.Title; // заполнение имени 

@@ -17,6 +17,11 @@ public class EmergencyBatteryItem : MonoBehaviour
         UpdateWidget();
     }
 
+    void OnDestroy()
+    {
+        GameLogicEngine.Engine.Instance.Player.ShieldRepairs.dispatcher.RemoveListener(OnChangeCount);
+    }
+
     public void OnBuy()
     {
         // The repair is added and saved only after the premium currency is spent.

@@ -20,6 +20,11 @@ public class NullElementItem : MonoBehaviour {
         UpdateWidget();
     }
 
+    void OnDestroy()
+    {
+        Engine.Instance.Player.NullElements.dispatcher.RemoveListener(OnUpdateCounter);
+    }
+
     private void UpdateWidget()
     {
         counter.text = EngineUtilities.ConvertToString(Engine.Instance.Player.NullElements.Get());

@@ -14,6 +14,11 @@ public class PlayerLevelText : MonoBehaviour
         Engine.Instance.Player.dispatcher.AddListener(OnLevelUp);
 	}
 
+    void OnDestroy()
+    {
+        Engine.Instance.Player.dispatcher.RemoveListener(OnLevelUp);
+    }
+
     public void OnLevelUp(int type)
     {
         if ((PlayerActor.EventTypes) type == PlayerActor.EventTypes.LevelUp)

@@ -22,6 +22,11 @@ public class ShieldRepairOffer : MonoBehaviour {
         gameObject.SetActive(false);
     }
 
+    void OnDestroy()
+    {
+        Engine.Instance.dispatcher.RemoveListener(OnEngineEvents);
+    }
+
     public void OnFreeUse()
     {
         gameObject.SetActive(false);
