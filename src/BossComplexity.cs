@@ -27,6 +27,11 @@ public class BossComplexity : MonoBehaviour {
         GameLogicEngine.Engine.Instance.Player.PlayerInventory.dispatcher.AddListener(OnItemsUpdate);
         text = GetComponent<TextMeshProUGUI>();
 	}
+
+    void OnDestroy()
+    {
+        GameLogicEngine.Engine.Instance.Player.PlayerInventory.dispatcher.RemoveListener(OnItemsUpdate);
+    }
 	
 	// Update is called once per frame
 	void Update ()

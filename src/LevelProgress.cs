@@ -27,6 +27,12 @@ public class LevelProgress : MonoBehaviour
         UpdateProgress();
     }
 
+    void OnDestroy()
+    {
+        GameLogicEngine.Engine.Instance.dispatcher.RemoveListener(EngineEventsHandler);
+        GameLogicEngine.Engine.Instance.world.dispatcher.RemoveListener(WorldLevelEventsHandler);
+    }
+
     // Update is called once per frame
     void Update()
     {

@@ -12,6 +12,11 @@ public class LevelProgressPanel : MonoBehaviour
         UpdateLevels();
     }
 
+    void OnDestroy()
+    {
+        EngineSupportClass.dispatcher.RemoveListener(EngineSupportEventsHandler);
+    }
+
     // Update is called once per frame
     void Update()
     {

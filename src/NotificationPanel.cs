@@ -154,15 +154,13 @@ public class NotificationPanel : MonoBehaviour
 						BossArrivHandler.ArriveAnchor = queue.itsPlace.transform as RectTransform;
 					}
 
+					GUIAudioManager.Instance.Play(GUIAudioManager.Instance.NewNotification, GUIAudioManager.Chanel.Congratulations);
+
 					notfree.RemoveAt(0);
 					if (notfree.Count == 0)
 					{
-						// The break comes before the sound, so filling the last free slot plays
-						// none.
 						break;
 					}
-					
-					GUIAudioManager.Instance.Play(GUIAudioManager.Instance.NewNotification, GUIAudioManager.Chanel.Congratulations);
 				}
 			}
 		}

@@ -11,6 +11,11 @@ public class NullElementOverloadController : MonoBehaviour {
 	void Start () {
         Engine.Instance.Player.dispatcher.AddListener(OnPlayerEvent);
     }
+
+    void OnDestroy()
+    {
+        Engine.Instance.Player.dispatcher.RemoveListener(OnPlayerEvent);
+    }
 	
 	// Update is called once per frame
 	void Update () {

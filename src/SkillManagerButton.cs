@@ -17,9 +17,9 @@ public class SkillManagerButton: MonoBehaviour {
 	// Use this for initialization
 	void Start ()
     {
+        Ability = GameConfig.Instance.GetAbilityDesc(Ability.ID); // in case of swapping desc (by components)
         AbilityIcon.sprite = Ability.Icon;
         AbilityName.text = Ability.Name;
-        Ability = GameConfig.Instance.GetAbilityDesc(Ability.ID); // in case of swapping desc (by components)
         GameLogicEngine.Engine.Instance.Player.dispatcher.AddListener(PlayerEventsHandler);
         UpdateStars();
     }
