@@ -31,8 +31,8 @@ public class WrackInfoMarker : MonoBehaviour
             return;
             }
 
-        // TrueIcon is only switched on here, once the wreck is scanned. Nothing in this class
-        // turns it off.
+        // TrueIcon is switched on here, once the wreck is scanned; Init switches it off for each
+        // new wreck.
         if (itsWrack.isScaned && !TrueIcon.enabled)
             {
             TrueIcon.enabled = true;
@@ -47,6 +47,7 @@ public class WrackInfoMarker : MonoBehaviour
         // total.
         Finger.SetActive(Engine.Instance.Player.TotalStats.Get(ActorStatistics.Items.WracksToched) < 5);
         TrueIcon.sprite = icon;
+        TrueIcon.enabled = false;
         }
 
     public void Delete()

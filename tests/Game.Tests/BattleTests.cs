@@ -301,11 +301,15 @@ public class BattleTests : GameTest
         // A ship carrying health leaves a health wreck where it dies.
         double gained;
         Wreck wreck = PullInAWreckOf(Wreck.Types.Health, out gained);
+        WrackInfoMarker marker = WrackInfoMarker.Markers.First(m => m.itsWrack == wreck);
         // Pulled in, it is collected: the health wreck sends drones to the ship.
         Assert.True(RunUntil(() => !wreck.Tracked, 10f));
         Assert.True(Stat(ActorStatistics.Items.WracksGained) > gained);
         Assert.DoesNotContain(WrackInfoMarker.Markers, m => m.itsWrack == wreck);
         Assert.Contains(UnityEngine.Object.FindObjectsOfType<PlayerDroneSwarm>(), d => d.target_actor == engine.Player);
+        // Scanned on the way in, it showed its type; the marker's next wreck shows it only once scanned.
+        Assert.True(Play(() => marker.itsWrack != null, 120f));
+        Assert.True(!marker.TrueIcon.enabled || marker.itsWrack.isScaned);
     }
 
     [Fact]
