@@ -47,6 +47,10 @@ public class WelcomeScreen : MonoBehaviour
     /// Starts as AdsNotLoaded, the first enum value.
     /// </summary>
     States state;
+    /// <summary>
+    /// The money text's colour before a double turns it to DoubledColor.
+    /// </summary>
+    private Color MoneyColor;
     private bool LoadingFinished;
     /// <summary>
     /// Once this PlayerPrefs key exists, the confirmation window is never shown again.
@@ -56,6 +60,7 @@ public class WelcomeScreen : MonoBehaviour
     // Use this for initialization
     void Start()
     {
+        MoneyColor = Money.color;
         Engine.Instance.dispatcher.AddListener(EngineEventsHandler);
         gameObject.SetActive(false);
     }
@@ -165,6 +170,9 @@ public class WelcomeScreen : MonoBehaviour
                 {
                     TakeCommandButton.interactable = true;
                     TakeCommandButtonImage.sprite = NormalButton;
+                    // A double on an earlier opening hid the double button and coloured the money.
+                    DoubleRewardButton.gameObject.SetActive(true);
+                    Money.color = MoneyColor;
                     // The double button stays disabled with the focused sprite while the tooltip
                     // is enabled, until an ad is ready.
                     DoubleRewardButton.interactable = false;
