@@ -90,4 +90,12 @@ public class EscortShipButton : MonoBehaviour {
     {
         UpdateButton();
     }
+
+    /// <summary>
+    /// The shared list outlives the button, so a destroyed button takes its indicator out of it.
+    /// </summary>
+    void OnDestroy()
+    {
+        ActiveIndicators.Remove(ActiveIndicator);
+    }
 }

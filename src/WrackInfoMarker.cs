@@ -5,7 +5,7 @@ using GameLogicEngine;
 
 /// <summary>
 /// Marker UI for one Wreck. Every initialised marker sits in the static Markers list until Delete
-/// removes it.
+/// removes it, or it is destroyed.
 /// </summary>
 public class WrackInfoMarker : MonoBehaviour
     {
@@ -56,6 +56,11 @@ public class WrackInfoMarker : MonoBehaviour
         Markers.Remove(this);
         // Parks the marker far away instead of destroying it, so the pooled object can be reused.
         transform.position = Vector3.one * 1000000;
+        }
+
+    void OnDestroy()
+        {
+        Markers.Remove(this);
         }
 
     public void StartTrack()
