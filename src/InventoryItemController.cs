@@ -221,11 +221,26 @@ public class InventoryItemController : MonoBehaviour, IFastPoolItem
         WorkItem.dispatcher.RemoveListener(InventoryItemListener);
         WorkItem = null;
 
-        // Entries not created through the pool are only unbound, never destroyed here.
+        // Entries not created through the pool are unbound and hidden, never destroyed here.
         if(itsPool != null)
         {
             itsPool.FastDestroy(transform.gameObject);
             itsPool = null;
+        }
+        else
+        {
+            gameObject.SetActive(false);
+        }
+    }
+
+    /// <summary>
+    /// The item outlives an entry destroyed with its list, so the entry stops listening to it.
+    /// </summary>
+    void OnDestroy()
+    {
+        if(WorkItem != null)
+        {
+            WorkItem.dispatcher.RemoveListener(InventoryItemListener);
         }
     }
 

@@ -21,6 +21,11 @@ public class InventoryItemList : MonoBehaviour , ITabContent {
         Engine.Instance.Player.PlayerInventory.dispatcher.AddListener(InventoryEventHandler);
     }
 
+    void OnDestroy()
+    {
+        Engine.Instance.Player.PlayerInventory.dispatcher.RemoveListener(InventoryEventHandler);
+    }
+
     // Update is called once per frame
     void Update ()
     {
