@@ -379,8 +379,11 @@ public class UIParticle : MonoBehaviour,IFastPoolItem {
 	public void OnFastInstantiate(FastPool pool)
 	{
 		itsPool = pool;
-		// Reset here because pooled objects are reused and would otherwise never credit again.
+		// Reset here because pooled objects are reused and would otherwise never credit again, or
+		// credit the value or item of their last flight.
 		isPreviouslyArrived = false;
+		Value = 0;
+		Item = null;
 
 		all_particles.Add(this);
 
