@@ -5,7 +5,7 @@ using GameLogicEngine;
 
 /// <summary>
 /// Marker UI for one Wreck. Every initialised marker sits in the static Markers list until Delete
-/// removes it.
+/// removes it, or it is destroyed.
 /// </summary>
 public class WrackInfoMarker : MonoBehaviour
     {
@@ -31,8 +31,8 @@ public class WrackInfoMarker : MonoBehaviour
             return;
             }
 
-        // TrueIcon is only switched on here, once the wreck is scanned. Nothing in this class
-        // turns it off.
+        // TrueIcon is switched on here, once the wreck is scanned; Init switches it off for each
+        // new wreck.
         if (itsWrack.isScaned && !TrueIcon.enabled)
             {
             TrueIcon.enabled = true;
@@ -47,6 +47,7 @@ public class WrackInfoMarker : MonoBehaviour
         // total.
         Finger.SetActive(Engine.Instance.Player.TotalStats.Get(ActorStatistics.Items.WracksToched) < 5);
         TrueIcon.sprite = icon;
+        TrueIcon.enabled = false;
         }
 
     public void Delete()
@@ -55,6 +56,11 @@ public class WrackInfoMarker : MonoBehaviour
         Markers.Remove(this);
         // Parks the marker far away instead of destroying it, so the pooled object can be reused.
         transform.position = Vector3.one * 1000000;
+        }
+
+    void OnDestroy()
+        {
+        Markers.Remove(this);
         }
 
     public void StartTrack()
