@@ -67,9 +67,11 @@ public class TutorialStepInventoryItem2 : TutorialStepBase
         }
         else
         {
-            // With no undiscovered item there is no further highlight, the chain stops, and the
-            // step stays in Process with 242 reported.
+            // With no undiscovered item there is nothing to lead through: 242 is reported, the
+            // close button comes back and the step ends.
             StatEngine.Instance.TutorialStep(this.StepNum + 242);
+            CloseButton.GetComponent<Button>().interactable = true;
+            done = true;
         }
     }
 

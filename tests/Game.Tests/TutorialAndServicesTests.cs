@@ -128,6 +128,18 @@ public class TutorialAndServicesTests : GameTest
     }
 
     [Fact]
+    public void InventoryItemLessonWithNoUnopenedGeneratorEndsAndTheInventoryCloses()
+    {
+        StartOnLevel(2, typeof(TutorialStepInventoryItem1), typeof(TutorialStepInventoryItem2));
+        Engine.Instance.Player.PlayerInventory.AddItem(Assets.Get<InventoryItemConfig>("Generator_Germes"), 1).SetState(InventoryItem.States.Discovered);
+        PlayUntil(() => Done<TutorialStepInventoryItem2>(), 12f);
+        Assert.True(Done<TutorialStepInventoryItem2>());
+        GameHost.Command("click InventoryPanel/CloseButton");
+        GameHost.Run(1f);
+        Assert.False(Shown("InventoryPanel/CloseButton"));
+    }
+
+    [Fact]
     public void RaidLessonsStartTheRaidOnLevelTwentyOneThenShowTheRaidStore()
     {
         StartOnLevel(21, typeof(TutorialStepRaid1), typeof(TutorialStepRaid2));
