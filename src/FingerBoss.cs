@@ -12,6 +12,11 @@ public class FingerBoss : MonoBehaviour
         finger.SetActive(false);
 	}
 
+    void OnDestroy()
+    {
+        Engine.Instance.Player.PlayerInventory.dispatcher.RemoveListener(OnItemUpdate);
+    }
+
     void OnDisable()
     {
         finger.SetActive(false);

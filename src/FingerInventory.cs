@@ -12,6 +12,11 @@ public class FingerInventory : MonoBehaviour
         Engine.Instance.Player.Money.dispatcher.AddListener(OnMoneyUpate);
 	}
 
+    void OnDestroy()
+    {
+        Engine.Instance.Player.Money.dispatcher.RemoveListener(OnMoneyUpate);
+    }
+
     void Update()
     {
     }

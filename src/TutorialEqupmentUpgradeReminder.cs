@@ -21,6 +21,11 @@ public class TutorialEqupmentUpgradeReminder : MonoBehaviour
         Engine.Instance.Player.Money.dispatcher.AddListener(OnMoneyUpate);
     }
 
+    void OnDestroy()
+    {
+        Engine.Instance.Player.Money.dispatcher.RemoveListener(OnMoneyUpate);
+    }
+
     // Update is called once per frame
     void Update()
     {

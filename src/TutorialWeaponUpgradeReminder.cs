@@ -14,6 +14,11 @@ public class TutorialWeaponUpgradeReminder : MonoBehaviour
 		GameLogicEngine.Engine.Instance.Player.Money.dispatcher.AddListener(OnMoneyUpate);
 	}
 
+	void OnDestroy()
+	{
+		GameLogicEngine.Engine.Instance.Player.Money.dispatcher.RemoveListener(OnMoneyUpate);
+	}
+
 	void Update()
 	{
 	}

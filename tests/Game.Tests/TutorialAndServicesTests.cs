@@ -161,6 +161,19 @@ public class TutorialAndServicesTests : GameTest
         Assert.False(Shown("InventoryButton/FingerInventory"));
     }
 
+    [Fact]
+    public void UpgradeRemindersGoneWithTheirHolderShowNoPrompt()
+    {
+        StartOnLevel(2);
+        UnityEngine.Object.Destroy(GameHost.Find("TutorialReminders"));
+        GameHost.Run(2f);
+        Inventory inventory = Engine.Instance.Player.PlayerInventory;
+        inventory.Armor.Level = inventory.Weapon.Level + 3;
+        Engine.Instance.Player.Money.Add(1000);
+        GameHost.Run(1f);
+        Assert.False(TutorialUILayer.UILayerIsOn);
+    }
+
     // ------------------------------------------------------------------ services
 
     [Fact]
