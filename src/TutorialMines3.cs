@@ -24,7 +24,7 @@ public class TutorialMines3 : TutorialStepBase
             // later triggers skip the wait.
             delay -= Time.deltaTime;
         }
-        return (delay <= 0.0f) && !TutorialUILayer.UILayerIsOn && !TimeTool.isPauseOn();
+        return guard && (delay <= 0.0f) && !TutorialUILayer.UILayerIsOn && !TimeTool.isPauseOn();
     }
 
     protected override void OnInit()

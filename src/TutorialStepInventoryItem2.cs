@@ -27,7 +27,8 @@ public class TutorialStepInventoryItem2 : TutorialStepBase
         // forever.
         if (!PrevStepTrigger && Engine.Instance.world.CurrentLevel >= 5)
         {
-            done = true;
+            DoneState();
+            return false;
         }
         return PrevStepTrigger && Inventory.isOpen() && Engine.Instance.Player.PlayerInventory.GetItemsList(InventoryItem.ItemTypes.Ability).Count > 1 && Engine.Instance.world.CurrentLevel >= 2 && !TutorialUILayer.UILayerIsOn;
     }
