@@ -56,14 +56,15 @@ public class TutorialStepTargeting : TutorialStepBase
 
             if (delay <= 0 && chosen != null && battle)
             {
-                // ChosenOne keeps its old value when this scan finds nobody, so a stale pick can
-                // still fire the step.
+                // ChosenOne keeps its old value when this scan finds nobody, so an earlier pick
+                // still alive can fire the step.
                 ChosenOne = chosen;
             }
         }
 
-        // Since ChosenOne is not reset, the enemy may have died since it was chosen.
-        return delay <= 0 && ChosenOne != null && battle && !(TutorialUILayer.UILayerIsOn) && !(TimeTool.isPauseOn());
+        // ChosenOne is not reset, so the enemy may have died since it was chosen; then it does not
+        // fire the step.
+        return delay <= 0 && ChosenOne != null && ChosenOne.isAlive() && battle && !(TutorialUILayer.UILayerIsOn) && !(TimeTool.isPauseOn());
     }
 
     protected override void OnInit()
@@ -100,8 +101,7 @@ public class TutorialStepTargeting : TutorialStepBase
 
     private void Click2()
     {
-		// Reports the same id as the first click.
-		StatEngine.Instance.TutorialStep(StepNum+100);
+		StatEngine.Instance.TutorialStep(StepNum+200);
         GameLogicEngine.Engine.Instance.ChangeMainTarget(ChosenOne);
         done = true;
     }
