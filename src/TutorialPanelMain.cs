@@ -50,8 +50,9 @@ public class TutorialPanelMain : MonoBehaviour
         float dt = 0;
 
 
-        // dt collects how much time really passed; once behind, characters are appended without
-        // waiting until dt falls under TypeDelay, so slow frames don't slow the text.
+        // dt collects how far the typing lags behind one character per TypeDelay; once behind,
+        // characters are appended without waiting until dt falls under TypeDelay, so slow frames
+        // don't slow the text.
         for (int i = 0; i < msg.Length; i++)
         {
             builder.Append(msg[i]);
@@ -60,7 +61,7 @@ public class TutorialPanelMain : MonoBehaviour
                 Message.text = builder.ToString();
                 yield return Timing.WaitForSeconds(TypeDelay);
 
-                dt += Time.unscaledTime - last_type;
+                dt += Time.unscaledTime - last_type - TypeDelay;
                 last_type = Time.unscaledTime;
             }
             else
