@@ -13,7 +13,7 @@ public class MaxShipDistance : MonoBehaviour {
 
     // Use this for initialization
     void Start () {
-        Timing.RunCoroutine(RecalcMaxDistance());
+        Timing.RunCoroutine(RecalcMaxDistance(), gameObject);
     }
 	
 	// Update is called once per frame

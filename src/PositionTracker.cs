@@ -25,6 +25,11 @@ public class PositionTracker : MonoBehaviour
 		GameLogicEngine.Engine.Instance.dispatcher.AddListener (OnEngineEvent);
 	}
 
+	void OnDestroy ()
+	{
+		GameLogicEngine.Engine.Instance.dispatcher.RemoveListener (OnEngineEvent);
+	}
+
 	void LateUpdate ()
 	{
         // Tracks nothing until the engine reports the game as inited.

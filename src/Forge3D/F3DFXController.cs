@@ -76,6 +76,14 @@ namespace Forge3D
 			}
 		}
 
+		private void OnDestroy()
+		{
+			if (type == Type.Player)
+			{
+				Engine.Instance.Player.PlayerInventory.dispatcher.RemoveListener(PlayerWeaponChangeHandler);
+			}
+		}
+
 		private void Update()
 		{
 			CurrentFiringDelay -= Time.deltaTime;
