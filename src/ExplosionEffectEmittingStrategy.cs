@@ -74,8 +74,9 @@ public class ExplosionEffectEmittingStrategy: ExplosionEffectStrategy {
 			return;
 		default:
 			// IsAlive(true) also checks the child systems, so the cost is released only after
-			// every child has finished.
-			if (!EffectRootSystem.IsAlive(true))
+			// every child has finished and every spawn has emitted its bursts.
+			Handlers.RemoveAll(h => !h.IsRunning);
+			if (!EffectRootSystem.IsAlive(true) && Handlers.Count == 0)
 			{
 				itsManager.DelDrawCalls(DrawCallCost);
 				CurrentState = States.Idle;
@@ -91,12 +92,12 @@ public class ExplosionEffectEmittingStrategy: ExplosionEffectStrategy {
 			itsManager.AddDrawCalls(DrawCallCost);
 		
 		CurrentState = States.Alive;
-		var evt = Timing.RunCoroutine(this.EmiterCoroutine(position, rotation, EffectPlayingShedule, PreparedObject));
+		Handlers.Add(Timing.RunCoroutine(this.EmiterCoroutine(position, rotation, EffectPlayingShedule, PreparedObject)));
 	}
 	
 	IEnumerator<float> EmiterCoroutine(Vector3 position, Quaternion rotation	, ExplosionEffectShedule shedule, Transform emitter_root)
 	{
-		var finish = false;
+		var finish = shedule.Bursts.Count == 0;
 		var StartTime = Time.time;
 		int NextEmitter = 0;
 		if (Sfx!=null)
