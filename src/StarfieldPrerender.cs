@@ -59,10 +59,15 @@ public class StarfieldPrerender : MonoBehaviour
 			RenderTexture.active = null;
 
 			rt.Release ();
-			camera.targetTexture = null;
+			camera.targetTexture = prevRT;
 
 			camera.cullingMask = layerMask;
 
+			if (sprite != null)
+			{
+				Destroy (sprite.texture);
+				Destroy (sprite);
+			}
 			sprite = Sprite.Create (tex, new Rect (0f, 0f, tex.width, tex.height), new Vector2 (0.5f, 0.5f));
 			Background1.sprite = sprite;
 			Background2.sprite = sprite;
