@@ -333,8 +333,8 @@ public class AbilityController : MonoBehaviour
 				Mine.SpawnedMines[k].MustBeDestroyed = true;
 			}
 		}
-		// Debris is pushed from the ship's position, not from the centre of the blast.
-		Debris.Explosion(ExplosionStrenght, base.transform.position, ExplosionRadius);
+		// Debris is pushed from the centre of the blast.
+		Debris.Explosion(ExplosionStrenght, centre, ExplosionRadius);
 	}
 
 	private IEnumerator<float> PulsewaveDespawn(GameObject obj, float delay, Transform template)
@@ -510,11 +510,10 @@ public class AbilityController : MonoBehaviour
 	private IEnumerator<float> LaunchMissile(AttackDescriptor desc, float delay, AbilitySlot ability)
 	{
 		float TargetingDelay = 0.25f;
+		// Missiles are staggered 0.2 s apart; the active check runs after the wait.
+		yield return Timing.WaitForSeconds(delay);
 		if (base.gameObject.activeSelf)
 		{
-			// Missiles are staggered 0.2 s apart; the active check runs before the wait, not after
-			// it.
-			yield return Timing.WaitForSeconds(delay);
 			Vector3 start_offset = base.transform.up * 10f;
 			Vector3 start_deviation = UnityEngine.Random.insideUnitSphere * 3f;
 			Vector3 start_direction = start_offset + start_deviation;
