@@ -40,6 +40,6 @@ public class ME_Swag : MonoBehaviour
 	{
 		CurrentRot.y = Random.Range(MinAngle, MaxAngle);
 		TargetRot = Random.Range(MinAngle, MaxAngle);
-		MoveTime = Mathf.DeltaAngle(CurrentRot.y, TargetRot) / Speed;
+		MoveTime = Mathf.Abs(Mathf.DeltaAngle(CurrentRot.y, TargetRot)) / Speed;
 	}
 }

@@ -48,10 +48,9 @@ public class PlayerCommand : MonoBehaviour {
         {
             ProcessVector(Input.mousePosition);
         }
-
-        if (Input.touchCount > 0)
+        else if (Input.touchCount > 0)
         {
-            // Only the first touch steers.
+            // Only the first touch steers; a touch also seen as the mouse is steered once.
             ProcessVector(Input.GetTouch(0).position);
         }
     }

@@ -59,7 +59,7 @@ public class PrestigeCutScene : MonoBehaviour
                 float delta = Time.time - CutSceneStartTime;
                 // Linear move from ShipStart to ShipEnd; with TimeToDock 4, two seconds in puts
                 // the ship halfway.
-                Ship.position = ShipStart.position + (ShipEnd.position - ShipStart.position) * (delta / TimeToDock);
+                Ship.position = ShipStart.position + (ShipEnd.position - ShipStart.position) * Mathf.Clamp01(delta / TimeToDock);
                 if (delta >= TimeToDock)
                 {
                     state = States.ScientistsArt;
