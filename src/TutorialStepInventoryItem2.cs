@@ -27,7 +27,8 @@ public class TutorialStepInventoryItem2 : TutorialStepBase
         // forever.
         if (!PrevStepTrigger && Engine.Instance.world.CurrentLevel >= 5)
         {
-            done = true;
+            DoneState();
+            return false;
         }
         return PrevStepTrigger && Inventory.isOpen() && Engine.Instance.Player.PlayerInventory.GetItemsList(InventoryItem.ItemTypes.Ability).Count > 1 && Engine.Instance.world.CurrentLevel >= 2 && !TutorialUILayer.UILayerIsOn;
     }
@@ -67,9 +68,11 @@ public class TutorialStepInventoryItem2 : TutorialStepBase
         }
         else
         {
-            // With no undiscovered item there is no further highlight, the chain stops, and the
-            // step stays in Process with 242 reported.
+            // With no undiscovered item there is nothing to lead through: 242 is reported, the
+            // close button comes back and the step ends.
             StatEngine.Instance.TutorialStep(this.StepNum + 242);
+            CloseButton.GetComponent<Button>().interactable = true;
+            done = true;
         }
     }
 

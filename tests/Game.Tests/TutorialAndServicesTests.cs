@@ -128,6 +128,18 @@ public class TutorialAndServicesTests : GameTest
     }
 
     [Fact]
+    public void InventoryItemLessonWithNoUnopenedGeneratorEndsAndTheInventoryCloses()
+    {
+        StartOnLevel(2, typeof(TutorialStepInventoryItem1), typeof(TutorialStepInventoryItem2));
+        Engine.Instance.Player.PlayerInventory.AddItem(Assets.Get<InventoryItemConfig>("Generator_Germes"), 1).SetState(InventoryItem.States.Discovered);
+        PlayUntil(() => Done<TutorialStepInventoryItem2>(), 12f);
+        Assert.True(Done<TutorialStepInventoryItem2>());
+        GameHost.Command("click InventoryPanel/CloseButton");
+        GameHost.Run(1f);
+        Assert.False(Shown("InventoryPanel/CloseButton"));
+    }
+
+    [Fact]
     public void RaidLessonsStartTheRaidOnLevelTwentyOneThenShowTheRaidStore()
     {
         StartOnLevel(21, typeof(TutorialStepRaid1), typeof(TutorialStepRaid2));
@@ -147,6 +159,19 @@ public class TutorialAndServicesTests : GameTest
         GameHost.Run(0.5f);
         Assert.True(Shown("ButtonPanel/InventoryButton"));
         Assert.False(Shown("InventoryButton/FingerInventory"));
+    }
+
+    [Fact]
+    public void UpgradeRemindersGoneWithTheirHolderShowNoPrompt()
+    {
+        StartOnLevel(2);
+        UnityEngine.Object.Destroy(GameHost.Find("TutorialReminders"));
+        GameHost.Run(2f);
+        Inventory inventory = Engine.Instance.Player.PlayerInventory;
+        inventory.Armor.Level = inventory.Weapon.Level + 3;
+        Engine.Instance.Player.Money.Add(1000);
+        GameHost.Run(1f);
+        Assert.False(TutorialUILayer.UILayerIsOn);
     }
 
     // ------------------------------------------------------------------ services
