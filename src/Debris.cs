@@ -19,6 +19,11 @@ public class Debris : MonoBehaviour {
         EngineSupportClass.dispatcher.AddListener(OnLevelChange);
 	}
 
+    void OnDestroy()
+    {
+        EngineSupportClass.dispatcher.RemoveListener(OnLevelChange);
+    }
+
     public void Init()
     {
         if(ridg==null)

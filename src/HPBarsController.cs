@@ -31,6 +31,11 @@ public class HPBarsController : MonoBehaviour
         for (int i = 0; i < 20; i++)
             AddDesc();
     }
+
+    void OnDestroy()
+    {
+        Engine.Instance.dispatcher.RemoveListener(new UnityAction<int>(EngineEventsHandler));
+    }
 	
 	// Update is called once per frame
 	void Update()

@@ -23,6 +23,11 @@ public class HyperdriveItem : MonoBehaviour
         UpdateWidget();
     }
 
+    void OnDestroy()
+    {
+        GameLogicEngine.Engine.Instance.Player.HyperdriveTicket.dispatcher.RemoveListener(OnUpdateCounter);
+    }
+
     void UpdateWidget()
     {
         counter.text = GameLogicEngine.EngineUtilities.ConvertToString(GameLogicEngine.Engine.Instance.Player.HyperdriveTicket.Get());

@@ -28,6 +28,11 @@ public class MainTargetMarker : MonoBehaviour
 
         UpdateState();
     }
+
+    void OnDestroy()
+    {
+        Engine.Instance.dispatcher.RemoveListener(OnMainTargetUpdated);
+    }
 	
 	// Update is called once per frame
 	void Update () {

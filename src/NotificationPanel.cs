@@ -29,6 +29,12 @@ public class NotificationPanel : MonoBehaviour
 		Init();
 	}
 
+	private void OnDestroy()
+	{
+		Engine.Instance.Player.dispatcher.RemoveListener(PlayerEventsHandler);
+		Engine.Instance.dispatcher.RemoveListener(EngineEventsHandler);
+	}
+
     //Be run twise - because for Start() neeed because game inits at menu and for Save() need otherwise game crashes
     private bool isInited = false;
 	private void Init()

@@ -23,6 +23,11 @@ public class SkillManagerButton: MonoBehaviour {
         GameLogicEngine.Engine.Instance.Player.dispatcher.AddListener(PlayerEventsHandler);
         UpdateStars();
     }
+
+    void OnDestroy()
+    {
+        GameLogicEngine.Engine.Instance.Player.dispatcher.RemoveListener(PlayerEventsHandler);
+    }
 	
 	// Update is called once per frame
 	void Update ()

@@ -13,6 +13,14 @@ public class SkillPanel : MonoBehaviour {
             GameLogicEngine.Engine.Instance.Player.Abilities[i].dispatcher.AddListener(AbilityEventHandler);            
         }
 	}
+
+    void OnDestroy()
+    {
+        for (int i = 0; i < 3; ++i)
+        {
+            GameLogicEngine.Engine.Instance.Player.Abilities[i].dispatcher.RemoveListener(AbilityEventHandler);
+        }
+    }
 	
 	// Update is called once per frame
 	void Update ()

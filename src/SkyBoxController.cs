@@ -15,6 +15,11 @@ public class SkyBoxController : MonoBehaviour
 
 		UpdateTexture ();
 	}
+
+	void OnDestroy ()
+	{
+		GameLogicEngine.Engine.Instance.dispatcher.RemoveListener (EngineEventsHandler);
+	}
 	
 	// Update is called once per frame
 	void Update ()

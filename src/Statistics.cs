@@ -29,6 +29,12 @@ public class Statistics : MonoBehaviour
         Engine.Instance.Player.dispatcher.AddListener(PlayerEvent);
     }
 
+    void OnDestroy()
+    {
+        Engine.Instance.dispatcher.RemoveListener(EngineEvents);
+        Engine.Instance.Player.dispatcher.RemoveListener(PlayerEvent);
+    }
+
     // Update is called once per frame
     void Update()
     {

@@ -65,6 +65,11 @@ public class WelcomeScreen : MonoBehaviour
         gameObject.SetActive(false);
     }
 
+    void OnDestroy()
+    {
+        Engine.Instance.dispatcher.RemoveListener(EngineEventsHandler);
+    }
+
     // Update is called once per frame
     void Update()
     {

@@ -25,6 +25,11 @@ public class Wreck : MonoBehaviour {
         WrackRigidbody = GetComponent<Rigidbody>();
         EngineSupportClass.dispatcher.AddListener(OnLevelSceneStart);
 	}
+
+    void OnDestroy()
+    {
+        EngineSupportClass.dispatcher.RemoveListener(OnLevelSceneStart);
+    }
 	
 	// Update is called once per frame
 	void Update () {
