@@ -34,7 +34,9 @@ public class DebrisForce : MonoBehaviour {
         // Only colliders that carry a Debris are tracked.
         Debris debris = other.gameObject.GetComponent<Debris>();
         if (debris != null)
+        {
             DebrisInRange.Add(debris);
+        }
     }
 
     void OnTriggerExit(Collider other)

@@ -128,7 +128,10 @@ public class ProjectilesManager
     {
         //Line tail head tail head...
         // The camera given here measures the widths when the inspector left the field unset.
-        if (this.WorkCamera == null) this.WorkCamera = WorkCamera;
+        if (this.WorkCamera == null)
+        {
+            this.WorkCamera = WorkCamera;
+        }
         Items = new List<ProjectileItem>(StartCachedSize);
         FreeItems = new List<int>(StartCachedSize);
         // StartCachedSize must be at least one, because growth doubles the current count.

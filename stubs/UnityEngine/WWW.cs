@@ -20,6 +20,7 @@ namespace UnityEngine
 
         public string text { get { return m_Text; } }
 
+        // The file was read whole at construction, so nothing is held to release.
         public void Dispose()
         {
         }

@@ -80,7 +80,7 @@ public abstract class GameTest : IDisposable
         get { return Private<string>(EngineSupportClass.Instance.infrastructure, "SaveNameKey"); }
     }
 
-    static string SavePassword
+    protected static string SavePassword
     {
         get { return Private<string>(EngineSupportClass.Instance.infrastructure, "cached_string"); }
     }

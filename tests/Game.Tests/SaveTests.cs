@@ -22,8 +22,7 @@ public class SaveTests : GameTest
         SaveDesc saved = ReadSave();
         Assert.Equal(3, saved.WorldLevel);
         // The byte form of the decryption reads the same save.
-        byte[] plain = Crypt.Decrypt(System.Convert.FromBase64String(PlayerPrefs.GetString(SaveKey)),
-            Private<string>(EngineSupportClass.Instance.infrastructure, "cached_string"));
+        byte[] plain = Crypt.Decrypt(System.Convert.FromBase64String(PlayerPrefs.GetString(SaveKey)), SavePassword);
         Assert.Equal(3, JsonConvert.DeserializeObject<SaveDesc>(System.Text.Encoding.UTF8.GetString(plain)).WorldLevel);
         Assert.Contains(order, saved.PurchasesCache);
 
