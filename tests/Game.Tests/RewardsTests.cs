@@ -100,7 +100,13 @@ public class RewardsTests : GameTest
         AbilitySlot slot = Player.Abilities[0];
         Assert.True(PlayUntil(() => slot.isReady() && Engine.Instance.CurrentState == Engine.JourneyStates.Battle
             && Engine.Instance.world.GetCurrentLevel().Enemies.Exists(e => e.isAlive()), 20f));
-        Tap("SkillButton0", () => !slot.isReady());
+        Tap("SkillButton0", () => !slot.isReady(), () =>
+        {
+            if (Shown("InventoryPanel/CloseButton"))
+            {
+                GameHost.Command("click InventoryPanel/CloseButton");
+            }
+        });
         Assert.True(RunUntil(() => slot.CurrentState == AbilitySlot.AbilityStates.Cooldown, 10f));
         GameHost.Frame();
         double effect = Private<double>(slot, "Effect");
