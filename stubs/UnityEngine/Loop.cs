@@ -100,7 +100,7 @@ namespace UnityEngine
             mb.coroutines.Remove(co);
         }
 
-        /// <summary>Sends Awake, OnEnable and OnDisable to the hierarchy under go as its active and enabled states now require.</summary>
+        /// <summary>Sends Awake, OnEnable and OnDisable to the hierarchy under root as its active and enabled states now require.</summary>
         internal static void Refresh(GameObject root)
         {
             List<GameObject> all = new List<GameObject>();
