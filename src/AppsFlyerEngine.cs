@@ -59,14 +59,14 @@ public class AppsFlyerEngine : MonoBehaviour, IStatEngine
 	public void RealPayment(string TransactionID, decimal LocalizedPrice, string ProductID, string CurrencyCode)
 	{
 		string eventName = "af_purchase";
-		Dictionary<string, string> dictionary = new Dictionary<string, string>();
-		dictionary.Add("af_content_id", TransactionID);
-		dictionary.Add("af_content_type", ProductID);
+		Dictionary<string, string> eventValue = new Dictionary<string, string>();
+		eventValue.Add("af_content_id", TransactionID);
+		eventValue.Add("af_content_type", ProductID);
 		// Revenue goes as text from decimal.ToString, which follows the current culture's decimal
 		// separator.
-		dictionary.Add("af_revenue", LocalizedPrice.ToString());
-		dictionary.Add("af_currency", CurrencyCode);
-		AppsFlyer.trackRichEvent(eventName, dictionary);
+		eventValue.Add("af_revenue", LocalizedPrice.ToString());
+		eventValue.Add("af_currency", CurrencyCode);
+		AppsFlyer.trackRichEvent(eventName, eventValue);
 	}
 
 	public void SomeReward(string type)
@@ -93,7 +93,7 @@ public class AppsFlyerEngine : MonoBehaviour, IStatEngine
 		{
 			// Kept across scene loads so tracking and the conversion callback object outlive the
 			// first scene.
-			UnityEngine.Object.DontDestroyOnLoad(base.gameObject);
+			DontDestroyOnLoad(gameObject);
 			AppsFlyer.setAppsFlyerKey("YOUR_APPSFLYER_DEV_KEY");
 			AppsFlyer.setAppID("YOUR_APP_ID");
 			AppsFlyer.setCollectIMEI(false);
