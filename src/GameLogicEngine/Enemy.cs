@@ -173,8 +173,8 @@ namespace GameLogicEngine
         {
             float time = Time.time;
             float attack_time = 1f / RateOfFire;
-            float last_attack_time = LastAttackTime + attack_time;
-            bool results = time > last_attack_time;
+            float next_attack_time = LastAttackTime + attack_time;
+            bool results = time > next_attack_time;
             return results;
         }
 

@@ -165,19 +165,19 @@ namespace GameLogicEngine
         /// </summary>
         public double Atack()
         {
-            double hp = CalcDamage();
+            double damage = CalcDamage();
 
             double rand = UnityEngine.Random.Range(-1f, 1f);
-            rand = (rand * hp * 0.03);
+            rand = rand * damage * 0.03;
 
             if (rand >= 0)
-                hp += rand;
+                damage += rand;
             else
-                hp -= Math.Abs(rand);
+                damage -= Math.Abs(rand);
 
             LastAttackTime = Time.time;
 
-            return hp;
+            return damage;
         }
 
         public double GetStrenghtAuto()
@@ -212,11 +212,11 @@ namespace GameLogicEngine
         /// </summary>
         public double GetAutoDPS()
         {
-            double hp = CalcDamage();
+            double damage = CalcDamage();
 
-            hp = hp * (1 - GetCriticalHitProbability()) + hp * 2 * GetCriticalHitProbability();
+            damage = damage * (1 - GetCriticalHitProbability()) + damage * 2 * GetCriticalHitProbability();
 
-            return Math.Floor(hp * GetRateOfFire());
+            return Math.Floor(damage * GetRateOfFire());
         }
 
         public double GetHP()
@@ -446,13 +446,13 @@ namespace GameLogicEngine
         /// </summary>
         public float GetCriticalHitProbability()
         {
-            return .09f + (float)(BonusRegistry.Instance.GetBonusSize(ItemBonus.BonusTarget.CriticalHitRate) / 100f);
+            return .09f + BonusRegistry.Instance.GetBonusSize(ItemBonus.BonusTarget.CriticalHitRate) / 100f;
         }
 
         public float GetEvasionProbability()
         {
             // Last Chance adds a flat 10% evasion while it is active.
-            return (float)(BonusRegistry.Instance.GetBonusSize(ItemBonus.BonusTarget.Evasion) / 100f) + (LastChanceOn ? .1f : 0f);
+            return BonusRegistry.Instance.GetBonusSize(ItemBonus.BonusTarget.Evasion) / 100f + (LastChanceOn ? .1f : 0f);
         }
 
         /// <summary>
