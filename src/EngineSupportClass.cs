@@ -114,9 +114,9 @@ public class EngineSupportClass : MonoBehaviour
         gle_desc.gle_object = Engine.Instance.Player;
 
         Vector2 v = rnd.GetUniteCircle() * UnityEngine.Random.Range(15f, 20f);
-        Vector3 EnemySpawnerPoint = Vector3.zero;
+        Vector3 PlayerSpawnPoint = Vector3.zero;
         
-        GameObject tank = FastPoolManager.GetPool(PlayerPrefab).FastInstantiate(EnemySpawnerPoint, Quaternion.Euler(0f, 0f, 0f), SceneRoot.Instance.Ships);
+        GameObject tank = FastPoolManager.GetPool(PlayerPrefab).FastInstantiate(PlayerSpawnPoint, Quaternion.Euler(0f, 0f, 0f), SceneRoot.Instance.Ships);
         this.Player = Engine.Instance.Player.Root = tank.GetComponent<ShipRoot>();
         Engine.Instance.Player.Root.InitRoot();
 
@@ -124,9 +124,9 @@ public class EngineSupportClass : MonoBehaviour
         
         // The ship starts 500 units behind its spawn point along its forward axis and flies in to
         // the point.
-        Vector3 hide_out_point = EnemySpawnerPoint - tank.transform.forward * 500f;
+        Vector3 hide_out_point = PlayerSpawnPoint - tank.transform.forward * 500f;
 
-        WarpIn(hide_out_point, EnemySpawnerPoint, Engine.Instance.Player.Root, tank.transform.localRotation, delegate () {
+        WarpIn(hide_out_point, PlayerSpawnPoint, Engine.Instance.Player.Root, tank.transform.localRotation, delegate () {
             // Tagged "ESC" so the state handlers can cancel this timer. After 1 second it moves
             // the journey to BattleBegin.
             Timing.RunCoroutine(StateTimer(GameLogicEngine.Engine.JourneyStates.BattleBegin, 1.0f), "ESC");
@@ -190,7 +190,7 @@ public class EngineSupportClass : MonoBehaviour
 
     private void BuildInstance(bool additional_build = false) {
 
-        int fff = 0;
+        int spawned_count = 0;
         bool play_sfx = true;
 
 
@@ -261,9 +261,9 @@ public class EngineSupportClass : MonoBehaviour
                     #region temp2
                     List<MinionGroupTemplate.RoleItem> Roles = CurrentTemplate.GetAsList();
 
-                    // fff counts ships spawned in this call and cycles the roles. With three roles
+                    // spawned_count counts ships spawned in this call and cycles the roles. With three roles
                     // the ships get roles 0,1,2,0,1. Roles must not be empty or the modulo throws.
-                    MinionGroupTemplate.RoleItem role = Roles[fff % Roles.Count];
+                    MinionGroupTemplate.RoleItem role = Roles[spawned_count % Roles.Count];
 
                     GameObject tank = FastPoolManager.GetPool(CurrentLevelGroup.GetMinionRolePrefab(role.Role)).FastInstantiate(EnemySpawnerPoint, quat, SceneRoot.Instance.Ships);
 
@@ -278,7 +278,7 @@ public class EngineSupportClass : MonoBehaviour
                         Vector3 point = EnemySpawnerPoint;
 
                         // The group jump sound plays once per build, at the first warped ship's
-                        // point. Only that ship's warp also plays its own SFX (fff == 0).
+                        // point. Only that ship's warp also plays its own SFX (spawned_count == 0).
                         if (play_sfx)
                         {
                             play_sfx = false;
@@ -290,7 +290,7 @@ public class EngineSupportClass : MonoBehaviour
                         WarpIn(hide_out_point, point, e.Root, quat, delegate () {
                             dispatcher.Invoke((int)EventTypes.EnemiesWarpInEnd);
                             ShipStatistics.AddShip(e);
-                        }, fff == 0);
+                        }, spawned_count == 0);
                     }
 
                     EnemyDespawn edp = tank.GetComponent<EnemyDespawn>();
@@ -301,7 +301,7 @@ public class EngineSupportClass : MonoBehaviour
 
                     tank.BroadcastMessage("Init", gle_desc, SendMessageOptions.DontRequireReceiver);
 
-                    fff++;
+                    spawned_count++;
                 }
 
             }
