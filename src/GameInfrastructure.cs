@@ -205,15 +205,15 @@ public class GameInfrastructure : ScriptableObject
 
     SaveDesc LoadOfflineSaveData()
     {
-        string str = PlayerPrefs.GetString(SaveNameKey);
-        string decrypted = Crypt.Decrypt(str, cached_string);
+        string stored = PlayerPrefs.GetString(SaveNameKey);
+        string decrypted = Crypt.Decrypt(stored, cached_string);
         return JsonConvert.DeserializeObject<SaveDesc>(decrypted);
     }
 
     void SaveOfflineData()
     {
-        string str = JsonConvert.SerializeObject(SaveData);
-        string encrypted = Crypt.Encrypt(str, cached_string);
+        string json = JsonConvert.SerializeObject(SaveData);
+        string encrypted = Crypt.Encrypt(json, cached_string);
         PlayerPrefs.SetString(SaveNameKey, encrypted);
         PlayerPrefs.Save();
     }
@@ -337,7 +337,7 @@ public class GameInfrastructure : ScriptableObject
 			(24 + hoursToFirstNotification) * hourToSeconds);
 
         Debug.Log("Long notification was set on: " + (24 + hoursToFirstNotification).ToString() + " hours. Start time: "
-            + System.DateTime.Now.AddSeconds((double)((24 + hoursToFirstNotification) * hourToSeconds)).ToString());
+            + System.DateTime.Now.AddSeconds((24 + hoursToFirstNotification) * hourToSeconds).ToString());
 
         builder.SetRepeating(true);
         builder.SetRepeatDelay(24 * hourToSeconds);
@@ -359,15 +359,15 @@ public class GameInfrastructure : ScriptableObject
             if (DateTime.Now.Hour < min_hours)
             {
                 // if it is earlier, than min hours
-                int tmp = min_hours - DateTime.Now.Hour;
+                int hoursToWindow = min_hours - DateTime.Now.Hour;
                 // Before the window opens, the wait is at least min_step_hours.
-                if (tmp < min_step_hours)
+                if (hoursToWindow < min_step_hours)
                 {
                     hoursToNextNotification = min_step_hours;
                 }
                 else
                 {
-                    hoursToNextNotification = tmp;
+                    hoursToNextNotification = hoursToWindow;
                 }
             }
 
@@ -376,7 +376,7 @@ public class GameInfrastructure : ScriptableObject
                 ScriptLocalization.LocalNotifications.LocalNotificationBody,
                 (hoursToNextNotification) * hourToSeconds);
             Debug.Log("Short notification was set on: " + (hoursToNextNotification).ToString() + " hours. Start time: "
-                + System.DateTime.Now.AddSeconds((double)((hoursToNextNotification) * hourToSeconds)).ToString());
+                + System.DateTime.Now.AddSeconds(hoursToNextNotification * hourToSeconds).ToString());
             Singleton<AndroidNotificationManager>.Instance.ScheduleLocalNotification(builder_short);
         }
     }
