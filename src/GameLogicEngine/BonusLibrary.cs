@@ -23,12 +23,12 @@ namespace GameLogicEngine
         /// Row format is id;type;size;length;price. Any parse failure or unknown type returns false
         /// and is reported instead of thrown.
         /// </summary>
-        public bool Build(string scv_row)
+        public bool Build(string csv_row)
         {
             bool done = true;
             try
             {
-                string[] row = scv_row.Split(';');
+                string[] row = csv_row.Split(';');
                 id = Convert.ToInt32(row[0]);
                 size = Convert.ToDouble(row[2]);
                 lenth = Convert.ToInt32(row[3]);
@@ -155,7 +155,7 @@ namespace GameLogicEngine
             BonusesSaled.Clear();
             try
             {
-                BonusData[] CentresData;
+                BonusData[] BonusesRead;
                 List<string> data_lines = new List<string>();
                 string path_file;
 
@@ -191,13 +191,13 @@ namespace GameLogicEngine
 
                     // The first non-empty line is the header, so there is one bonus fewer than
                     // lines.
-                    CentresData = new BonusData[data_lines_without_empty_lines.Count - 1]; //-1 под заголовки
+                    BonusesRead = new BonusData[data_lines_without_empty_lines.Count - 1]; //-1 под заголовки
 
                     for (int i = 1; i < data_lines_without_empty_lines.Count; i++)
                     {
                         BonusData rd = new BonusData();
                         if (rd.Build(data_lines_without_empty_lines[i]))
-                            (CentresData)[i - 1] = rd;
+                            BonusesRead[i - 1] = rd;
                         else
                         {
                             done = false;
@@ -205,10 +205,10 @@ namespace GameLogicEngine
                         }
                     }
                     // After a failed row, the slots from that row on stay null and are left out.
-                    for (int i = 0; i < CentresData.Length; ++i)
+                    for (int i = 0; i < BonusesRead.Length; ++i)
                     {
-                        if (CentresData[i] != null)
-                            BonusesForSale.Add(CentresData[i]);
+                        if (BonusesRead[i] != null)
+                            BonusesForSale.Add(BonusesRead[i]);
                     }
                 }
             }

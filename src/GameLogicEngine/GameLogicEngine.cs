@@ -775,7 +775,7 @@ namespace GameLogicEngine
                         Generators.Add(bonusrnd.Rand());
                     else
                     {
-                        Debug.LogWarning("Non enough bonuses was setuped for item: " + item.Desc.value.Name + "/" + (item.Desc.value as UnityEngine.Object).name);
+                        Debug.LogWarning("Non enough bonuses was setuped for item: " + item.Desc.value.Name + "/" + item.Desc.value.name);
                         break;
                     }
                 }
@@ -933,10 +933,10 @@ namespace GameLogicEngine
             Player.Load(save);
             Achievements.Load(save);
             PurchasesCache = save.PurchasesCache;
-            TimeSpan locad_time_from_save = DateTime.UtcNow.Subtract(save.SaveTime);
+            TimeSpan time_since_save = DateTime.UtcNow.Subtract(save.SaveTime);
             // Offline damage is one percent of auto DPS over the seconds since saving, e.g. 100
             // DPS for an hour gives 3600; results below 1 are dropped.
-            double free_dmg = Player.GetAutoDPS() * locad_time_from_save.TotalSeconds * 0.01;
+            double free_dmg = Player.GetAutoDPS() * time_since_save.TotalSeconds * 0.01;
             if (free_dmg < 1)
             {
                 free_dmg = 0;

@@ -196,13 +196,13 @@ namespace GameLogicEngine
         {
             string valueStr = value.ToString("F0");
             int len = valueStr.Length;
-            char[] array = valueStr.ToCharArray();
+            char[] digits = valueStr.ToCharArray();
             for (int i = nums; i < len; i++)
             {
-                array[i] = '0';
+                digits[i] = '0';
             }
 
-            string result = new string(array);
+            string result = new string(digits);
 
             return Convert.ToDouble(result);
         }
