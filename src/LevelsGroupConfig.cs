@@ -45,7 +45,7 @@ public class LevelsGroupConfig : ScriptableObject
             tmpl = worldLevel.CommonShips [UnityEngine.Random.Range(0, worldLevel.CommonShips.Length)];
         }
 
-        if ((null == tmpl)) 
+        if (null == tmpl) 
         {
             tmpl = DefaultMinionGroupTemplate;
         }

@@ -36,7 +36,7 @@ namespace GameLogicEngine
             StatsHandler.AddStats(StatKind, add_money);
             // Amounts that do not fit in an int are not reported. An empty stat key turns
             // reporting off.
-            if(StatKey.Length != 0 && add_money < 2147483647)
+            if(StatKey.Length != 0 && add_money < int.MaxValue)
                 StatEngine.Instance.CurrencyAccrual((int)add_money, StatKey, 1);
             dispatcher.Invoke((int)EventTypes.Add);
             
@@ -49,7 +49,7 @@ namespace GameLogicEngine
             {
                 Value -= money;
                 UpdateValueStr();
-                if (StatKey.Length != 0 && money < 2147483647)
+                if (StatKey.Length != 0 && money < int.MaxValue)
                     StatEngine.Instance.CurrencyAccrual((int)money, StatKey, -1);
                 dispatcher.Invoke((int)EventTypes.Spend);
                 return true;
