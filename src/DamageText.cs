@@ -33,11 +33,11 @@ public class DamageText : MonoBehaviour, IFastPoolItem {
     {
         // The size is truncated to an int. For example, AnimationValue 0.5 with MaxFontSize 40
         // gives 20. The font is only written when this value changes.
-        var aaa = (int) (AnimationValue * MaxFontSize);
-        if (aaa != CurrectFontSize)
+        var fontSize = (int) (AnimationValue * MaxFontSize);
+        if (fontSize != CurrectFontSize)
         {
-            CurrectFontSize = aaa;
-            text.fontSize = aaa;
+            CurrectFontSize = fontSize;
+            text.fontSize = fontSize;
         }
         // Drifting starts only after the delay has run out. Unscaled time keeps numbers moving
         // even when the time scale is zero.

@@ -12,16 +12,16 @@ public class MainTargetMarker : MonoBehaviour
 
     private Transform MainTarget;
     private RectTransform itsTransform;
-    private Vector3 tmpVec = Vector3.zero;
+    private Vector3 canvasCenter = Vector3.zero;
 
     // Use this for initialization
     void Start ()
     {
         // Canvas centre in pixels is taken once here, so later canvas size changes are not picked
         // up.
-        Rect tmprect = MainCanvas.pixelRect;
-        tmpVec.x = tmprect.width / 2;
-        tmpVec.y = tmprect.height / 2;
+        Rect pixelRect = MainCanvas.pixelRect;
+        canvasCenter.x = pixelRect.width / 2;
+        canvasCenter.y = pixelRect.height / 2;
         itsTransform = transform as RectTransform;
 
         Engine.Instance.dispatcher.AddListener(OnMainTargetUpdated);
@@ -38,11 +38,11 @@ public class MainTargetMarker : MonoBehaviour
 	void Update () {
 		if (MainTarget != null)
         {
-            Vector3 ZeroPoint = MainCamera.WorldToScreenPoint(MainTarget.position);
+            Vector3 screenPoint = MainCamera.WorldToScreenPoint(MainTarget.position);
             // Screen points count pixels from the bottom-left corner. Subtracting the centre and
             // dividing by scaleFactor gives canvas units: at 1920x1080, a target at (1200, 700)
             // with scale 2 gives (120, 80).
-            Vector3 result = ZeroPoint - tmpVec;
+            Vector3 result = screenPoint - canvasCenter;
             result.x = result.x / MainCanvas.scaleFactor;
             result.y = result.y / MainCanvas.scaleFactor;
             itsTransform.localPosition = result;

@@ -51,12 +51,12 @@ public class MoneyText : MonoBehaviour, IFastPoolItem
             half_squre_vector.x = pixelRect.width / 2f;
             half_squre_vector.y = pixelRect.height / 2f;
 
-            Vector3 pp = Camera.main.WorldToScreenPoint(world_point);
-            Vector3 localpp = pp + offset - half_squre_vector;
+            Vector3 screenPoint = Camera.main.WorldToScreenPoint(world_point);
+            Vector3 localPoint = screenPoint + offset - half_squre_vector;
 
-            localpp = new Vector3(localpp.x / canvas.scaleFactor, localpp.y / canvas.scaleFactor);
+            localPoint = new Vector3(localPoint.x / canvas.scaleFactor, localPoint.y / canvas.scaleFactor);
 
-            transform.localPosition = localpp;
+            transform.localPosition = localPoint;
         }
     }
 

@@ -263,9 +263,7 @@ public class UIParticle : MonoBehaviour,IFastPoolItem {
 				float VpWidth = CanvasPixelRect.width / 2;
 				float VpHeight = CanvasPixelRect.height / 2;
 
-				Vector3 ScreenP;
-
-				ScreenP = Camera.main.WorldToScreenPoint(world_position);
+				Vector3 ScreenP = Camera.main.WorldToScreenPoint(world_position);
 
 				// Offsets from the canvas centre, then divides by scaleFactor to get canvas units.
 				// Example: screen x 1000 on a 1920-pixel canvas at scale 2 gives (1000-960)/2 =
@@ -363,11 +361,7 @@ public class UIParticle : MonoBehaviour,IFastPoolItem {
 			float VpWidth = CanvasPixelRect.width / 2;
 			float VpHeight = CanvasPixelRect.height / 2;
 
-			Vector3 ScreenP;
-
-			ScreenP = screen_point;
-
-			Vector3 LocalPos = ScreenP - new Vector3(VpWidth, VpHeight);
+			Vector3 LocalPos = screen_point - new Vector3(VpWidth, VpHeight);
 			LocalPos = new Vector3(LocalPos.x / canvas.scaleFactor, LocalPos.y / canvas.scaleFactor);
 
 			this.transform.localPosition = LocalPos;
