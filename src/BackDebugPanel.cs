@@ -56,8 +56,8 @@ public class BackDebugPanel : MonoBehaviour {
 			foreach (DebugBackgroundToggle btog in objects)
 				DestroyImmediate (btog.gameObject);
 			objects.Clear ();
-			GameObject [] list = SceneManager.GetActiveScene().GetRootGameObjects ();
-			foreach (GameObject obj in list)
+			GameObject [] roots = SceneManager.GetActiveScene().GetRootGameObjects ();
+			foreach (GameObject obj in roots)
 			{
 				Explore (obj, 0);
 			}

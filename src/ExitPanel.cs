@@ -39,10 +39,10 @@ public class ExitPanel : MonoBehaviour
         StatEngine.Instance.SessionEnd(true);
 
         //Mute all audiosources on stage
-        AudioSource[] tmp = GameObject.FindObjectsOfType<AudioSource>();
-        foreach (AudioSource w in tmp)
+        AudioSource[] sources = GameObject.FindObjectsOfType<AudioSource>();
+        foreach (AudioSource source in sources)
         {
-            w.Stop();
+            source.Stop();
         }
 
         Application.Quit();

@@ -140,9 +140,9 @@ public class InventoryItemDetailPanel : MonoBehaviour {
         // Rarity 0 cannot reroll, and a price of 0 or less is shown as "-".
         ChangeButton.interactable = WorkItem.Desc.value.RareLevel > 0;
 
-        var ch = GetChangePrice();
+        var price = GetChangePrice();
 
-        ChangePrice.text = ch > 0 ? ch.ToString() : "-";
+        ChangePrice.text = price > 0 ? price.ToString() : "-";
 
         ActiveButtonTextActivate.enabled = WorkItem.State != InventoryItem.States.Active;
         ActiveButtonTextAllreadyActivated.enabled = WorkItem.State == InventoryItem.States.Active;

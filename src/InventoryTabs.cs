@@ -66,13 +66,13 @@ public class InventoryTabs : MonoBehaviour {
 
         // Descs is indexed by the enum value, so it needs entries in the order Inactive, Selected,
         // Unselected.
-        InventoryTabsStateDesc sub = Descs[state];
-        BackRef.sprite = sub.BackSprite;
+        InventoryTabsStateDesc stateDesc = Descs[state];
+        BackRef.sprite = stateDesc.BackSprite;
         if ( IconRef != null)
         {
-            IconRef.sprite = sub.IconSprite;
+            IconRef.sprite = stateDesc.IconSprite;
         }
-        itsButton.interactable = sub.Interactable;
+        itsButton.interactable = stateDesc.Interactable;
 
         if ((TabState)state == TabState.Selected)
         {

@@ -110,10 +110,10 @@ public class NotificationPanel : MonoBehaviour
 		// item is returned.
 		foreach (var notification in Queues[(int)Notification.Priority.BossItem].queue)
 		{
-			BossItemNotification tmp = notification as BossItemNotification;
-			if (tmp.Item == item && tmp.Arrived == false)
+			BossItemNotification bossNotification = notification as BossItemNotification;
+			if (bossNotification.Item == item && bossNotification.Arrived == false)
 			{
-				return tmp;
+				return bossNotification;
 			}
 		}
 		return null;
@@ -122,7 +122,7 @@ public class NotificationPanel : MonoBehaviour
 	void RecalcPlaces()
 	{
 		Init();
-		List<NotificationPlacement> notfree = new List<NotificationPlacement>();
+		List<NotificationPlacement> freePlaces = new List<NotificationPlacement>();
 		foreach (var place in Places)
 		{
 			// A place whose queue has emptied is released first, so it is reused in this same
@@ -139,20 +139,20 @@ public class NotificationPanel : MonoBehaviour
 				
 			if (place.WorkQueue == null)
 			{
-				// Despite its name, notfree collects the places with no queue, which are the free
+				// freePlaces collects the places with no queue, which are the free
 				// slots.
-				notfree.Add(place);
+				freePlaces.Add(place);
 			}
 		}
 
-		if (notfree.Count > 0)
+		if (freePlaces.Count > 0)
 		{
 			// Queues are scanned in index order, so lower priority values take free slots first.
 			foreach (var queue in Queues)
 			{
 				if (queue.queue.Count > 0 && queue.itsPlace == null)
 				{
-					queue.itsPlace = notfree[0];
+					queue.itsPlace = freePlaces[0];
 					queue.itsPlace.Init(queue);
 
 					if (queue.Priority == Notification.Priority.BossItem)
@@ -162,8 +162,8 @@ public class NotificationPanel : MonoBehaviour
 
 					GUIAudioManager.Instance.Play(GUIAudioManager.Instance.NewNotification, GUIAudioManager.Chanel.Congratulations);
 
-					notfree.RemoveAt(0);
-					if (notfree.Count == 0)
+					freePlaces.RemoveAt(0);
+					if (freePlaces.Count == 0)
 					{
 						break;
 					}
@@ -211,17 +211,17 @@ public class NotificationPanel : MonoBehaviour
 		Init();
 		foreach (var notification in GetQueue(Notification.Priority.BossItem).queue)
 		{
-			BossItemNotification tmp = notification as BossItemNotification;
+			BossItemNotification bossNotification = notification as BossItemNotification;
 			
 			// Only boss-item and level-up queues are saved.
-			save.BossItemNotifications.Add(tmp.Item.ToSaveDesc());
+			save.BossItemNotifications.Add(bossNotification.Item.ToSaveDesc());
 		}
 
 		foreach (var notification in GetQueue(Notification.Priority.LevelUp).queue)
 		{
-			LevelUpNotification tmp = notification as LevelUpNotification;
+			LevelUpNotification levelUpNotification = notification as LevelUpNotification;
 
-			save.LevelUpNotifications.Add(tmp.reward);
+			save.LevelUpNotifications.Add(levelUpNotification.reward);
 		}
 	}
 
@@ -246,9 +246,9 @@ public class NotificationPanel : MonoBehaviour
 		Init();
 		foreach (var reward in save.LevelUpNotifications)
 		{
-			LevelUpNotification tmp = new LevelUpNotification();
-			tmp.reward = reward;
-			AddNotification(tmp);
+			LevelUpNotification notification = new LevelUpNotification();
+			notification.reward = reward;
+			AddNotification(notification);
 		}
 
 		foreach (var itemDesc in save.BossItemNotifications)

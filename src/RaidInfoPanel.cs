@@ -24,9 +24,9 @@ public class RaidInfoPanel : MonoBehaviour
         // Re-checked every frame: prestige is allowed only mid-battle while the ship root object
         // is active.
         var isEnemiesWave = Engine.Instance.Player.GetShipRoot().GetState() == ShipRoot.ShipStates.Battle;
-        var isPopupActive = Engine.Instance.Player.GetShipRoot().gameObject.activeSelf;
+        var isShipActive = Engine.Instance.Player.GetShipRoot().gameObject.activeSelf;
 
-        PrestigeButton.interactable = isEnemiesWave && isPopupActive;
+        PrestigeButton.interactable = isEnemiesWave && isShipActive;
     }
 
     void OnEnable()

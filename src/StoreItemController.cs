@@ -97,9 +97,9 @@ public class StoreItemController : MonoBehaviour {
                 Price.text = PreInitDesc.PriceType == CurrencyDesc.PriceType.ADS ?
                     I2.Loc.ScriptLocalization.STORE.WATCH_ADS_LABEL : 
                     GameLogicEngine.EngineUtilities.ConvertToString(PreInitDesc.Price);
-                var f = GameConfig.Instance.GetCurrencyDesc(PreInitDesc.PriceType);
-                CurrencyIcon.gameObject.SetActive(f != null && f.CurrencyIcon != null);
-                if (f != null) CurrencyIcon.sprite = f.CurrencyIcon;
+                var currencyDesc = GameConfig.Instance.GetCurrencyDesc(PreInitDesc.PriceType);
+                CurrencyIcon.gameObject.SetActive(currencyDesc != null && currencyDesc.CurrencyIcon != null);
+                if (currencyDesc != null) CurrencyIcon.sprite = currencyDesc.CurrencyIcon;
             }
         }
     }

@@ -43,10 +43,10 @@ public class UIParticleArriveHandler : MonoBehaviour
     public void Arrive(InventoryItem item) {
         switch (Type) {
             case Types.BossBox:
-               BossItemNotification b =  NotificationPanel.Instance.GetBossItemNotification(item);
-                if(b!=null)
+               BossItemNotification notification =  NotificationPanel.Instance.GetBossItemNotification(item);
+                if(notification!=null)
                 {
-                    b.SetArrived();
+                    notification.SetArrived();
                 }
               
                 break;

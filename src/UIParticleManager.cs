@@ -65,11 +65,11 @@ public class UIParticleManager : MonoBehaviour
     private void Init()
     {
         // Собираем обработчики в очередь
-        foreach (UIParticleArriveHandler o in ArriveHandlers)
+        foreach (UIParticleArriveHandler handler in ArriveHandlers)
         {
             // Handlers are keyed by GameObject name, so two handlers with the same name make Add
             // throw.
-            Handler.Add(o.gameObject.name, o);
+            Handler.Add(handler.gameObject.name, handler);
         }
     }
     /// <summary>
@@ -133,8 +133,8 @@ public class UIParticleManager : MonoBehaviour
             // Each group fires once, GroupsSplitDelay apart, after StartDelay.
             F3DTime.time.AddTimer(StartDelay + GroupsSplitDelay * i, 1, () =>
             {
-                double val = group == 0 ? value - value_div * (MaxSplitGroups - 1) : value_div;
-                CreateCurrencyUIParticles(val, auto_time, SpawnPosition, UIParticlePrefab, BlowCoeff);
+                double groupValue = group == 0 ? value - value_div * (MaxSplitGroups - 1) : value_div;
+                CreateCurrencyUIParticles(groupValue, auto_time, SpawnPosition, UIParticlePrefab, BlowCoeff);
             });
         }        
     }
