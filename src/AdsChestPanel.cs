@@ -91,25 +91,25 @@ public class AdsChestPanel : MonoBehaviour
         // logging an offer or paying coins.
         if (Inited)
         {
-            int val = 0;
+            int offerSize = 0;
             switch (Engine.Instance.ADS_INFO.LastChest)
             {
                 case ADSInfo.ChestType.GemsAds:
-                    val = GemsValue;
+                    offerSize = GemsValue;
                     break;
                 case ADSInfo.ChestType.MoneyAds:
-                    val = MoneyLevelsToBuy;
+                    offerSize = MoneyLevelsToBuy;
                     break;
                 case ADSInfo.ChestType.XpAds:
                     // The cast truncates: 20.5 percent is logged as 20.
-                    val = (int)XPBonusSizePersent;
+                    offerSize = (int)XPBonusSizePersent;
                     break;
                 case ADSInfo.ChestType.MedalAds:
-                    val = 1;
+                    offerSize = 1;
                     break;
             }
             Inited = false;
-            StatEngine.Instance.AdsPanelOffer(Engine.Instance.ADS_INFO.LastChest.ToString(), (Watched ? 1 : 0), Time.unscaledTime - EnterTime, val);
+            StatEngine.Instance.AdsPanelOffer(Engine.Instance.ADS_INFO.LastChest.ToString(), (Watched ? 1 : 0), Time.unscaledTime - EnterTime, offerSize);
             Engine.Instance.ADS_INFO.LastTimeAccept = Watched;
             if (Watched == false)
             {
@@ -127,24 +127,24 @@ public class AdsChestPanel : MonoBehaviour
 
     public void OnWatch()
     {
-        int val = 0;
+        int offerSize = 0;
         switch (Engine.Instance.ADS_INFO.LastChest)
         {
             case ADSInfo.ChestType.GemsAds:
-                val = GemsValue;
+                offerSize = GemsValue;
                 break;
             case ADSInfo.ChestType.MoneyAds:
-                val = MoneyLevelsToBuy;
+                offerSize = MoneyLevelsToBuy;
                 break;
             case ADSInfo.ChestType.XpAds:
-                val = (int)XPBonusSizePersent;
+                offerSize = (int)XPBonusSizePersent;
                 break;
             case ADSInfo.ChestType.MedalAds:
-                val = 1;
+                offerSize = 1;
                 break;
         }
         StatEngine.Instance.UserParamIncrement("ADS_OFFER_ACCEPTED", 1);
-        ads_manager.Instance.Show(AdsShowResultHandler, "ADS CHEST", "ADS_CHEST_" + Engine.Instance.ADS_INFO.LastChest, val);
+        ads_manager.Instance.Show(AdsShowResultHandler, "ADS CHEST", "ADS_CHEST_" + Engine.Instance.ADS_INFO.LastChest, offerSize);
     }
 
     private void AdsShowResultHandler(ShowResult res)

@@ -59,43 +59,43 @@ public class GoldCounter : MonoBehaviour
     /// </summary>
     string UpdateStr()
     {
-        string val = string.Empty;
+        string valueStr = string.Empty;
         switch(Type)
         {
             case CounterType.Gold:
-                val = GameLogicEngine.Engine.Instance.Player.Money.ValueStr;
+                valueStr = GameLogicEngine.Engine.Instance.Player.Money.ValueStr;
                 break;
 
             case CounterType.Tokens:
-                val = GameLogicEngine.Engine.Instance.Player.Tokens.ValueStr;
+                valueStr = GameLogicEngine.Engine.Instance.Player.Tokens.ValueStr;
                 break;
 
             case CounterType.Gems:
-                val = GameLogicEngine.Engine.Instance.Player.GetHardCurrencyValStr();
+                valueStr = GameLogicEngine.Engine.Instance.Player.GetHardCurrencyValStr();
                 break;
 
             case CounterType.PreTokens:
-                val = GameLogicEngine.Engine.Instance.Player.PreTokens.ValueStr;
+                valueStr = GameLogicEngine.Engine.Instance.Player.PreTokens.ValueStr;
                 break;
 
             case CounterType.OfficerMedals:
-                val = GameLogicEngine.Engine.Instance.Player.OfficerMedals.ValueStr;
+                valueStr = GameLogicEngine.Engine.Instance.Player.OfficerMedals.ValueStr;
                 break;
 
             case CounterType.PreNullElements:
-                val = GameLogicEngine.Engine.Instance.Player.PreNullElements.ValueStr;
+                valueStr = GameLogicEngine.Engine.Instance.Player.PreNullElements.ValueStr;
                 break;
 
             default:
-                val = "ERROR: Unknown case";
+                valueStr = "ERROR: Unknown case";
                 break;
         }
 
         // Reusing one builder avoids allocating a new one each frame; clearing Length resets it.
         builder.Length = 0;
         builder.Append(Prefix);
-        if(val != null)
-            builder.Append(val);
+        if(valueStr != null)
+            builder.Append(valueStr);
         builder.Append(Postfix); 
 
         return builder.ToString();

@@ -65,9 +65,9 @@ public class AdsChestNotification : Notification
     {
         if (Engine.Instance.ADS_INFO.LastChest == GameLogicEngine.ADSInfo.ChestType.Money)
         {
-            double DropCoeff = Engine.Instance.Player.PlayerInventory.CalcUpgradeCost(1);
+            double UpgradeCost = Engine.Instance.Player.PlayerInventory.CalcUpgradeCost(1);
             // Payout is a third of the next upgrade cost, rounded down: a cost of 100 gives 33.
-            double DropMoney = System.Math.Floor(DropCoeff / 3);
+            double DropMoney = System.Math.Floor(UpgradeCost / 3);
             UIParticleManager.Instance.CreateCurrencyUIparticles(DropMoney, 5.0f, 1, 0.0f, NotificationPanel.Instance.transform, UIParticleManager.CurrencyType.Money);
             Engine.Instance.ADS_INFO.ChestLocked = false;
             Engine.Instance.ADS_INFO.LastTimeAccept = true;
