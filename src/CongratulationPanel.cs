@@ -19,11 +19,11 @@ public class CongratulationPanel : MonoBehaviour
     {
         get
         {
-            if (CongratulationPanel._instance == null)
+            if (_instance == null)
             {
-                CongratulationPanel._instance = GameObject.FindObjectOfType<CongratulationPanel>();
+                _instance = GameObject.FindObjectOfType<CongratulationPanel>();
             }
-            return CongratulationPanel._instance;
+            return _instance;
         }
     }
 

@@ -16,11 +16,11 @@ public class DeathInfoPanel : MonoBehaviour {
     {
         get
         {
-            if (DeathInfoPanel._instance == null)
+            if (_instance == null)
             {
-                DeathInfoPanel._instance = GameObject.FindObjectOfType<DeathInfoPanel>();
+                _instance = GameObject.FindObjectOfType<DeathInfoPanel>();
             }
-            return DeathInfoPanel._instance;
+            return _instance;
         }
     }
 

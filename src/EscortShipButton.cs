@@ -67,10 +67,7 @@ public class EscortShipButton : MonoBehaviour {
         
         ShipIcon.sprite = ShipDesc.ShipIcon;
         
-        {
-            GameObject go = Border.gameObject;
-            go.SetActive(true);
-        }
+        Border.gameObject.SetActive(true);
 
         FleetIndicator.SetActive(escort_ship.CurrentState == EscortShip.States.InFleet);
 

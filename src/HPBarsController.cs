@@ -25,7 +25,7 @@ public class HPBarsController : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        Engine.Instance.dispatcher.AddListener(new UnityAction<int>(EngineEventsHandler));
+        Engine.Instance.dispatcher.AddListener(EngineEventsHandler);
 
         // Twenty bars are made up front, so the first units of a battle need no new bars.
         for (int i = 0; i < 20; i++)
@@ -34,7 +34,7 @@ public class HPBarsController : MonoBehaviour
 
     void OnDestroy()
     {
-        Engine.Instance.dispatcher.RemoveListener(new UnityAction<int>(EngineEventsHandler));
+        Engine.Instance.dispatcher.RemoveListener(EngineEventsHandler);
     }
 	
 	// Update is called once per frame
@@ -70,7 +70,7 @@ public class HPBarsController : MonoBehaviour
         // Reset the scale after parenting, so the bar takes its scale from this controller and not
         // from the prefab.
         t.localScale = Vector3.one;
-        t.transform.position = Vector3.one * 1000000.0f;
+        t.position = Vector3.one * 1000000.0f;
         HPBarDesc desc = new HPBarDesc(t);
 
         Bars.Add(desc);
