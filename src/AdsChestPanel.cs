@@ -115,7 +115,7 @@ public class AdsChestPanel : MonoBehaviour
             {
                 // The consolation is a third of one upgrade level's cost, floored: a cost of 100
                 // gives 33 coins.
-                UIParticleManager.Instance.CreateCurrencyUIparticles(System.Math.Floor(Engine.Instance.Player.PlayerInventory.CalcUpgradeCost(1UL) / 3.0), 5.0f, 1, 0.0f, CloseButton.transform, UIParticleManager.CurrencyType.Money, 1.0f, 0.0f, false);
+                UIParticleManager.Instance.CreateCurrencyUIparticles(System.Math.Floor(Engine.Instance.Player.PlayerInventory.CalcUpgradeCost(1UL) / 3.0), 5.0f, 1, 0.0f, CloseButton, UIParticleManager.CurrencyType.Money, 1.0f, 0.0f, false);
             }
             // Cleared so the next offer starts as not watched.
             Watched = false;

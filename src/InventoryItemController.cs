@@ -224,7 +224,7 @@ public class InventoryItemController : MonoBehaviour, IFastPoolItem
         // Entries not created through the pool are unbound and hidden, never destroyed here.
         if(itsPool != null)
         {
-            itsPool.FastDestroy(transform.gameObject);
+            itsPool.FastDestroy(gameObject);
             itsPool = null;
         }
         else

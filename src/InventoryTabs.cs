@@ -98,7 +98,7 @@ public class InventoryTabs : MonoBehaviour {
                 }
                 else
                 {
-                    ItemList.gameObject.SetActive(true);
+                    ItemList.SetActive(true);
                 }
             }
         }
@@ -114,7 +114,7 @@ public class InventoryTabs : MonoBehaviour {
                 }
                 else
                 {
-                    ItemList.gameObject.SetActive(false);
+                    ItemList.SetActive(false);
                 }
             }
         }

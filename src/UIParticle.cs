@@ -183,7 +183,7 @@ public class UIParticle : MonoBehaviour,IFastPoolItem {
 
 		if(itsPool!=null)
 		{
-			itsPool.FastDestroy(transform.gameObject);
+			itsPool.FastDestroy(gameObject);
 			itsPool = null;
 		}
 	}
