@@ -20,7 +20,7 @@ public class TutorialStep7 : TutorialStepBase
     {
         var t1 = GameLogicEngine.Engine.Instance.Player.GetShipRoot().CurrentState == ShipRoot.ShipStates.Battle;
 
-        // The trigger is set by polling as well as by world event 3, so either one is enough.
+        // The trigger is set by polling and by the LevelReadyForBoss event, so either one is enough.
         if (GameLogicEngine.Engine.Instance.world.CurrentLevel == 0 && GameLogicEngine.Engine.Instance.world.GetCurrentLevel().isProgressDone())
         {
             trigger = true;
@@ -76,7 +76,7 @@ public class TutorialStep7 : TutorialStepBase
 
     void WorldLevelEventsHandler(int e)
     {
-        if (e == 3)
+        if (e == (int)World.EventTypes.LevelReadyForBoss)
         {
             var t1 = GameLogicEngine.Engine.Instance.world.CurrentLevel == 0;
             if (t1)

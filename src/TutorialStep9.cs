@@ -50,8 +50,8 @@ public class TutorialStep9 : TutorialStepBase
 
     void EngineSupportEventsHandler(int e)
     {
-        // Event 0 on level 1 sets the trigger.
-        if (e == 0 && GameLogicEngine.Engine.Instance.world.CurrentLevel == 1)
+        // NewLevelSceneStart on level 1 sets the trigger.
+        if (e == (int)EngineSupportClass.EventTypes.NewLevelSceneStart && GameLogicEngine.Engine.Instance.world.CurrentLevel == 1)
         {
             trigger = true;
         }
