@@ -71,9 +71,9 @@ public class TutorialStep2 : TutorialStepBase
         {
             // Both checks must hold, so restarting level 0 after any progress never triggers this
             // step.
-            var t1 = GameLogicEngine.Engine.Instance.world.CurrentLevel == 0;
-            var t2 = GameLogicEngine.Engine.Instance.world.GetCurrentLevel().Progress == 0;
-            if (t1 && t2)
+            var level_zero = GameLogicEngine.Engine.Instance.world.CurrentLevel == 0;
+            var no_progress = GameLogicEngine.Engine.Instance.world.GetCurrentLevel().Progress == 0;
+            if (level_zero && no_progress)
             {
                 trigger = true;
             }

@@ -50,9 +50,9 @@ public class TutorialStep3 : TutorialStepBase
     {
         if (e == (int)EngineSupportClass.EventTypes.NewLevelSceneStart)
         {
-            var t1 = GameLogicEngine.Engine.Instance.world.CurrentLevel == 0;
-            var t2 = GameLogicEngine.Engine.Instance.world.GetCurrentLevel().Progress == 0;
-            if (t1 && t2)
+            var level_zero = GameLogicEngine.Engine.Instance.world.CurrentLevel == 0;
+            var no_progress = GameLogicEngine.Engine.Instance.world.GetCurrentLevel().Progress == 0;
+            if (level_zero && no_progress)
             {
                 trigger = true;
             }

@@ -116,9 +116,9 @@ public class TutorialStep4 : TutorialStepBase
     {
         if (e == (int)EngineSupportClass.EventTypes.EnemiesWarpInEnd)
         {
-            var t1 = GameLogicEngine.Engine.Instance.world.CurrentLevel == 0;
-            var t2 = GameLogicEngine.Engine.Instance.world.GetCurrentLevel().Progress >= 2;
-            if (t1 && t2)
+            var level_zero = GameLogicEngine.Engine.Instance.world.CurrentLevel == 0;
+            var enough_progress = GameLogicEngine.Engine.Instance.world.GetCurrentLevel().Progress >= 2;
+            if (level_zero && enough_progress)
             {
                 trigger = true;
             }

@@ -77,10 +77,10 @@ public class TutorialStep5 : TutorialStepBase
     {
         if (e == (int)EngineSupportClass.EventTypes.EnemiesWarpInEnd)
         {
-            var t1 = GameLogicEngine.Engine.Instance.world.CurrentLevel == 0;
+            var level_zero = GameLogicEngine.Engine.Instance.world.CurrentLevel == 0;
             // Threshold 4 follows step 4's 2, so the two steps trigger on separate wins.
-            var t2 = GameLogicEngine.Engine.Instance.world.GetCurrentLevel().Progress >= 4;
-            if (t1 && t2)
+            var enough_progress = GameLogicEngine.Engine.Instance.world.GetCurrentLevel().Progress >= 4;
+            if (level_zero && enough_progress)
             {
                 trigger = true;
             }

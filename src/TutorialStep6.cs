@@ -18,9 +18,9 @@ public class TutorialStep6 : TutorialStepBase
 
     protected override bool CheckTrigger()
     {
-        var t1 = GameLogicEngine.Engine.Instance.world.CurrentLevel == 0;
-        var t2 = GameLogicEngine.Engine.Instance.world.GetCurrentLevel().Progress >= 9;
-        if (t1 && t2)
+        var level_zero = GameLogicEngine.Engine.Instance.world.CurrentLevel == 0;
+        var enough_progress = GameLogicEngine.Engine.Instance.world.GetCurrentLevel().Progress >= 9;
+        if (level_zero && enough_progress)
         {
 
             // Unscaled time keeps the delay counting while time is scaled down, though a pause
@@ -33,7 +33,7 @@ public class TutorialStep6 : TutorialStepBase
             DoneState();
             return false;
         }
-        return t1 && t2 && delay <= 0 && !TutorialUILayer.UILayerIsOn && !TimeTool.isPauseOn();
+        return level_zero && enough_progress && delay <= 0 && !TutorialUILayer.UILayerIsOn && !TimeTool.isPauseOn();
     }
 
     protected override void OnInit()

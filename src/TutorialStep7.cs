@@ -18,7 +18,7 @@ public class TutorialStep7 : TutorialStepBase
 
     protected override bool CheckTrigger()
     {
-        var t1 = GameLogicEngine.Engine.Instance.Player.GetShipRoot().CurrentState == ShipRoot.ShipStates.Battle;
+        var in_battle = GameLogicEngine.Engine.Instance.Player.GetShipRoot().CurrentState == ShipRoot.ShipStates.Battle;
 
         // The trigger is set by polling and by the LevelReadyForBoss event, so either one is enough.
         if (GameLogicEngine.Engine.Instance.world.CurrentLevel == 0 && GameLogicEngine.Engine.Instance.world.GetCurrentLevel().isProgressDone())
@@ -32,7 +32,7 @@ public class TutorialStep7 : TutorialStepBase
         }
 
         // The button must already be visible, since it is the target of the second highlight.
-        return t1 && trigger && this.delay <= 0 && ToBattleButton.gameObject.activeSelf && !TutorialUILayer.UILayerIsOn && !TimeTool.isPauseOn();
+        return in_battle && trigger && this.delay <= 0 && ToBattleButton.gameObject.activeSelf && !TutorialUILayer.UILayerIsOn && !TimeTool.isPauseOn();
     }
 
     protected override void OnInit()
@@ -78,8 +78,8 @@ public class TutorialStep7 : TutorialStepBase
     {
         if (e == (int)World.EventTypes.LevelReadyForBoss)
         {
-            var t1 = GameLogicEngine.Engine.Instance.world.CurrentLevel == 0;
-            if (t1)
+            var level_zero = GameLogicEngine.Engine.Instance.world.CurrentLevel == 0;
+            if (level_zero)
             {
                 trigger = true;
             }
