@@ -49,10 +49,10 @@ public class TutorialMines1 : TutorialStepBase
     {
         if (e == (int)EngineSupportClass.EventTypes.AfterLocalLoad)
         {
-            bool world = Engine.Instance.world.CurrentLevel == 2;
+            bool level_two = Engine.Instance.world.CurrentLevel == 2;
             bool new_game = Engine.Instance.Player.TotalStats.Get(ActorStatistics.Items.Prestiges) == 0;
 
-            if (world && new_game)
+            if (level_two && new_game)
             {
                 this.trigger = true;
             }

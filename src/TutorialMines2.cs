@@ -15,13 +15,13 @@ public class TutorialMines2 : TutorialStepBase
 
     protected override bool CheckTrigger()
     {
-        bool world = Engine.Instance.world.CurrentLevel == 2;
+        bool level_two = Engine.Instance.world.CurrentLevel == 2;
         bool new_game = Engine.Instance.Player.TotalStats.Get(ActorStatistics.Items.Prestiges) == 0;
         bool isBoss = Engine.Instance.CurrentState == Engine.JourneyStates.BossFight;
         bool fight = isBoss && Engine.Instance.world.GetCurrentLevel().Boss.GetShipRoot().CurrentState == ShipRoot.ShipStates.Battle;
         // Fires at 50% boss HP or lower, only while the boss is in Battle state.
         bool half = fight && Engine.Instance.world.GetCurrentLevel().Boss.GetHpPercent() <= 0.5f;
-        bool guard = world && new_game && isBoss && fight && half;
+        bool guard = level_two && new_game && isBoss && fight && half;
         return guard && !TutorialUILayer.UILayerIsOn && !TimeTool.isPauseOn();
     }
     protected override void OnInit()
@@ -72,12 +72,12 @@ public class TutorialMines2 : TutorialStepBase
         EngineSupportClass.EventTypes ev = (EngineSupportClass.EventTypes)msg;
         if (ev == EngineSupportClass.EventTypes.BeforeLocalWrite)
         {
-            bool world = Engine.Instance.world.CurrentLevel == 2;
+            bool level_two = Engine.Instance.world.CurrentLevel == 2;
             bool new_game = Engine.Instance.Player.TotalStats.Get(ActorStatistics.Items.Prestiges) == 0;
 
             // Rebuilds the field on start_layer before each local save on level 2 unless the step
             // is disabled.
-            if (world && new_game && !this.isDisabled)
+            if (level_two && new_game && !this.isDisabled)
             {
                 minefiled.RemoveField();
                 minefiled.BuildMineField(start_layer);

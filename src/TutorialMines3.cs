@@ -13,11 +13,11 @@ public class TutorialMines3 : TutorialStepBase
     protected override bool CheckTrigger()
     {
         bool step = PrevStep.done;
-        bool world = Engine.Instance.world.CurrentLevel == 2;
+        bool level_two = Engine.Instance.world.CurrentLevel == 2;
         bool new_game = Engine.Instance.Player.TotalStats.Get(ActorStatistics.Items.Prestiges) == 0;
         bool isBoss = Engine.Instance.CurrentState == Engine.JourneyStates.BossFight;
         bool fight = isBoss && Engine.Instance.world.GetCurrentLevel().Boss.isAlive();
-        bool guard = step && world && new_game && isBoss && fight;
+        bool guard = step && level_two && new_game && isBoss && fight;
         if (guard)
         {
             // Countdown runs only while the guard holds; once it reaches zero it stays there, so

@@ -45,11 +45,11 @@ public class TutorialStep10 : TutorialStepBase
     {
         if (e == (int)EngineSupportClass.EventTypes.AfterLocalLoad)
         {
-            bool world = Engine.Instance.world.CurrentLevel == 1;
+            bool level_one = Engine.Instance.world.CurrentLevel == 1;
             // Needs level 1 with zero progress at load, i.e. a fresh start.
-            bool level = Engine.Instance.world.GetCurrentLevel().Progress == 0;
+            bool no_progress = Engine.Instance.world.GetCurrentLevel().Progress == 0;
 
-            if(world && level)
+            if(level_one && no_progress)
             {
                 this.trigger = true;
             }
