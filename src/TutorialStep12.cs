@@ -19,16 +19,16 @@ public class TutorialStep12 : TutorialStepBase
     {
         // Starts only after the previous step's object is inactive.
         bool start_trigger = (PrevStep.gameObject.activeSelf == false);
-        bool guard = Engine.Instance.Player.PlayerInventory.Weapon.UpgradePrice <= Engine.Instance.Player.Money.Get();
+        bool can_upgrade = Engine.Instance.Player.PlayerInventory.Weapon.UpgradePrice <= Engine.Instance.Player.Money.Get();
 
         // Opens the inventory itself when the upgrade is affordable.
-        if (start_trigger && guard && !Inventory.isOpen())
+        if (start_trigger && can_upgrade && !Inventory.isOpen())
         {
             Inventory.Open();
         }
 
         if (start_trigger 
-            && (Inventory.isOpen() || guard) 
+            && (Inventory.isOpen() || can_upgrade) 
             && !TutorialUILayer.UILayerIsOn)
         {
             return true;

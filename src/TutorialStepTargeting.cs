@@ -31,13 +31,13 @@ public class TutorialStepTargeting : TutorialStepBase
             {
                 ShipRoot target = enemies[i].GetShipRoot();
                 bool alive = enemies[i].isAlive();
-                bool guy = (target.GetRole() == MinionRole.Commander) ? true : false;
+                bool commander = (target.GetRole() == MinionRole.Commander) ? true : false;
                 // Skips the enemy that is already the main target, so the lesson always changes
                 // target.
-                bool not_first = (!enemies[i].isMainTarget);
-                bool state = (target.CurrentState == ShipRoot.ShipStates.Battle) ? true : false;
+                bool not_main_target = (!enemies[i].isMainTarget);
+                bool target_in_battle = (target.CurrentState == ShipRoot.ShipStates.Battle) ? true : false;
 
-                if (alive && guy && not_first && state)
+                if (alive && commander && not_main_target && target_in_battle)
                 {
                     float dist = (ship.transform.position - enemies[i].GetShipRoot().transform.position).sqrMagnitude;
                     // Squared distance: 20 to 45 units, the same band as the salvaging step.
