@@ -19,7 +19,7 @@ public class TutorialCallTheBossReminder : MonoBehaviour
             return;
         }
 
-        bool capturePanelIsOn =
+        bool showReminder =
             !TimeTool.isPauseOn() &&
             !TutorialUILayer.UILayerIsOn &&
             Engine.Instance.CurrentState != Engine.JourneyStates.BossFight &&
@@ -31,7 +31,7 @@ public class TutorialCallTheBossReminder : MonoBehaviour
             Engine.Instance.world.GetCurrentLevel().Progress >= MinLevelProgress &&
             Engine.Instance.Player.GetStrenghtAuto() > Engine.Instance.world.GetCurrentLevel().GetData().BossStrenght * BossStrenghtModifier;
 
-            if (capturePanelIsOn)
+            if (showReminder)
         {
             UILayer.Init(() => { Click(); }, 0.5f, null);
             InfoPanel.SetActive(true);

@@ -27,10 +27,10 @@ public class TutorialWeaponUpgradeReminder : MonoBehaviour
 	{
               // Needs more than one second since the last tutorial step, so this reminder never
               // comes straight after another prompt.
-              var reset_timer = Time.time - TutorialStepBase.GetLastStepDone();
-              bool tab_status = WeaponTab.CurrentState == InventoryTabs.TabState.Unselected;
+              var time_since_step = Time.time - TutorialStepBase.GetLastStepDone();
+              bool tab_unselected = WeaponTab.CurrentState == InventoryTabs.TabState.Unselected;
 
-        if (reset_timer > 1 && !TimeTool.isPauseOn() && !TutorialUILayer.UILayerIsOn && tab_status  && 
+        if (time_since_step > 1 && !TimeTool.isPauseOn() && !TutorialUILayer.UILayerIsOn && tab_unselected  && 
                 GameLogicEngine.Engine.Instance.CurrentState != GameLogicEngine.Engine.JourneyStates.BossFight &&
                 GameLogicEngine.Engine.Instance.Player.GetShipRoot().CurrentState != ShipRoot.ShipStates.InWarp)
         {
@@ -71,9 +71,9 @@ public class TutorialWeaponUpgradeReminder : MonoBehaviour
         // Ignores money changes that happen before the game has finished initialising.
         if (!EngineSupportClass.Instance.GameInited)
             return;
-        double level = GameLogicEngine.Engine.Instance.Player.TotalStats.Get(GameLogicEngine.ActorStatistics.Items.LevelsRun);
+        double levels_run = GameLogicEngine.Engine.Instance.Player.TotalStats.Get(GameLogicEngine.ActorStatistics.Items.LevelsRun);
         // Past MaxLevel runs the reminder turns itself off for good.
-        if (level > MaxLevel)
+        if (levels_run > MaxLevel)
         {
             enabled = false;
             GameLogicEngine.Engine.Instance.Player.Money.dispatcher.RemoveListener(OnMoneyUpate);
@@ -83,10 +83,10 @@ public class TutorialWeaponUpgradeReminder : MonoBehaviour
         double current_money = GameLogicEngine.Engine.Instance.Player.Money.Get();
         bool appropriate_level = GameLogicEngine.Engine.Instance.world.CurrentLevel == 2;
 		// Example: weapon level 3 and armor level 6 qualify (3 + 2 < 6); armor level 5 does not.
-		bool condition = GameLogicEngine.Engine.Instance.Player.PlayerInventory.Weapon.Level + 2 < GameLogicEngine.Engine.Instance.Player.PlayerInventory.Armor.Level;
+		bool weapon_behind = GameLogicEngine.Engine.Instance.Player.PlayerInventory.Weapon.Level + 2 < GameLogicEngine.Engine.Instance.Player.PlayerInventory.Armor.Level;
         bool can_upgrade = GameLogicEngine.Engine.Instance.Player.PlayerInventory.Weapon.UpgradePrice <= current_money;
 
-        if (appropriate_level && condition && can_upgrade)
+        if (appropriate_level && weapon_behind && can_upgrade)
         {
             Teach();
         }
