@@ -17,7 +17,7 @@ public class TutorialStepRaid2 : TutorialStepBase
 	protected override void OnInit()
 	{
 		// The listener only updates Tokens, which no shown code reads.
-		GameLogicEngine.Engine.Instance.Player.PreTokens.dispatcher.AddListener(OnEngineEvents);
+		GameLogicEngine.Engine.Instance.Player.PreTokens.dispatcher.AddListener(OnPreTokensEvents);
 	}
 
 	protected override void OnStepDone(bool skip)
@@ -66,7 +66,7 @@ public class TutorialStepRaid2 : TutorialStepBase
 
     private double Tokens = 999999999;
 
-    private void OnEngineEvents(int type)
+    private void OnPreTokensEvents(int type)
     {
          // Only the pre-token account's Add event counts.
          if ((ActorAccount.EventTypes) (type) == ActorAccount.EventTypes.Add)
