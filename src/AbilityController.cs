@@ -73,10 +73,9 @@ public class AbilityController : MonoBehaviour
 		// Every lightning bolt script in the scene is claimed as free at start, so bolts added to
 		// the scene later are never used by this controller.
 		LightningControllers = UnityEngine.Object.FindObjectsOfType<LightningBoltPrefabScript>();
-		LightningBoltPrefabScript[] lightningControllers = LightningControllers;
-		foreach (LightningBoltPrefabScript item in lightningControllers)
+		foreach (LightningBoltPrefabScript bolt in LightningControllers)
 		{
-			FreeLC.Add(item);
+			FreeLC.Add(bolt);
 		}
 		Thrusters = GetComponentsInChildren<SgtThruster>();
 	}
@@ -129,21 +128,21 @@ public class AbilityController : MonoBehaviour
 	public static float GetForsageWaveSize(AbilitySlot ability)
 	{
 		// Level 1 gives 15; each further upgrade adds 3.75, so level 5 gives 30.
-		return 15f + 3.75f * (float)(ability.UpgradesLevel - 1);
+		return 15f + 3.75f * (ability.UpgradesLevel - 1);
 	}
 
 	public void StartForsage(AttackDescriptor desc, AbilitySlot ability)
 	{
 		// Without a ShipRoot there is no movement controller, so the jump is skipped entirely.
-		if (!(itsRoot == null))
+		if (itsRoot != null)
 		{
 			ShipMovementController movingController = itsRoot.MovingController;
 			// Debris is pulled in at the old position before the ship moves, then blown out at the
 			// new one after the 60-unit forward jump.
-			Debris.Magnet(20f, base.transform.position, 50f);
-			ExplosionsManager.Instance.SpawnExplosion(ForsageJumpPrefab, base.transform.position, base.transform.rotation);
-			base.transform.position += base.transform.forward * 60f;
-			Debris.Explosion(50f, base.transform.position, 30f);
+			Debris.Magnet(20f, transform.position, 50f);
+			ExplosionsManager.Instance.SpawnExplosion(ForsageJumpPrefab, transform.position, transform.rotation);
+			transform.position += transform.forward * 60f;
+			Debris.Explosion(50f, transform.position, 30f);
 			// Three waves 0.1 s apart follow the jump; only the last carries damage, while the
 			// first two still destroy missiles and mines in range.
 			Timing.RunCoroutine(PulsewaveSpawn(ForsageWavePrefab, 0f, 0.0, 30f, desc, ability));
@@ -156,13 +155,13 @@ public class AbilityController : MonoBehaviour
 	public static float GetForsageSpeedModifier(AbilitySlot ability)
 	{
 		// Level 1 gives 1.0; each upgrade adds 0.125, so level 5 gives 1.5.
-		return 1f + 0.125f * (float)(ability.UpgradesLevel - 1);
+		return 1f + 0.125f * (ability.UpgradesLevel - 1);
 	}
 
 	public static float GetWaveSize(AbilitySlot ability)
 	{
 		// Level 1 gives 25; each upgrade adds 6.25, so level 5 gives 50.
-		return 25f + 6.25f * (float)(ability.UpgradesLevel - 1);
+		return 25f + 6.25f * (ability.UpgradesLevel - 1);
 	}
 
 	private void LauchWave(AttackDescriptor desc, AbilitySlot ability)
@@ -178,32 +177,32 @@ public class AbilityController : MonoBehaviour
 
 	private void LaunchECMFake(AttackDescriptor desc)
 	{
-		ECMFake eCMFake = FastPoolManager.GetPool(AbilityECMPrefab, true).FastInstantiate<ECMFake>(base.transform.position, Quaternion.identity, SceneRoot.Instance.Effects);
-		if (eCMFake != null)
+		ECMFake decoy = FastPoolManager.GetPool(AbilityECMPrefab, true).FastInstantiate<ECMFake>(transform.position, Quaternion.identity, SceneRoot.Instance.Effects);
+		if (decoy != null)
 		{
-			eCMFake.Target = base.transform;
+			decoy.Target = transform;
 			// The decoy is made to expire one second before the ability with index 5 comes off
 			// cooldown.
-			eCMFake.Lifetime = GameConfig.Instance.Abilities[5].CooldownDuration - 1f;
+			decoy.Lifetime = GameConfig.Instance.Abilities[5].CooldownDuration - 1f;
 		}
 	}
 
 	public static float GetBombRadius(AbilitySlot ability)
 	{
 		// Level 1 gives 25; each upgrade adds 3.125, so level 5 gives 37.5.
-		return 25f + 25f * (float)(ability.UpgradesLevel - 1) * 0.125f;
+		return 25f + 25f * (ability.UpgradesLevel - 1) * 0.125f;
 	}
 
 	private void LaunchBomb(AttackDescriptor desc, AbilitySlot ability)
 	{
 		// The bomb spawns 10 units behind the ship and has no target, so it flies untargeted until
 		// it hits something.
-		F3DMissile missile = FastPoolManager.GetPool(AbilityBombPrefab, true).FastInstantiate<F3DMissile>(base.transform.position + -base.transform.forward * 10f, base.transform.rotation, SceneRoot.Instance.Effects);
-		if ((bool)missile)
+		F3DMissile missile = FastPoolManager.GetPool(AbilityBombPrefab, true).FastInstantiate<F3DMissile>(transform.position + -transform.forward * 10f, transform.rotation, SceneRoot.Instance.Effects);
+		if (missile)
 		{
 			if (ability.WorkAbility.value.Sample1 != null)
 			{
-				ability.WorkAbility.value.Sample1.CreateAndPlay(AudioSourcePrefab, base.transform.position, SFXGroup);
+				ability.WorkAbility.value.Sample1.CreateAndPlay(AudioSourcePrefab, transform.position, SFXGroup);
 			}
 			missile.target = null;
 			missile.attack_desc = null;
@@ -221,7 +220,7 @@ public class AbilityController : MonoBehaviour
 	public static float GetMineRadius(AbilitySlot ability)
 	{
 		// Level 1 gives 20; each upgrade adds 1.25, so level 5 gives 25.
-		return 20f + 10f * (float)(ability.UpgradesLevel - 1) * 0.125f;
+		return 20f + 10f * (ability.UpgradesLevel - 1) * 0.125f;
 	}
 
 	private void LaunchMines(AttackDescriptor desc, AbilitySlot ability)
@@ -229,7 +228,7 @@ public class AbilityController : MonoBehaviour
 		// Six mines are dropped 0.1 s apart, giving one every tenth of a second from 0 to 0.5 s.
 		for (int i = 0; i < 6; i++)
 		{
-			Timing.RunCoroutine(MineSpawn((float)i * 0.1f, desc, ability));
+			Timing.RunCoroutine(MineSpawn(i * 0.1f, desc, ability));
 		}
 	}
 
@@ -240,14 +239,14 @@ public class AbilityController : MonoBehaviour
 			yield return Timing.WaitForSeconds(delay);
 		}
 		// After the wait the ship may have been deactivated, and in that case no spawn happens.
-		if (base.gameObject.activeSelf)
+		if (gameObject.activeSelf)
 		{
-			F3DMissile missile = FastPoolManager.GetPool(AbilityBombPrefab, true).FastInstantiate<F3DMissile>(base.transform.position + -base.transform.forward * 10f, base.transform.rotation, SceneRoot.Instance.Effects);
-			if ((bool)missile)
+			F3DMissile missile = FastPoolManager.GetPool(AbilityBombPrefab, true).FastInstantiate<F3DMissile>(transform.position + -transform.forward * 10f, transform.rotation, SceneRoot.Instance.Effects);
+			if (missile)
 			{
 				if (ability.WorkAbility.value.Sample1 != null)
 				{
-					ability.WorkAbility.value.Sample1.CreateAndPlay(AudioSourcePrefab, base.transform.position, SFXGroup);
+					ability.WorkAbility.value.Sample1.CreateAndPlay(AudioSourcePrefab, transform.position, SFXGroup);
 				}
 				missile.target = null;
 				missile.attack_desc = null;
@@ -267,55 +266,54 @@ public class AbilityController : MonoBehaviour
 		{
 			yield return Timing.WaitForSeconds(delay);
 		}
-		if (base.gameObject.activeSelf)
+		if (gameObject.activeSelf)
 		{
-			GameObject obj = FastPoolManager.GetPool(prefab, true).FastInstantiate(base.transform.position, Quaternion.identity, SceneRoot.Instance.Effects);
+			GameObject wave = FastPoolManager.GetPool(prefab, true).FastInstantiate(transform.position, Quaternion.identity, SceneRoot.Instance.Effects);
 			// Pooled wave objects are always returned to the pool one second later, whether or not
 			// damage is applied.
-			Timing.RunCoroutine(PulsewaveDespawn(obj, 1f, prefab));
-			F3DPulsewave component = obj.GetComponent<F3DPulsewave>();
-			if (component != null)
+			Timing.RunCoroutine(PulsewaveDespawn(wave, 1f, prefab));
+			F3DPulsewave pulsewave = wave.GetComponent<F3DPulsewave>();
+			if (pulsewave != null)
 			{
 				// Visual scale follows the same +25% per level as GetWaveSize, multiplied by
 				// WaveSizeModifier.
-				component.ScaleModif = (1f + (float)(ability.UpgradesLevel - 1) * 0.25f) * WaveSizeModifier;
+				pulsewave.ScaleModif = (1f + (ability.UpgradesLevel - 1) * 0.25f) * WaveSizeModifier;
 			}
 			if (ability.WorkAbility.value.Sample1 != null)
 			{
-				ability.WorkAbility.value.Sample1.CreateAndPlay(AudioSourcePrefab, base.transform.position, SFXGroup);
+				ability.WorkAbility.value.Sample1.CreateAndPlay(AudioSourcePrefab, transform.position, SFXGroup);
 			}
 			// A null desc still shows the wave but deals no damage and destroys no missiles or
 			// mines.
 			if (desc != null)
 			{
-				SplashDamage(size, base.transform.position, desc, damage, null, 1, 100f, size);
+				SplashDamage(size, transform.position, desc, damage, null, 1, 100f, size);
 			}
 		}
 	}
 
 	private void SplashDamage(float radius, Vector3 centre, AttackDescriptor desc, double damage, AbilitySlot ability, int MissileHit, float ExplosionStrenght, float ExplosionRadius)
 	{
-		Collider[] array = Physics.OverlapSphere(centre, radius, SkillDamageMask.value);
-		foreach (Collider collider in array)
+		foreach (Collider collider in Physics.OverlapSphere(centre, radius, SkillDamageMask.value))
 		{
-			DamageApplyer component = collider.gameObject.GetComponent<DamageApplyer>();
-			if ((bool)component)
+			DamageApplyer applyer = collider.gameObject.GetComponent<DamageApplyer>();
+			if (applyer)
 			{
 				// Each hit receives its own clone so that Target and Damage set here do not leak
 				// into the shared descriptor.
 				AttackDescriptor attackDescriptor = desc.Clone();
 				attackDescriptor.Damage = damage;
-				attackDescriptor.Target = component.actor;
+				attackDescriptor.Target = applyer.actor;
 				attackDescriptor.TargetRoot = attackDescriptor.Target.GetShipRoot();
-				component.ApplyDamage(attackDescriptor, collider.transform.position);
+				applyer.ApplyDamage(attackDescriptor, collider.transform.position);
 			}
 		}
 		// Missiles inside the radius have their damage zeroed before destruction, so whatever they
 		// would deal on destroy comes out as zero.
 		for (int j = 0; j < F3DMissile.SpawnedMissiles.Count; j++)
 		{
-			float sqrMagnitude = (centre - F3DMissile.SpawnedMissiles[j].transform.position).sqrMagnitude;
-			if (sqrMagnitude < radius * radius)
+			float sqrDistance = (centre - F3DMissile.SpawnedMissiles[j].transform.position).sqrMagnitude;
+			if (sqrDistance < radius * radius)
 			{
 				if (F3DMissile.SpawnedMissiles[j].attack_desc != null)
 				{
@@ -326,8 +324,8 @@ public class AbilityController : MonoBehaviour
 		}
 		for (int k = 0; k < Mine.SpawnedMines.Count; k++)
 		{
-			float sqrMagnitude2 = (centre - Mine.SpawnedMines[k].transform.position).sqrMagnitude;
-			if (sqrMagnitude2 < radius * radius)
+			float sqrDistance = (centre - Mine.SpawnedMines[k].transform.position).sqrMagnitude;
+			if (sqrDistance < radius * radius)
 			{
 				// Mines are only flagged here; their own code does the removal later.
 				Mine.SpawnedMines[k].MustBeDestroyed = true;
@@ -337,21 +335,21 @@ public class AbilityController : MonoBehaviour
 		Debris.Explosion(ExplosionStrenght, centre, ExplosionRadius);
 	}
 
-	private IEnumerator<float> PulsewaveDespawn(GameObject obj, float delay, Transform template)
+	private IEnumerator<float> PulsewaveDespawn(GameObject wave, float delay, Transform template)
 	{
 		yield return Timing.WaitForSeconds(delay);
-		FastPoolManager.GetPool(template.gameObject, true).FastDestroy(obj);
+		FastPoolManager.GetPool(template.gameObject, true).FastDestroy(wave);
 	}
 
 	public static float GetTorpedoRadius(AbilitySlot ability)
 	{
-		return 10f + 2.5f * (float)(ability.UpgradesLevel - 1);
+		return 10f + 2.5f * (ability.UpgradesLevel - 1);
 	}
 
 	private void LaunchTorpedo(Vector3 pos, Vector3 rot, AttackDescriptor desc, AbilitySlot ability)
 	{
 		F3DMissile missile = FastPoolManager.GetPool(AbilityTorpedoesPrefab, true).FastInstantiate<F3DMissile>(pos, Quaternion.Euler(rot), SceneRoot.Instance.Shots);
-		if ((bool)missile)
+		if (missile)
 		{
 			float Radius = GetTorpedoRadius(ability);
 			missile.target = null;
@@ -368,42 +366,42 @@ public class AbilityController : MonoBehaviour
 	{
 		// Level 1 heals every 0.5 s; each upgrade takes away 0.05 s, so level 5 gives 0.3 s and
 		// level 11 would give 0.
-		return 0.5f - (float)(ability.UpgradesLevel - 1) * 0.05f;
+		return 0.5f - (ability.UpgradesLevel - 1) * 0.05f;
 	}
 
 	private void LaunchDrones(AttackDescriptor desc, AbilitySlot ability)
 	{
-		PlayerDroneSwarm component = FastPoolManager.GetPool(AbilityDronesPrefab, true).FastInstantiate<PlayerDroneSwarm>(base.transform.position, Quaternion.identity, SceneRoot.Instance.Effects);
-		if (component != null)
+		PlayerDroneSwarm drones = FastPoolManager.GetPool(AbilityDronesPrefab, true).FastInstantiate<PlayerDroneSwarm>(transform.position, Quaternion.identity, SceneRoot.Instance.Effects);
+		if (drones != null)
 		{
 			if (ability.WorkAbility.value.Sample1 != null)
 			{
-				ability.WorkAbility.value.Sample1.CreateAndPlay(AudioSourcePrefab, base.transform.position, SFXGroup);
+				ability.WorkAbility.value.Sample1.CreateAndPlay(AudioSourcePrefab, transform.position, SFXGroup);
 			}
-			component.HealsDelay = GetDronesHealDelay(ability);
-			component.HPS = desc.Damage;
-			component.target = base.transform;
-			component.target_actor = itsRoot.GetActor();
+			drones.HealsDelay = GetDronesHealDelay(ability);
+			drones.HPS = desc.Damage;
+			drones.target = transform;
+			drones.target_actor = itsRoot.GetActor();
 			// Drones expire 5 seconds before the ability with index 2 is ready again.
-			component.Lifetime = GameConfig.Instance.Abilities[2].CooldownDuration - 5f;
-			component.desc = desc;
+			drones.Lifetime = GameConfig.Instance.Abilities[2].CooldownDuration - 5f;
+			drones.desc = desc;
 		}
 	}
 
 	public void LaunchDronesFromWrack()
 	{
-		PlayerDroneSwarm component = FastPoolManager.GetPool(AbilityDronesPrefab, true).FastInstantiate<PlayerDroneSwarm>(base.transform.position, Quaternion.identity, SceneRoot.Instance.Effects);
-		if (component != null)
+		PlayerDroneSwarm drones = FastPoolManager.GetPool(AbilityDronesPrefab, true).FastInstantiate<PlayerDroneSwarm>(transform.position, Quaternion.identity, SceneRoot.Instance.Effects);
+		if (drones != null)
 		{
 			double playerHitPointsBonus = Engine.Instance.world.GetCurrentLevel().GetData().PlayerHitPointsBonus;
-			component.HealsDelay = 0.5f;
-			component.Lifetime = 5f;
+			drones.HealsDelay = 0.5f;
+			drones.Lifetime = 5f;
 			// The level's full HP bonus is spread over the lifetime: 5 s / 0.5 s gives 10 heals,
 			// each worth a tenth of the bonus.
-			component.HPS = playerHitPointsBonus * (double)component.HealsDelay / (double)component.Lifetime;
-			component.target = base.transform;
-			component.target_actor = itsRoot.GetActor();
-			component.desc = null;
+			drones.HPS = playerHitPointsBonus * drones.HealsDelay / drones.Lifetime;
+			drones.target = transform;
+			drones.target_actor = itsRoot.GetActor();
+			drones.desc = null;
 		}
 	}
 
@@ -427,10 +425,10 @@ public class AbilityController : MonoBehaviour
 	{
 		if (ability.WorkAbility.value.Sample1 != null)
 		{
-			ability.WorkAbility.value.Sample1.CreateAndPlay(AudioSourcePrefab, base.transform.position, SFXGroup);
+			ability.WorkAbility.value.Sample1.CreateAndPlay(AudioSourcePrefab, transform.position, SFXGroup);
 		}
-		Vector3 pos = base.transform.position;
-		Vector3 eulerAngles = base.transform.eulerAngles;
+		Vector3 pos = transform.position;
+		Vector3 eulerAngles = transform.eulerAngles;
 		eulerAngles.y = FixAngle(eulerAngles.y);
 		// Two fans of five: starting at heading +70, the first covers +80 to +120, then a 140 jump
 		// puts the second at +270 to +310, mirrored on the opposite side.
@@ -463,7 +461,7 @@ public class AbilityController : MonoBehaviour
 	{
 		if (ability.WorkAbility.value.Sample1 != null)
 		{
-			ability.WorkAbility.value.Sample1.CreateAndPlay(AudioSourcePrefab, base.transform.position, SFXGroup);
+			ability.WorkAbility.value.Sample1.CreateAndPlay(AudioSourcePrefab, transform.position, SFXGroup);
 		}
 		int missileVolleySize = GetMissileVolleySize(ability);
 		float delay = 0.2f;
@@ -503,7 +501,7 @@ public class AbilityController : MonoBehaviour
 				// comes from it.
 				attackDescriptor.TargetRoot = attackDescriptor.Target.GetShipRoot();
 			}
-			Timing.RunCoroutine(LaunchMissile(attackDescriptor, delay * (float)i, ability));
+			Timing.RunCoroutine(LaunchMissile(attackDescriptor, delay * i, ability));
 		}
 	}
 
@@ -512,13 +510,13 @@ public class AbilityController : MonoBehaviour
 		float TargetingDelay = 0.25f;
 		// Missiles are staggered 0.2 s apart; the active check runs after the wait.
 		yield return Timing.WaitForSeconds(delay);
-		if (base.gameObject.activeSelf)
+		if (gameObject.activeSelf)
 		{
-			Vector3 start_offset = base.transform.up * 10f;
+			Vector3 start_offset = transform.up * 10f;
 			Vector3 start_deviation = UnityEngine.Random.insideUnitSphere * 3f;
 			Vector3 start_direction = start_offset + start_deviation;
-			F3DMissile missile = FastPoolManager.GetPool(AbilitySwarmPrefab, true).FastInstantiate<F3DMissile>(base.transform.position, Quaternion.LookRotation(start_direction), SceneRoot.Instance.Shots);
-			if ((bool)missile)
+			F3DMissile missile = FastPoolManager.GetPool(AbilitySwarmPrefab, true).FastInstantiate<F3DMissile>(transform.position, Quaternion.LookRotation(start_direction), SceneRoot.Instance.Shots);
+			if (missile)
 			{
 				// A random index from 0 to 99 picks the aim point on the target, so missiles
 				// spread across the hull.
@@ -543,27 +541,26 @@ public class AbilityController : MonoBehaviour
 	public static float GetStunDelay(AbilitySlot ability)
 	{
 		// Level 1 stuns for 3 s; each upgrade adds 0.75 s, so level 5 gives 6 s.
-		return 3f + (float)(ability.UpgradesLevel - 1) * 0.25f * 3f;
+		return 3f + (ability.UpgradesLevel - 1) * 0.25f * 3f;
 	}
 
 	private void CreateLightningBolt(AttackDescriptor desc, AbilitySlot ability)
 	{
-		LightningBoltScript component = base.gameObject.GetComponent<LightningBoltScript>();
-		component.Camera = Camera.main;
+		LightningBoltScript lightning = gameObject.GetComponent<LightningBoltScript>();
+		lightning.Camera = Camera.main;
 		if (ability.WorkAbility.value.Sample1 != null)
 		{
-			ability.WorkAbility.value.Sample1.CreateAndPlay(AudioSourcePrefab, base.transform.position, SFXGroup);
+			ability.WorkAbility.value.Sample1.CreateAndPlay(AudioSourcePrefab, transform.position, SFXGroup);
 		}
 		float stunDelay = GetStunDelay(ability);
-		Collider[] array = Physics.OverlapSphere(base.transform.position, 200f, SkillDamageMask.value);
-		foreach (Collider collider in array)
+		foreach (Collider collider in Physics.OverlapSphere(transform.position, 200f, SkillDamageMask.value))
 		{
-			DamageApplyer component2 = collider.gameObject.GetComponent<DamageApplyer>();
-			if ((bool)component2 && component2.actor != null)
+			DamageApplyer applyer = collider.gameObject.GetComponent<DamageApplyer>();
+			if (applyer && applyer.actor != null)
 			{
-				GameObject gameObject = component2.actor.GetShipRoot().gameObject;
-				component2.ApplyDamage(desc, collider.transform.position);
-				component2.actor.GetShipRoot().Stun(stunDelay);
+				GameObject targetShip = applyer.actor.GetShipRoot().gameObject;
+				applyer.ApplyDamage(desc, collider.transform.position);
+				applyer.actor.GetShipRoot().Stun(stunDelay);
 				// With no free bolt the target is still damaged and stunned, but no effect is
 				// shown.
 				if (FreeLC.Count <= 0)
@@ -574,8 +571,8 @@ public class AbilityController : MonoBehaviour
 				FreeLC.RemoveAt(0);
 				UsedLC.Add(lightningBoltPrefabScript);
 				lightningBoltPrefabScript.Camera = Camera.main;
-				lightningBoltPrefabScript.Source = base.gameObject;
-				lightningBoltPrefabScript.Destination = gameObject;
+				lightningBoltPrefabScript.Source = gameObject;
+				lightningBoltPrefabScript.Destination = targetShip;
 				lightningBoltPrefabScript.ManualMode = false;
 				Timing.RunCoroutine(FadeLightning(1f, lightningBoltPrefabScript));
 			}
