@@ -50,52 +50,51 @@ public class ME_ShipFollow : ShipMovementController
 
 	private void Rotate()
 	{
-		direction = MovementHandler.position - base.transform.position;
+		direction = MovementHandler.position - transform.position;
 		CurrentDistance = direction.magnitude;
 		direction.Normalize();
-		Forward = Vector3.Dot(direction, base.transform.forward);
-		Right = Vector3.Dot(direction, base.transform.right);
+		Forward = Vector3.Dot(direction, transform.forward);
+		Right = Vector3.Dot(direction, transform.right);
 		// Clamps the yaw to what RotationSpeed allows this frame, so a small remaining angle is
 		// closed exactly without overshooting; the sign comes from Right.
-		float num = Vector3.Angle(direction, base.transform.forward);
-		float num2 = RotationSpeed * Time.deltaTime;
-		if (num < num2)
+		float angle = Vector3.Angle(direction, transform.forward);
+		float maxTurn = RotationSpeed * Time.deltaTime;
+		if (angle < maxTurn)
 		{
 			// The applied yaw is stored because StunnedMove keeps turning by the same per-frame
 			// amount.
-			OnStunRotationSpeed = ((!(Right > 0f)) ? (0f - num) : num);
+			OnStunRotationSpeed = (Right > 0f) ? angle : -angle;
 		}
 		else
 		{
-			OnStunRotationSpeed = ((!(Right > 0f)) ? (0f - num2) : num2);
+			OnStunRotationSpeed = (Right > 0f) ? maxTurn : -maxTurn;
 		}
-		base.transform.Rotate(0f, OnStunRotationSpeed, 0f);
+		transform.Rotate(0f, OnStunRotationSpeed, 0f);
 	}
 
 	private void Move()
 	{
-		float num = CurrentDistance - LastDistance;
 		LastDistance = CurrentDistance;
 		// Speed scales down only inside 5 units of the handler: at 2.5 units the factor is 0.5, at
 		// 5 or more it is 1.
-		float num2 = Mathf.Clamp(CurrentDistance, 0f, 5f) / 5f;
-		float num3 = MaxSpeed * Forward * num2;
+		float slowdown = Mathf.Clamp(CurrentDistance, 0f, 5f) / 5f;
+		float speed = MaxSpeed * Forward * slowdown;
 		// MinSpeed is a floor, so the ship never stops or backs up even when the handler lies
 		// behind it (Forward negative).
-		if (num3 < MinSpeed)
+		if (speed < MinSpeed)
 		{
-			num3 = MinSpeed;
+			speed = MinSpeed;
 		}
 		// Nearly sideways or behind, the ship crawls at MinSpeed and lets Rotate turn it first.
-		if ((double)Forward > 0.1)
+		if (Forward > 0.1)
 		{
-			OnStunMovingVector = base.transform.forward * num3;
+			OnStunMovingVector = transform.forward * speed;
 		}
 		else
 		{
-			OnStunMovingVector = base.transform.forward * MinSpeed;
+			OnStunMovingVector = transform.forward * MinSpeed;
 		}
-		base.transform.position += OnStunMovingVector * Time.deltaTime;
+		transform.position += OnStunMovingVector * Time.deltaTime;
 	}
 
 	/// <summary>
@@ -104,14 +103,14 @@ public class ME_ShipFollow : ShipMovementController
 	/// </summary>
 	private void StunnedMove()
 	{
-		base.transform.Rotate(0f, OnStunRotationSpeed, 0f);
-		base.transform.position += OnStunMovingVector * Time.deltaTime;
+		transform.Rotate(0f, OnStunRotationSpeed, 0f);
+		transform.position += OnStunMovingVector * Time.deltaTime;
 	}
 
 	private void Update()
 	{
 		// A ship in warp is moved elsewhere, so this controller does nothing then.
-		if ((bool)itsRoot && itsRoot.CurrentState == ShipRoot.ShipStates.InWarp)
+		if (itsRoot && itsRoot.CurrentState == ShipRoot.ShipStates.InWarp)
 		{
 			return;
 		}
@@ -150,14 +149,14 @@ public class ME_ShipFollow : ShipMovementController
 		// Stun velocity is recomputed without the MinSpeed floor, so a stunned ship can drift
 		// slower than it normally moves.
 		StunEffectEnd = Time.time + duration;
-		float num = Mathf.Clamp(CurrentDistance, 0f, 5f) / 5f;
-		if ((double)Forward > 0.1)
+		float slowdown = Mathf.Clamp(CurrentDistance, 0f, 5f) / 5f;
+		if (Forward > 0.1)
 		{
-			OnStunMovingVector = base.transform.forward * MaxSpeed * Forward * num;
+			OnStunMovingVector = transform.forward * MaxSpeed * Forward * slowdown;
 		}
 		else
 		{
-			OnStunMovingVector = base.transform.forward * MaxSpeed * 0.1f * num;
+			OnStunMovingVector = transform.forward * MaxSpeed * 0.1f * slowdown;
 		}
 	}
 
@@ -169,9 +168,9 @@ public class ME_ShipFollow : ShipMovementController
 		{
 			if (TargetType == TargetTypes.Player)
 			{
-				Transform transform = GameLogicEngine.Engine.Instance.Player.GetShipRoot().transform;
-				MovementHandlerRoot.transform.SetParent(transform.parent);
-				MovementHandlerRoot.Target = transform;
+				Transform player = GameLogicEngine.Engine.Instance.Player.GetShipRoot().transform;
+				MovementHandlerRoot.transform.SetParent(player.parent);
+				MovementHandlerRoot.Target = player;
 				MovementHandlerRoot.gameObject.SetActive(true);
 			}
 		}

@@ -38,27 +38,27 @@ public class ME_ShipJump : ShipMovementController
 
 	private void Rotate()
 	{
-		base.transform.Rotate(0f, YRotation * Time.deltaTime, 0f);
+		transform.Rotate(0f, YRotation * Time.deltaTime, 0f);
 	}
 
 	private void Move()
 	{
-		Vector3 vector = MovementHandlerRoot.transform.position - base.transform.position;
+		Vector3 toHandler = MovementHandlerRoot.transform.position - transform.position;
 		// Squared distance is compared with MaxDistance squared to avoid a square root each frame.
-		CurrentDistance = vector.sqrMagnitude;
+		CurrentDistance = toHandler.sqrMagnitude;
 		if (CurrentDistance > MaxDistance * MaxDistance)
 		{
 			// The start effect is spawned before moving and the end effect after, so each appears
 			// at its own end of the jump.
-			ExplosionsManager.Instance.SpawnExplosion(TeleportStartPrefab, base.transform.position, Quaternion.identity);
-			base.transform.position = MovementHandler.GetJumpPosition();
-			ExplosionsManager.Instance.SpawnExplosion(TeleportEndPrefab, base.transform.position, Quaternion.identity);
+			ExplosionsManager.Instance.SpawnExplosion(TeleportStartPrefab, transform.position, Quaternion.identity);
+			transform.position = MovementHandler.GetJumpPosition();
+			ExplosionsManager.Instance.SpawnExplosion(TeleportEndPrefab, transform.position, Quaternion.identity);
 		}
 	}
 
 	private void Update()
 	{
-		if ((bool)itsRoot && itsRoot.CurrentState == ShipRoot.ShipStates.InWarp)
+		if (itsRoot && itsRoot.CurrentState == ShipRoot.ShipStates.InWarp)
 		{
 			return;
 		}
@@ -101,9 +101,9 @@ public class ME_ShipJump : ShipMovementController
 		{
 			if (TargetType == TargetTypes.Player)
 			{
-				Transform transform = GameLogicEngine.Engine.Instance.Player.GetShipRoot().transform;
-				MovementHandlerRoot.transform.SetParent(transform.parent);
-				MovementHandlerRoot.Target = transform;
+				Transform player = GameLogicEngine.Engine.Instance.Player.GetShipRoot().transform;
+				MovementHandlerRoot.transform.SetParent(player.parent);
+				MovementHandlerRoot.Target = player;
 				MovementHandlerRoot.gameObject.SetActive(true);
 			}
 		}

@@ -30,7 +30,7 @@ public class ME_SinDistance : MonoBehaviour
 	{
 		Sin = Mathf.Sin(Time.time * SpeedFactor + random_offset);
 		CurrentPos = AxesCoefs * (Amplitude * Sin);
-		base.transform.localPosition = CurrentPos;
+		transform.localPosition = CurrentPos;
 	}
 
 	private void OnEnable()

@@ -21,22 +21,21 @@ public class ME_SpeedStats : MonoBehaviour
 
 	private void Update()
 	{
-		Vector3 vector = base.transform.position - LastPosition;
-		float magnitude = vector.magnitude;
-		dist_sum += magnitude;
+		float distance = (transform.position - LastPosition).magnitude;
+		dist_sum += distance;
 		SumTime += Time.deltaTime;
 		// Peak speed is ignored during the first second so the jump from LastPosition on start
 		// does not count.
-		if (SumTime > 1f && max_speed < magnitude / Time.deltaTime)
+		if (SumTime > 1f && max_speed < distance / Time.deltaTime)
 		{
-			max_speed = magnitude / Time.deltaTime;
+			max_speed = distance / Time.deltaTime;
 		}
 		avg_speed = dist_sum / SumTime;
-		LastPosition = base.transform.position;
+		LastPosition = transform.position;
 	}
 
 	private void OnEnable()
 	{
-		LastPosition = base.transform.position;
+		LastPosition = transform.position;
 	}
 }

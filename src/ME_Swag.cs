@@ -33,7 +33,7 @@ public class ME_Swag : MonoBehaviour
 			MoveTime = Mathf.Abs(Mathf.DeltaAngle(CurrentRot.y, TargetRot)) / Speed;
 		}
 		CurrentRot.y = Mathf.MoveTowardsAngle(CurrentRot.y, TargetRot, Speed * Time.deltaTime);
-		base.transform.localEulerAngles = CurrentRot;
+		transform.localEulerAngles = CurrentRot;
 	}
 
 	private void OnEnable()
