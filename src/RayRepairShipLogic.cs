@@ -23,22 +23,21 @@ public class RayRepairShipLogic : ShipActionBaseBehaviour
 	{
 		// Starting at 1 means only damaged allies qualify; with everyone at full health no target
 		// is chosen and the ray hides.
-		float num = 1f;
-		int num2 = -1;
+		float lowestHp = 1f;
+		int lowestIndex = -1;
 		for (int i = 0; i < GameLogicEngine.Engine.Instance.world.GetCurrentLevel().Enemies.Count; i++)
 		{
 			GameLogicEngine.Enemy enemy = GameLogicEngine.Engine.Instance.world.GetCurrentLevel().Enemies[i];
-			if (enemy.isAlive() && enemy.GetHpPercent() < num && enemy != actor)
+			if (enemy.isAlive() && enemy.GetHpPercent() < lowestHp && enemy != actor)
 			{
-				num = enemy.GetHpPercent();
-				num2 = i;
+				lowestHp = enemy.GetHpPercent();
+				lowestIndex = i;
 			}
 		}
-		if (num2 != -1)
+		if (lowestIndex != -1)
 		{
-			GameLogicEngine.Enemy enemy2 = actor as GameLogicEngine.Enemy;
-			CurrentTarget = GameLogicEngine.Engine.Instance.world.GetCurrentLevel().Enemies[num2].GetShipRoot();
-			desc.Target = GameLogicEngine.Engine.Instance.world.GetCurrentLevel().Enemies[num2];
+			CurrentTarget = GameLogicEngine.Engine.Instance.world.GetCurrentLevel().Enemies[lowestIndex].GetShipRoot();
+			desc.Target = GameLogicEngine.Engine.Instance.world.GetCurrentLevel().Enemies[lowestIndex];
 			desc.TargetRoot = desc.Target.GetShipRoot();
 			CurrentTarget.DamageController.DoHeal(desc);
 		}
@@ -58,9 +57,9 @@ public class RayRepairShipLogic : ShipActionBaseBehaviour
 		}
 		if (CurrentTarget != null)
 		{
-			Vector3 vector = CurrentTarget.transform.position - base.transform.position;
-			Ray.transform.rotation = Quaternion.LookRotation(vector);
-			Ray.ApplyLenght(vector.magnitude);
+			Vector3 toTarget = CurrentTarget.transform.position - transform.position;
+			Ray.transform.rotation = Quaternion.LookRotation(toTarget);
+			Ray.ApplyLenght(toTarget.magnitude);
 		}
 	}
 

@@ -33,18 +33,18 @@ public class TorpedoShipBehaviour : ShipBehaviour, IFastPoolItem
 		switch (CurrentState)
 		{
 		case States.Idle:
-			if ((bool)BossAC && BossAC.isReady())
+			if (BossAC && BossAC.isReady())
 			{
 				SetState(States.Aiming);
 			}
 			break;
 		case States.Aiming:
 			{
-				Vector3 from = (PlayerShip.transform.transform.position - ThisShip.transform.position).normalized;
-				float num = Vector3.Angle(ThisShip.transform.forward, from);
+				Vector3 toPlayer = (PlayerShip.transform.position - ThisShip.transform.position).normalized;
+				float angle = Vector3.Angle(ThisShip.transform.forward, toPlayer);
 				// The 28 to 32 degree window is the aiming goal set up in SetState; outside it the
 				// ship keeps turning.
-				if (num > 28f && num < 32f)
+				if (angle > 28f && angle < 32f)
 				{
 					SetState(States.Charge);
 				}
@@ -52,10 +52,10 @@ public class TorpedoShipBehaviour : ShipBehaviour, IFastPoolItem
 			}
 		case States.Charge:
 		{
-			float sqrMagnitude = (ThisShip.transform.position - PlayerShip.transform.transform.position).sqrMagnitude;
+			float sqrDistance = (ThisShip.transform.position - PlayerShip.transform.position).sqrMagnitude;
 			// Charge ends beyond 60 units once the ability is spent, or beyond 90 units
 			// regardless.
-			if ((sqrMagnitude > 3600f && !BossAC.isReady()) || sqrMagnitude > 8100f)
+			if ((sqrDistance > 3600f && !BossAC.isReady()) || sqrDistance > 8100f)
 			{
 				SetState(States.Idle);
 			}
@@ -74,14 +74,14 @@ public class TorpedoShipBehaviour : ShipBehaviour, IFastPoolItem
 			break;
 		case States.Aiming:
 		{
-			Vector3 from = (PlayerShip.transform.transform.position - ThisShip.transform.position).normalized;
-			float num = Vector3.Angle(ThisShip.transform.forward, from);
-			float num2 = Vector3.Dot(from, ThisShip.transform.right);
+			Vector3 toPlayer = (PlayerShip.transform.position - ThisShip.transform.position).normalized;
+			float angle = Vector3.Angle(ThisShip.transform.forward, toPlayer);
+			float rightDot = Vector3.Dot(toPlayer, ThisShip.transform.right);
 			// Over 30 degrees the ship turns away from the side the player is on, under 30 it
 			// turns toward it, so both settle near 30.
-			if (num > 30f)
+			if (angle > 30f)
 			{
-				if (num2 > 0f)
+				if (rightDot > 0f)
 				{
 					AimingState.RotationStrat = ShipMovingSetup.RotatingStrategy.TurnLeft;
 				}
@@ -90,7 +90,7 @@ public class TorpedoShipBehaviour : ShipBehaviour, IFastPoolItem
 					AimingState.RotationStrat = ShipMovingSetup.RotatingStrategy.TurnRight;
 				}
 			}
-			else if (num2 > 0f)
+			else if (rightDot > 0f)
 			{
 				AimingState.RotationStrat = ShipMovingSetup.RotatingStrategy.TurnRight;
 			}

@@ -30,7 +30,7 @@ public class WaveShipBehaviour : ShipBehaviour, IFastPoolItem
 		switch (CurrentState)
 		{
 		case States.Idle:
-			if ((bool)BossAC && BossAC.isReady())
+			if (BossAC && BossAC.isReady())
 			{
 				SetState(States.Charge);
 			}
@@ -38,7 +38,7 @@ public class WaveShipBehaviour : ShipBehaviour, IFastPoolItem
 		case States.Charge:
 			// Without a BossAbilityController the ship never leaves Charge, though it never enters
 			// it either.
-			if ((bool)BossAC && !BossAC.isReady())
+			if (BossAC && !BossAC.isReady())
 			{
 				SetState(States.Idle);
 			}
