@@ -63,7 +63,7 @@ public class DamageApplyer : MonoBehaviour, IFastPoolItem
         {
             // Split mode pays the reward in five popups spaced 0.4 seconds apart.
             int SplitCounter = 5;
-            double money_div = System.Math.Floor(money / (double)SplitCounter);
+            double money_div = System.Math.Floor(money / SplitCounter);
             for (int i = 0; i < SplitCounter; i++)
             {
                 // Copies the loop variable so each timer lambda sees its own index.
@@ -72,9 +72,9 @@ public class DamageApplyer : MonoBehaviour, IFastPoolItem
                 {
                     // The first part takes the remainder lost by flooring, so the parts add up to
                     // the total: 103 gives 23, 20, 20, 20, 20.
-                    double money2 = index == 0 ? money - money_div * (double)(SplitCounter - 1) : money_div;
-                    CreateMoneyText(money2);
-                    UIParticleManager.Instance.CreateCurrencyUIparticles(money2, auto_time / 5f, 1, 0f, transform, UIParticleManager.CurrencyType.Money, 1f, 0f, isBoss);
+                    double part = index == 0 ? money - money_div * (SplitCounter - 1) : money_div;
+                    CreateMoneyText(part);
+                    UIParticleManager.Instance.CreateCurrencyUIparticles(part, auto_time / 5f, 1, 0f, transform, UIParticleManager.CurrencyType.Money, 1f, 0f, isBoss);
                 });
             }
         }

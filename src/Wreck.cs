@@ -34,7 +34,7 @@ public class Wreck : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
         TimeTillDestroyCurrent -= Time.deltaTime;
-        float squriel_destance = (transform.position - PlayerCollider.transform.position).sqrMagnitude;
+        float sqrDistance = (transform.position - PlayerCollider.transform.position).sqrMagnitude;
         if (TimeTillDestroyCurrent < 0f)
         {
             BlowUp();
@@ -44,12 +44,12 @@ public class Wreck : MonoBehaviour {
             Despawn();
         }
 
-        if (squriel_destance <= 225f) // 225f = 15*15, 15 - radius of all colliders where wreck should be collected
+        if (sqrDistance <= 225f) // 225f = 15*15, 15 - radius of all colliders where wreck should be collected
         {
             Collect();
         }
         // Marks the wreck as scanned once the player comes within 40 units, since 1600 = 40*40.
-        if (!isScaned && squriel_destance <= 1600f)
+        if (!isScaned && sqrDistance <= 1600f)
             isScaned = true;
     }
 
