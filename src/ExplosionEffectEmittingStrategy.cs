@@ -36,14 +36,14 @@ public class ExplosionEffectEmittingStrategy: ExplosionEffectStrategy {
 				}
 				
 			}
-			this.Bursts.Sort(ix);
+			this.Bursts.Sort(ByTime);
 		}
 		
 		
 		/// <summary>
 		/// Compares times in whole milliseconds, so bursts less than 1 ms apart compare equal.
 		/// </summary>
-		static System.Comparison<BurstDesc> ix = (BurstDesc x, BurstDesc y) => {
+		static System.Comparison<BurstDesc> ByTime = (BurstDesc x, BurstDesc y) => {
 			return (int)((x.time - y.time) * 1000);
 		};
 		

@@ -5,7 +5,7 @@ public class SkyBoxController : MonoBehaviour
 	public Texture2D[] textures;
 	private MeshRenderer render;
 
-	private int i = 0;
+	private int textureIndex = 0;
 
 	// Use this for initialization
 	void Start ()
@@ -31,9 +31,9 @@ public class SkyBoxController : MonoBehaviour
 	{
 		// The index wraps, so levels cycle through the textures. An empty array causes a divide by
 		// zero.
-		i = i % textures.Length;
+		textureIndex = textureIndex % textures.Length;
 		// The material is shared, so every renderer using it changes too.
-		render.sharedMaterial.SetTexture ("_MobText", textures [i]);
+		render.sharedMaterial.SetTexture ("_MobText", textures [textureIndex]);
 	}
 
 	void EngineEventsHandler(int type)
@@ -42,7 +42,7 @@ public class SkyBoxController : MonoBehaviour
 		switch (cur) 
 		{
 			case GameLogicEngine.Engine.EventTypes.NewLevel:
-				i++;
+				textureIndex++;
 				UpdateTexture();
 
 			break;

@@ -27,8 +27,8 @@ public class TargetHandler : MonoBehaviour
 			GetNewTarget (currTime);
 		}
 
-		var deltaTime = (currTime - StartTime) / (EndTime - StartTime);
-		var t = Mathf.Lerp(0f, 1f, deltaTime);
+		var progress = (currTime - StartTime) / (EndTime - StartTime);
+		var t = Mathf.Lerp(0f, 1f, progress);
 
 		CurrPos = StartPos + ((Target - StartPos) * t);
 		var newVector = CurrPos;

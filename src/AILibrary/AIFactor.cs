@@ -54,10 +54,10 @@ namespace AILibrary
             var DistanceToTarget = Pos.sqrMagnitude;
             var R1_2 = bot.GetOrbitRadiusMin() * bot.GetOrbitRadiusMin();
             var R2_2 = bot.GetOrbitRadiusMax() * bot.GetOrbitRadiusMax();
-            // Despite the names, these flags are true when the bot is inside the radius. The
+            // These flags are true when the bot is inside the radius. The
             // squared values are compared so no square root is needed.
-            var out_of_radius_min = R1_2 >= DistanceToTarget;
-            var out_of_radius_max = R2_2 >= DistanceToTarget;
+            var inside_radius_min = R1_2 >= DistanceToTarget;
+            var inside_radius_max = R2_2 >= DistanceToTarget;
 
             Pos.Normalize();
 
@@ -67,14 +67,14 @@ namespace AILibrary
             // "here" means the target is almost straight ahead: the offset points away from the
             // target, so the forward dot is negative.
             bool here = Mathf.Abs(RightDot) < 0.1f && ForwardDot < 0.0f;
-            bool need_to_turn = here && !out_of_radius_min;
+            bool need_to_turn = here && !inside_radius_min;
 
             if (!need_to_turn)
             {
                 bool should_turn_right = RightDot < 0.0f;
                 // Inside the minimum radius the turn direction is flipped, so the bot steers away
                 // instead of toward the target.
-                bool should_turn_left = out_of_radius_min ^ should_turn_right;
+                bool should_turn_left = inside_radius_min ^ should_turn_right;
                 bot.SetRight(bot.GetRight() + (should_turn_left ? 1.0f : -1.0f));
             }
         }
