@@ -4,10 +4,6 @@ public class FaceToCam : MonoBehaviour
 {
 	public float Scale;
 
-	public FaceToCam()
-	{
-	}
-
 	void Start () 
 	{
 		// Faces the camera once at start; later camera moves aren't followed.

@@ -5,10 +5,6 @@ public class FakeSkyBoxPivot : MonoBehaviour
 	Transform itsTransform;
 	Camera cached_camera;
 
-	public FakeSkyBoxPivot()
-	{
-	}
-
 	void Start()
 	{
 		itsTransform = transform;
