@@ -367,7 +367,7 @@ namespace Forge3D
 		{
 			// The parameter hides the field, so this.type is needed; only event 2 reloads the
 			// weapon.
-			if (type == 2 && this.type == Type.Player)
+			if (type == (int)Inventory.EventTypes.ActiveWeaponChange && this.type == Type.Player)
 			{
 				UpdateWeaponConfig();
 			}
