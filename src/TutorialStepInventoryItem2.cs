@@ -23,12 +23,11 @@ public class TutorialStepInventoryItem2 : TutorialStepBase
 
     protected override bool CheckTrigger()
     {
-        // Without the previous step, reaching level 5 retires this step so it does not wait
-        // forever.
+        // Without the previous step, reaching level 5 marks this step done: it still triggers
+        // once the previous step comes, and then ends at once while its prompts lead on.
         if (!PrevStepTrigger && Engine.Instance.world.CurrentLevel >= 5)
         {
-            DoneState();
-            return false;
+            done = true;
         }
         return PrevStepTrigger && Inventory.isOpen() && Engine.Instance.Player.PlayerInventory.GetItemsList(InventoryItem.ItemTypes.Ability).Count > 1 && Engine.Instance.world.CurrentLevel >= 2 && !TutorialUILayer.UILayerIsOn;
     }

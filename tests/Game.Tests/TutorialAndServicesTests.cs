@@ -140,6 +140,17 @@ public class TutorialAndServicesTests : GameTest
     }
 
     [Fact]
+    public void InventoryItemLessonComingPastLevelFiveGivesTheCloseButtonBack()
+    {
+        StartOnLevel(6, typeof(TutorialStepInventoryItem1), typeof(TutorialStepInventoryItem2));
+        Engine.Instance.Player.PlayerInventory.AddItem(Assets.Get<InventoryItemConfig>("Generator_Germes"), 1);
+        PlayUntil(() => Done<TutorialStepInventoryItem1>() && Done<TutorialStepInventoryItem2>() && !TutorialUILayer.UILayerIsOn, 20f);
+        GameHost.Command("click InventoryPanel/CloseButton");
+        GameHost.Run(1f);
+        Assert.False(Shown("InventoryPanel/CloseButton"));
+    }
+
+    [Fact]
     public void RaidLessonsStartTheRaidOnLevelTwentyOneThenShowTheRaidStore()
     {
         StartOnLevel(21, typeof(TutorialStepRaid1), typeof(TutorialStepRaid2));
